@@ -1,0 +1,10 @@
+using System;
+using SystemEx.Database;
+
+namespace XTerminal.Main.Instrument
+{
+    /// <summary>
+    /// The sender is typed as iInstrumentItem, so handlers need no cast.
+    /// </summary>
+    public delegate void OnInstrumentItemClickEventHandler(iInstrumentItem sender, EventArgs e);
+}
