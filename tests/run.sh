@@ -1,0 +1,23 @@
+#!/usr/bin/env bash
+# Builds everything and runs all tests under mono and Xvfb; ends with "N passed, N failed".
+set -u
+cd "$(dirname "$0")/.."
+dotnet build tests/XTerminal.Tests.csproj -c Release -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+OUT=tests/bin/Release/net48
+export MONO_IOMAP=all
+[ -f stubs/bin/ptyshim.so ] && export LD_PRELOAD=$PWD/stubs/bin/ptyshim.so
+xvfb-run -a mono "$RUNNER" "$OUT/XTerminal.Tests.dll" -xml tests/bin/results.xml -noshadow "$@"
+rc=$?
+if [ -f tests/bin/results.xml ]; then
+  python3 - tests/bin/results.xml <<'PY'
+import sys, xml.etree.ElementTree as ET
+r = ET.parse(sys.argv[1]).getroot()
+p = sum(int(a.get('passed', 0)) for a in r.iter('assembly'))
+f = sum(int(a.get('failed', 0)) + int(a.get('errors', 0)) for a in r.iter('assembly'))
+print("%d passed, %d failed" % (p, f))
+PY
+else
+  echo "0 passed, 1 failed"
+fi
+exit $rc
