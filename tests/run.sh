@@ -2,11 +2,13 @@
 # Builds everything and runs all tests under mono and Xvfb; ends with "N passed, N failed".
 set -u
 cd "$(dirname "$0")/.."
+mkdir -p stubs/bin
+gcc -shared -fPIC -O2 -o stubs/bin/ptyshim.so stubs/ptyshim/ptyshim.c -ldl || { echo "0 passed, 1 failed"; exit 1; }
 dotnet build tests/XTerminal.Tests.csproj -c Release -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 OUT=tests/bin/Release/net48
 export MONO_IOMAP=all
-[ -f stubs/bin/ptyshim.so ] && export LD_PRELOAD=$PWD/stubs/bin/ptyshim.so
+export LD_PRELOAD=$PWD/stubs/bin/ptyshim.so
 xvfb-run -a mono "$RUNNER" "$OUT/XTerminal.Tests.dll" -xml tests/bin/results.xml -noshadow "$@"
 rc=$?
 if [ -f tests/bin/results.xml ]; then

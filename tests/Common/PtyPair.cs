@@ -1,0 +1,46 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+namespace XTerminal.Tests.Common
+{
+    /// <summary>
+    /// A pty pair made by socat: the program opens HostPath as a serial port, a stand-in device
+    /// serves DevicePort (the other end) on a background thread.
+    /// </summary>
+    public sealed class PtyPair : IDisposable
+    {
+        public string HostPath { get; }
+        public string DevicePath { get; }
+        private readonly Process socat;
+        private FileStream devicePort;
+        private Thread thread;
+
+        public PtyPair(string hostPath = null)
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            HostPath = hostPath ?? "/tmp/xt-host-" + id;
+            DevicePath = "/tmp/xt-dev-" + id;
+            socat = Process.Start(new ProcessStartInfo("socat",
+                "pty,raw,echo=0,link=" + HostPath + " pty,raw,echo=0,link=" + DevicePath) { UseShellExecute = false });
+            for (int i = 0; i < 100 && !(File.Exists(HostPath) && File.Exists(DevicePath)); i++)
+                Thread.Sleep(50);
+        }
+
+        /// <summary>Runs serve on the device's end until the pair is disposed.</summary>
+        public void Start(Action<Stream> serve)
+        {
+            devicePort = new FileStream(DevicePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            thread = new Thread(() => { try { serve(devicePort); } catch (Exception) { } }) { IsBackground = true };
+            thread.Start();
+        }
+
+        public void Dispose()
+        {
+            try { socat.Kill(); } catch (Exception) { }
+            socat.WaitForExit(2000);
+            try { devicePort?.Dispose(); } catch (Exception) { }
+        }
+    }
+}
