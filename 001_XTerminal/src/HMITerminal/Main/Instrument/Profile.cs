@@ -7,7 +7,7 @@ using System.IO;
 using System.Windows.Forms;
 
 
-namespace HMITerminal.Main.Instrument
+namespace XTerminal.Main.Instrument
 {
     public class Profile
     {
@@ -19,6 +19,11 @@ namespace HMITerminal.Main.Instrument
         private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
 
         private string fileName = string.Empty;
+
+        public string FileName
+        {
+            get { return fileName; }
+        }
 
         /// <summary>
         /// This constructor leaves _encoding null. GetSectionNames then decodes names with that
