@@ -30,7 +30,7 @@ namespace HMITerminal.Main
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormEntry));
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.iMachineBox1 = new HMITerminal.Main.Instrument.iInstrumentBox();
+            this.iMachineBox1 = new XTerminal.Main.Instrument.iInstrumentBox();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.menuScan = new System.Windows.Forms.ToolStripMenuItem();
@@ -302,7 +302,7 @@ namespace HMITerminal.Main
         private RibbonStyle.TabPanel tabPanelEntry;
         private RibbonStyle.RibbonButton btnConnect;
         private System.Windows.Forms.GroupBox groupBox1;
-        private Instrument.iInstrumentBox iMachineBox1;
+        private XTerminal.Main.Instrument.iInstrumentBox iMachineBox1;
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem2;

@@ -2,7 +2,8 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using HMITerminal.Main.Instrument;
-using HMITerminal.Main.Zip;
+using XTerminal.Main.Instrument;
+using XTerminal.Main.Zip;
 
 namespace HMITerminal.Main
 {
@@ -66,7 +67,7 @@ namespace HMITerminal.Main
         }
         private void menuImageConverter_Click(object sender, EventArgs e)
         {
-            new HMITerminal.Main.Conversion.FormImageConverter().ShowDialog();
+            new XTerminal.Main.Conversion.FormImageConverter().ShowDialog();
         }
 
         

@@ -1,6 +1,4 @@
 using System;
-using cMisc;
-using Telveria.UserInterface;
 using System.IO;
 
 namespace XTerminal.Main

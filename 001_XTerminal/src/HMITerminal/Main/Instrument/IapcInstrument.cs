@@ -1,6 +1,6 @@
 using System.CRC;
-using HMITerminal.Main.ListBox;
-using HMITerminal.Main.Zip;
+using XTerminal.Main.ListBox;
+using XTerminal.Main.Zip;
 using RibbonStyle;
 using System;
 using System.Collections.Generic;
@@ -12,6 +12,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using XTerminal.Main;
+using XTerminal.Main.Instrument;
+using RibbonButton = RibbonStyle.RibbonButton;
 
 namespace HMITerminal.Main.Instrument
 {
@@ -837,22 +840,18 @@ namespace HMITerminal.Main.Instrument
             this.Cursor = Cursors.WaitCursor;
             toolStripStatusLabel1.Text = "Downloading language packages...";
 
-            for (int i = 0; i < langPackFiles.Count; i++)
-            {
-                iSerialPort.Sleep(1000);
-                apc.DownLangPackage(langPackFiles[i]);
-            }
+            apc.LoadLanguageFiles(langPackFiles);
             string currentVersion = string.Empty;
             while (true)
             {
                 iSerialPort.Sleep(1000);
-                currentVersion = apc.GetSoftVersion();
+                apc.GetFirmwareVersion(out currentVersion);
                 if (currentVersion != string.Empty)
                 {
                     break;
                 }
             }
-            apc.SetLanguageID(1);
+            apc.SetLanguageSelectedID(1);
 
             this.Cursor = Cursors.Default;
             this.btnRefresh_langpack.Enabled = btnLoad_langpack.Enabled = true;
@@ -1276,7 +1275,7 @@ namespace HMITerminal.Main.Instrument
                     }
                     iSerialPort.Sleep(500);
                     this.txtUpgradingLog.AppendText(">> Downloading HART-DD Library...\r\n");
-                    bLoadLanguage = apc.LoadHARTLibrary(libraryFile);
+                    bLoadLanguage = apc.LoadHartLibrary(libraryFile);
                     if (bLoadLanguage)
                     {
                         apc.Restart();
@@ -1426,7 +1425,7 @@ namespace HMITerminal.Main.Instrument
                 {
                     if (!(apc as iAPC).SetModel(property.aModel))
                     {
-                        MessageBox.Show(string.Format("Edit calibrator model failed.\r\nReceived: {0}", apc.Received),
+                        MessageBox.Show(string.Format("Edit calibrator model failed.\r\nReceived: {0}", apc.Reecived),
                             "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
@@ -1456,7 +1455,7 @@ namespace HMITerminal.Main.Instrument
                     {
                         if (!(apc as iAPC).SetMFRDate(property.MFRDate))
                         {
-                            MessageBox.Show(string.Format("Edit calibrator MFR Date failed. \r\nReceived: {0}", apc.Received),
+                            MessageBox.Show(string.Format("Edit calibrator MFR Date failed. \r\nReceived: {0}", apc.Reecived),
                                 "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else
@@ -1475,7 +1474,7 @@ namespace HMITerminal.Main.Instrument
             if (openFileDD.ShowDialog() == DialogResult.OK)
             {
                 string locaLibrary = openFileDD.FileName;
-                if (!apc.LoadHARTLibrary(locaLibrary))
+                if (!apc.LoadHartLibrary(locaLibrary))
                 {
                     MessageBox.Show("error");
                 }
@@ -1554,7 +1553,7 @@ namespace HMITerminal.Main.Instrument
             this.tabPanel9 = new RibbonStyle.TabPanel();
             this.btnLoad_langpack = new RibbonStyle.RibbonButton();
             this.btnRefresh_langpack = new RibbonStyle.RibbonButton();
-            this.iListBox1 = new HMITerminal.Main.ListBox.iListBox();
+            this.iListBox1 = new XTerminal.Main.ListBox.iListBox();
             this.tabPanel5 = new RibbonStyle.TabPanel();
             this.btnStop = new RibbonStyle.RibbonButton();
             this.btnVerify = new RibbonStyle.RibbonButton();

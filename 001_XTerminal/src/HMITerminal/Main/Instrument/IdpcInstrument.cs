@@ -7,8 +7,9 @@ using System.Threading;
 using System.ComponentModel;
 using System.IO;
 using System.Resources;
-using ICSharpCode.SharpZipLib.Zip;
 using BradaTia.Tool.ISP;
+using XTerminal.Main;
+using XTerminal.Main.Instrument;
 
 namespace HMITerminal.Main.Instrument
 {
@@ -32,7 +33,7 @@ namespace HMITerminal.Main.Instrument
         private TabControl tabControl1;
         private TabPage tabPageImage;
         private TabPage tabPageFirmware;
-        private HMITerminal.Main.ListBox.iListBox iListBox1;
+        private XTerminal.Main.ListBox.iListBox iListBox1;
         private RibbonButton btnLoadFirmware;
         private Panel panel1;
         private GroupBox groupBox1;
@@ -152,7 +153,7 @@ namespace HMITerminal.Main.Instrument
             this.tabPageDiagnosis = new System.Windows.Forms.TabPage();
             this.lblDiagnostics = new System.Windows.Forms.Label();
             this.txtDiagnostics = new System.Windows.Forms.TextBox();
-            this.iListBox1 = new HMITerminal.Main.ListBox.iListBox();
+            this.iListBox1 = new XTerminal.Main.ListBox.iListBox();
             this.tabControl1.SuspendLayout();
             this.tabPageFirmware.SuspendLayout();
             this.panel1.SuspendLayout();
@@ -769,7 +770,7 @@ namespace HMITerminal.Main.Instrument
         private bool bInitialzeiHMI = false;
         private Thread t = null;
         private iInstrument instrument = null;
-        private List<HMITerminal.Main.ListBox.iListBoxItem> items = new List<HMITerminal.Main.ListBox.iListBoxItem>();
+        private List<XTerminal.Main.ListBox.iListBoxItem> items = new List<XTerminal.Main.ListBox.iListBoxItem>();
         private Profile _Profile = null;
         private bool _IsISPDll = false;
 

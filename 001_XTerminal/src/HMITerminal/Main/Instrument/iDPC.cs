@@ -6,6 +6,7 @@ using System.IO.Ports;
 using System.IO;
 using System.Diagnostics;
 using BradaTia.Communication.CPPI;
+using XTerminal.Main.Instrument;
 
 namespace HMITerminal.Main.Instrument
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.IO.Ports;
+using XTerminal.Main.Instrument;
 
 namespace HMITerminal.Main.Instrument
 {

@@ -5,6 +5,7 @@ using System.IO;
 using HMITerminal.Properties;
 using System.Drawing;
 using System.Diagnostics;
+using XTerminal.Main.Instrument;
 
 namespace HMITerminal.Main.Instrument
 {

@@ -6,9 +6,9 @@ using System.IO;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
-using HMITerminal.Main.Instrument;
+using XTerminal.Main.Instrument;
 
-namespace HMITerminal.Main.ListBox
+namespace XTerminal.Main.ListBox
 {
 	/// <summary>
 	/// used to display binary file in iListBoxItem.
@@ -89,7 +89,7 @@ namespace HMITerminal.Main.ListBox
 		}
 
 		string fileName = string.Empty;
-		HMITerminal.Main.Instrument.iListBoxItemStatus status = iListBoxItemStatus.Ready;
+		XTerminal.Main.Instrument.iListBoxItemStatus status = iListBoxItemStatus.Ready;
 		string verifyText = string.Empty;
 		Pen pBorder = new Pen(Color.LightBlue, 1);
 		Color backColor = Color.White;
@@ -210,13 +210,13 @@ namespace HMITerminal.Main.ListBox
 			/// Image OR Font
 			if (IsImage)
 			{
-				img = HMITerminal.Properties.Resources.Image_icon;
+				img = XTerminal.Properties.Resources.Image_icon;
 
 				g.DrawImage(img, new RectangleF(20, (Height - img.Height) / 2, img.Width, img.Height));
 			}
 			else
 			{
-				img = HMITerminal.Properties.Resources.font_type_3_icon;
+				img = XTerminal.Properties.Resources.font_type_3_icon;
 
 				g.DrawImage(img, new RectangleF(20, (Height - img.Height) / 2, img.Width, img.Height));
 			}
@@ -252,7 +252,7 @@ namespace HMITerminal.Main.ListBox
 			{
 				statusInfo = res.GetString("aLoading", cultureInfo);
 
-				img = HMITerminal.Properties.Resources.Hourglass;
+				img = XTerminal.Properties.Resources.Hourglass;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 			}
@@ -260,7 +260,7 @@ namespace HMITerminal.Main.ListBox
 			{
 				statusInfo = res.GetString("aLoaded", cultureInfo);
 
-				img = HMITerminal.Properties.Resources.Loaded_icon;
+				img = XTerminal.Properties.Resources.Loaded_icon;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 			}
@@ -268,13 +268,13 @@ namespace HMITerminal.Main.ListBox
 			{
 				statusInfo = res.GetString("aCRCVerifying", cultureInfo);
 
-				img = HMITerminal.Properties.Resources.Hourglass;
+				img = XTerminal.Properties.Resources.Hourglass;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 			}
 			else if (Status == iListBoxItemStatus.VerifyPass)
 			{
-				img = HMITerminal.Properties.Resources.System_Security_ON_24;
+				img = XTerminal.Properties.Resources.System_Security_ON_24;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 
@@ -283,7 +283,7 @@ namespace HMITerminal.Main.ListBox
 			}
 			else if (Status == iListBoxItemStatus.VerifyFailed)
 			{
-				img = HMITerminal.Properties.Resources.System_Security_OFF_24;
+				img = XTerminal.Properties.Resources.System_Security_OFF_24;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 
@@ -291,7 +291,7 @@ namespace HMITerminal.Main.ListBox
 			}
 			else if (Status == iListBoxItemStatus.VerifyNoRespone)
 			{
-				img = HMITerminal.Properties.Resources.Noresponse;
+				img = XTerminal.Properties.Resources.Noresponse;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 
@@ -299,7 +299,7 @@ namespace HMITerminal.Main.ListBox
 			}
 			else if (Status == iListBoxItemStatus.Stoped)
 			{
-				img = HMITerminal.Properties.Resources.Stoped_icon;
+				img = XTerminal.Properties.Resources.Stoped_icon;
 
 				g.DrawImage(img, new RectangleF(220, (Height - img.Height) / 2, img.Width, img.Height));
 

@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using XTerminal.Main.Instrument.InstrumentObject;
-using XTerminal.Main.Instrument.iInstrumentApp;
-using ISPLoader;
 
 namespace XTerminal.Main.Instrument
 {

@@ -823,7 +823,7 @@ namespace XTerminal.Main.Instrument
             this.btnUpgradeLoad.Enabled = this.btnUpgradeRefresh.Enabled = true;
         }
 
-        private XTerminal.Main.iInstrument instrument = null;
+        private iInstrument instrument = null;
         private System.Windows.Forms.Panel panel1;
         private RibbonStyle.TabPageSwitcher tabPageSwitcher1;
         private RibbonStyle.TabStripPage tabStripPage4;

@@ -1,15 +1,10 @@
-using HART_FBD;
 using System.CRC;
 using BradaTia.Communication.CPPI;
-using SystemEx.Threading;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using TabStripControl;
-using XTerminal.Main.InstrumentDatabase.ADT;
 using XTerminal.Main.ListBox;
-using XTerminal.Main.Properties;
 using XTerminal;
  namespace XTerminal.Main.Instrument
 {

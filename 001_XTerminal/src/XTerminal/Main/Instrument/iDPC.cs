@@ -5,9 +5,8 @@ using BradaTia.Communication;
 using BradaTia.Communication.CPPI;
 using System.Windows.Forms;
 using System.Drawing;
-using ISP;
+using BradaTia.Tool.ISP;
 using System.IO;
-using cMisc;
 
 namespace XTerminal.Main.Instrument
 {

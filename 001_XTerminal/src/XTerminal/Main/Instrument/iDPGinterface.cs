@@ -1,4 +1,3 @@
-using HART_FBD;
 using System.Windows.Forms;
 
 

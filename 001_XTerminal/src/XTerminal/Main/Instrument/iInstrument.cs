@@ -2,8 +2,6 @@ using System;
 using System.CRC;
 using System.Drawing;
 using System.IO.Ports;
-using XTerminal.Instrument.iXPC_D5;
-using XTerminal.Main.View;
 
 namespace XTerminal.Main.Instrument
 {

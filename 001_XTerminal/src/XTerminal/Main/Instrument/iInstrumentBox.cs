@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO.Ports;
-using cv;
 
 namespace XTerminal.Main.Instrument
 {
@@ -122,7 +121,7 @@ namespace XTerminal.Main.Instrument
                 {
                     if (Ping(iPort, "255:R:VERSION", "F:VERSION:DPC", 2))
                     {
-                        instrument = new iDPC(iPort.PortName, iPort.BaudRate, iPort.Parity, iPort.DataBits, iPort.StopBits);
+                        instrument = new HMITerminal.Main.Instrument.iDPC(iPort.PortName, iPort.BaudRate, iPort.Parity, iPort.DataBits, iPort.StopBits);
                     }
                     else if (Ping(iPort, "255:R:OSOFTVER", "F:OSOFTVER", 1))
                     {

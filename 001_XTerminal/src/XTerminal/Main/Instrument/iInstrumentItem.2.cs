@@ -1,5 +1,4 @@
 using System;
-using SystemEx.Database;
 
 namespace XTerminal.Main.Instrument
 {
