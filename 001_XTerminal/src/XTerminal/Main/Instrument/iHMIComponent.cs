@@ -331,7 +331,7 @@ namespace XTerminal.Main.Instrument
         /// <summary>
         /// The output holds 2 bytes per pixel, so width * height * 2 bytes.
         /// </summary>
-        private unsafe byte[] aGetImageArray(IplImage image, Rotate rotate)
+        internal static unsafe byte[] aGetImageArray(IplImage image, Rotate rotate)
         {
             int idex = image.width * image.height * 2;
             byte[] data = new byte[idex];
