@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using XTerminal.Helper;
-using XTerminal.LangPack;
 
 namespace XTerminal.Main.Instrument
 {
