@@ -12,7 +12,7 @@ namespace XTerminal.Main
     /// </summary>
     public static class ADT761LangPackage
     {
-        public const string ListFile = "list.txt";
+        private const string ListFile = "list.txt";
 
         public static string[] GetAllPackages()
         {
