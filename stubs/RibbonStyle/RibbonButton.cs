@@ -1,5 +1,6 @@
 // Stand-in for the RibbonStyle library's RibbonButton: a flat button showing img above its text,
 // with img_on under the mouse and img_click while pressed (img_back otherwise) behind them.
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -35,13 +36,13 @@ namespace RibbonStyle
         public string InfoComment { get; set; }
         public string InfoImage { get; set; }
 
-        protected override void OnMouseEnter(System.EventArgs e)
+        protected override void OnMouseEnter(EventArgs e)
         {
             hover = true;
             base.OnMouseEnter(e);
         }
 
-        protected override void OnMouseLeave(System.EventArgs e)
+        protected override void OnMouseLeave(EventArgs e)
         {
             hover = pressed = false;
             base.OnMouseLeave(e);
