@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using HMITerminal.Main.Instrument;
+using XTerminal.Main;
 using XTerminal.Main.Instrument;
 using XTerminal.Main.Zip;
 
