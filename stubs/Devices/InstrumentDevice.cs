@@ -190,14 +190,14 @@ namespace Stubs.Devices
         protected virtual void Binary(int first)
         {
             if (first == 0xAA)
-                DisplayFrame();
+                DisplayFrame(Next(1000));
         }
 
         private static readonly byte[] Trailer = { 0xCC, 0x33, 0xC3, 0x3C };
 
-        private void DisplayFrame()
+        /// <summary>A display frame after its 0xAA, from its command byte on.</summary>
+        protected void DisplayFrame(int command)
         {
-            int command = Next(1000);
             int count;
             switch (command)
             {
