@@ -1,8 +1,8 @@
 // Stand-in for the LSD flash bootloader inside the DPG, DPGw and CDP instruments: the device side of the
 // binary frames that iDPG, iDPGw and iCDP send (reset, handshake, erase, write flash, run application),
 // with a flash memory that erase and write really change.
+using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 
 namespace Stubs.Devices
@@ -17,6 +17,9 @@ namespace Stubs.Devices
         /// <summary>When set, the handshake gets no answer.</summary>
         public bool RefuseHandshake;
 
+        /// <summary>Set by a reset (the instrument restarts into its bootloader), cleared by run application.</summary>
+        bool bootloader;
+
         /// <summary>Set by a good handshake; erase, write and run are only answered while it holds.</summary>
         bool unlocked;
 
@@ -26,33 +29,43 @@ namespace Stubs.Devices
             return Flash.TryGetValue(address, out value) ? value : (byte)0xFF;
         }
 
-        /// <summary>Reads the rest of the frame that starts with first, and answers it.</summary>
-        public void Answer(byte first, Stream port)
+        /// <summary>Restarts into the bootloader, which then waits for the handshake.</summary>
+        public void Reset()
+        {
+            bootloader = true;
+            unlocked = false;
+        }
+
+        /// <summary>
+        /// Reads the rest of the frame that starts with first through next (a byte, or less than 0 when
+        /// none comes), and answers it through send.
+        /// </summary>
+        public void Answer(int first, Func<int> next, Action<byte[]> send)
         {
             if (first == 0x88)
             {
-                // Reset: 88 01 55 66 77 (iCDP adds a 00, which the caller skips as noise).
-                byte[] rest = ReadBytes(port, 4);
+                // Reset: 88 01 55 66 77 (iCDP adds a 00, which the text side skips as an empty command).
+                byte[] rest = ReadBytes(next, 4);
                 if (rest == null || rest[0] != 0x01 || rest[1] != 0x55 || rest[2] != 0x66 || rest[3] != 0x77)
                     return;
-                unlocked = false;
-                Send(port, new byte[] { 0, 0, 0, 0, 0, 0, Ack, 0 });
+                Reset();
+                send(new byte[] { 0, 0, 0, 0, 0, 0, Ack, 0 });
                 return;
             }
             if (first != 0x80)
                 return;
 
             // 80 7F len ~len payload[len] xor
-            byte[] head = ReadBytes(port, 3);
+            byte[] head = ReadBytes(next, 3);
             if (head == null || head[0] != 0x7F || head[2] != (byte)~head[1] || head[1] < 2)
                 return;
-            byte[] payload = ReadBytes(port, head[1] + 1);
+            byte[] payload = ReadBytes(next, head[1] + 1);
             if (payload == null)
                 return;
             byte xor = (byte)(first ^ head[0] ^ head[1] ^ head[2]);
             for (int i = 0; i < head[1]; i++)
                 xor ^= payload[i];
-            if (xor != payload[head[1]])
+            if (xor != payload[head[1]] || !bootloader)
                 return;
 
             int len = head[1];
@@ -61,7 +74,7 @@ namespace Stubs.Devices
                 if (RefuseHandshake)
                     return;
                 unlocked = true;
-                Send(port, Encoding.ASCII.GetBytes("UPDATE\r\n"));
+                send(Encoding.ASCII.GetBytes("UPDATE\r\n"));
             }
             else if (!unlocked)
             {
@@ -70,24 +83,24 @@ namespace Stubs.Devices
             else if (payload[0] == 0x3A && payload[1] == 0x69)
             {
                 Flash.Clear();
-                SendAck(port, 0x30);
+                send(AckFrame(0x30));
             }
             else if (payload[0] == 0xE5 && payload[1] == 0xC6)
             {
-                unlocked = false;
-                SendAck(port, 0x70);
+                bootloader = unlocked = false;
+                send(AckFrame(0x70));
             }
             else if (payload[0] == 0x4D && payload[1] == 0xA5 && len >= 4)
             {
                 // 16-bit address, low byte first (iDPG, iCDP).
                 Program((uint)(payload[2] | payload[3] << 8), payload, 4, len - 4);
-                SendAck(port, 0x40);
+                send(AckFrame(0x40));
             }
             else if (payload[0] == 0x5D && payload[1] == 0xA5 && len >= 6)
             {
                 // 32-bit address, little-endian (iDPGw).
                 Program((uint)(payload[2] | payload[3] << 8 | payload[4] << 16 | payload[5] << 24), payload, 6, len - 6);
-                SendAck(port, 0x40);
+                send(AckFrame(0x40));
             }
         }
 
@@ -99,32 +112,23 @@ namespace Stubs.Devices
         }
 
         /// <summary>A 12-byte frame 80 7F 07 F8 10 00 00 00 00 00 code xor.</summary>
-        static void SendAck(Stream port, byte code)
+        static byte[] AckFrame(byte code)
         {
             byte[] frame = { 0x80, 0x7F, 0x07, 0xF8, Ack, 0, 0, 0, 0, 0, code, 0 };
             for (int i = 0; i < frame.Length - 1; i++)
                 frame[frame.Length - 1] ^= frame[i];
-            Send(port, frame);
+            return frame;
         }
 
-        static void Send(Stream port, byte[] bytes)
-        {
-            // Mono's FileStream keeps read bytes in the buffer that a short write then fills and
-            // flushes, so the request would go out again ahead of the reply: empty it first.
-            port.Flush();
-            port.Write(bytes, 0, bytes.Length);
-            port.Flush();
-        }
-
-        static byte[] ReadBytes(Stream port, int count)
+        static byte[] ReadBytes(Func<int> next, int count)
         {
             byte[] bytes = new byte[count];
-            for (int n = 0; n < count; )
+            for (int n = 0; n < count; n++)
             {
-                int got = port.Read(bytes, n, count - n);
-                if (got <= 0)
+                int b = next();
+                if (b < 0)
                     return null;
-                n += got;
+                bytes[n] = (byte)b;
             }
             return bytes;
         }
