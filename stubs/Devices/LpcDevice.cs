@@ -61,6 +61,7 @@ namespace Stubs.Devices
             private int first;
             private readonly Func<int, int> next;
             private readonly Action<byte[]> write;
+            private readonly MemoryStream pending = new MemoryStream();
 
             public HandedPort(int first, Func<int, int> next, Action<byte[]> write)
             {
@@ -71,6 +72,7 @@ namespace Stubs.Devices
 
             public override int Read(byte[] buffer, int offset, int count)
             {
+                Send();
                 int b = first >= 0 ? first : next(Timeout.Infinite);
                 first = -1;
                 if (b < 0)
@@ -82,11 +84,14 @@ namespace Stubs.Devices
                 return n;
             }
 
+            /// <summary>
+            /// Held until the device reads again, so that an echo and its reply leave in one write:
+            /// the instrument's reader thread reads the same FileStream, and mono's FileStream mixes
+            /// up a short buffered write with a read running beside it.
+            /// </summary>
             public override void Write(byte[] buffer, int offset, int count)
             {
-                byte[] bytes = new byte[count];
-                Array.Copy(buffer, offset, bytes, 0, count);
-                write(bytes);
+                pending.Write(buffer, offset, count);
             }
 
             public override bool CanRead { get { return true; } }
@@ -94,7 +99,18 @@ namespace Stubs.Devices
             public override bool CanWrite { get { return true; } }
             public override long Length { get { throw new NotSupportedException(); } }
             public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-            public override void Flush() { }
+            /// <summary>The bootloader flushes after every write; what it wrote leaves when it reads again.</summary>
+            public override void Flush()
+            {
+            }
+
+            private void Send()
+            {
+                if (pending.Length > 0)
+                    write(pending.ToArray());
+                pending.SetLength(0);
+            }
+
             public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
             public override void SetLength(long value) { throw new NotSupportedException(); }
         }
