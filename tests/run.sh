@@ -5,8 +5,11 @@ cd "$(dirname "$0")/.."
 mkdir -p stubs/bin
 gcc -shared -fPIC -O2 -o stubs/bin/ptyshim.so stubs/ptyshim/ptyshim.c -ldl || { echo "0 passed, 1 failed"; exit 1; }
 dotnet build tests/XTerminal.Tests.csproj -c Release -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
-RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 OUT=tests/bin/Release/net48
+# The runner sits beside the tests so that Application.StartupPath is the folder holding the
+# program's Profile, ServicePack and FM files.
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* "$OUT"/
+RUNNER=$OUT/xunit.console.exe
 export MONO_IOMAP=all
 export LD_PRELOAD=$PWD/stubs/bin/ptyshim.so
 xvfb-run -a mono "$RUNNER" "$OUT/XTerminal.Tests.dll" -xml tests/bin/results.xml -noshadow "$@"

@@ -17,7 +17,7 @@ namespace Stubs.Devices
             }
             Device device = Device.Create(args[0]);
             device.Configure(args.Skip(2).ToArray());
-            using (FileStream port = new FileStream(args[1], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+            using (Stream port = new PtyStream(args[1]))
                 device.Serve(port);
             return 0;
         }

@@ -1,7 +1,9 @@
+extern alias devices;
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using devices::Stubs.Devices;
 
 namespace XTerminal.Tests.Common
 {
@@ -14,7 +16,7 @@ namespace XTerminal.Tests.Common
         public string HostPath { get; }
         public string DevicePath { get; }
         private readonly Process socat;
-        private FileStream devicePort;
+        private Stream devicePort;
         private Thread thread;
 
         public PtyPair(string hostPath = null)
@@ -31,7 +33,7 @@ namespace XTerminal.Tests.Common
         /// <summary>Runs serve on the device's end until the pair is disposed.</summary>
         public void Start(Action<Stream> serve)
         {
-            devicePort = new FileStream(DevicePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            devicePort = new PtyStream(DevicePath);
             thread = new Thread(() => { try { serve(devicePort); } catch (Exception) { } }) { IsBackground = true };
             thread.Start();
         }
