@@ -5,6 +5,9 @@ using System.IO;
 using System.Threading;
 using devices::Stubs.Devices;
 
+// Tests that scan every serial port must not see another test's ports.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace XTerminal.Tests.Common
 {
     /// <summary>
