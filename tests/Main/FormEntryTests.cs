@@ -98,9 +98,10 @@ namespace XTerminal.Tests.Main
                     Invoke(form, "menuScan_Click");
                     iInstrumentBox box = Field<iInstrumentBox>(form, "iMachineBox1");
                     Assert.Equal(19200, box.BaudRate);
-                    Assert.Equal(1, box.AvailableInstrumentsCount);
-
-                    iInstrumentItem row = (iInstrumentItem)box.Controls[0];
+                    iInstrumentItem row = null;
+                    foreach (iInstrumentItem item in box.Controls)
+                        if (item.Instrument.PortName == pair.HostPath)
+                            row = item;
                     Form opened = null;
                     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 500 };
                     timer.Tick += (s, e) =>

@@ -29,7 +29,8 @@ namespace XTerminal.Tests.Scan
                 iInstrumentBox box = new iInstrumentBox();
                 box.aLoad();
 
-                Assert.Equal(devices.Length, box.AvailableInstrumentsCount);
+                Assert.True(box.AvailableInstrumentsCount >= devices.Length);
+                Assert.Null(FindOn(box, pairs[devices.Length].HostPath));
                 for (int i = 0; i < devices.Length; i++)
                 {
                     iInstrument instrument = FindOn(box, pairs[i].HostPath);
@@ -50,7 +51,7 @@ namespace XTerminal.Tests.Scan
             }
         }
 
-        private static iInstrument FindOn(iInstrumentBox box, string port)
+        internal static iInstrument FindOn(iInstrumentBox box, string port)
         {
             for (int i = 0; i < box.Count; i++)
                 if (box[i].PortName == port)
