@@ -28,6 +28,9 @@ namespace Stubs.Devices
         /// <summary>The flash memory; erased bytes are 0xFF.</summary>
         public byte[] Flash;
 
+        /// <summary>A worn-out flash: copying reports success but the cells keep what they held.</summary>
+        public bool Worn;
+
         private uint partId;
         private List<int> sectorStart;   // start address of each sector, and the end of flash last
         private bool[] prepared;
@@ -208,7 +211,7 @@ namespace Stubs.Devices
                     else
                     {
                         // Programming can only clear bits of the flash.
-                        for (int i = 0; i < n[2]; i++)
+                        for (int i = 0; i < n[2] && !Worn; i++)
                             Flash[n[0] + i] &= ram[n[1] - ramBase + i];
                         Array.Clear(prepared, 0, prepared.Length);
                         Reply(CMD_SUCCESS);

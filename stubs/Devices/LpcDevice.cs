@@ -10,8 +10,8 @@ namespace Stubs.Devices
 {
     public class LpcDevice : InstrumentDevice
     {
-        /// <summary>The chip's ROM bootloader, from the first "?" on.</summary>
-        public LpcBootloaderDevice Bootloader;
+        /// <summary>The chip's ROM bootloader and its flash; it takes the port at the first "?".</summary>
+        public LpcBootloaderDevice Bootloader = new LpcBootloaderDevice("LPC2138");
 
         public LpcDevice()
         {
@@ -44,10 +44,7 @@ namespace Stubs.Devices
         protected override void Binary(int first)
         {
             if (first == '?')
-            {
-                Bootloader = new LpcBootloaderDevice("LPC2138");
                 Bootloader.Serve(new HandedPort(first, Next, Write));
-            }
             else
                 base.Binary(first);
         }

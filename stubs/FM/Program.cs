@@ -51,13 +51,13 @@ namespace Stubs.FM
                     loader.ErrorReceived += (sender, e) => Log(log, e.ErrorType + ": " + e.Message);
                     // The crystal is given in MHz; the device takes kHz.
                     loader.Device = new LPC2138((ulong)(double.Parse(device.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) * 1000));
-                    if (!loader.OpenHexFile(LocalPath(hex.Groups[1].Value)) || !loader.Download())
+                    if (!loader.OpenHexFile(InputPath(hex.Groups[1].Value)) || !loader.Download())
                     {
                         Log(log, "Download failed on " + portName);
                         return 1;
                     }
                     string verifyFile = verify.Success ? verify.Groups[1].Value : hex.Groups[1].Value;
-                    if (!loader.OpenHexFile(LocalPath(verifyFile)) || !loader.Verify())
+                    if (!loader.OpenHexFile(InputPath(verifyFile)) || !loader.Verify())
                     {
                         Log(log, "Verify failed on " + portName);
                         return 1;
@@ -77,6 +77,36 @@ namespace Stubs.FM
         static string LocalPath(string path)
         {
             return Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
+        }
+
+        /// <summary>
+        /// An input file as given, or else the file whose path lost its unquoted backslashes on the
+        /// way here (StartupPath\ServicePack\PGC\OS\x.HEX arrives as StartupPathServicePackPGCOSx.HEX):
+        /// the part after the last '/' is matched against the names of the folders below.
+        /// </summary>
+        static string InputPath(string path)
+        {
+            path = LocalPath(path);
+            if (File.Exists(path))
+                return path;
+            string full = Path.GetFullPath(path);
+            return Find(Path.GetDirectoryName(full), Path.GetFileName(full)) ?? path;
+        }
+
+        static string Find(string folder, string rest)
+        {
+            foreach (string entry in Directory.GetFileSystemEntries(folder))
+            {
+                string name = Path.GetFileName(entry);
+                if (string.Equals(name, rest, StringComparison.OrdinalIgnoreCase) && File.Exists(entry))
+                    return entry;
+                string found = null;
+                if (rest.StartsWith(name, StringComparison.OrdinalIgnoreCase) && Directory.Exists(entry))
+                    found = Find(entry, rest.Substring(name.Length));
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         static void Log(string log, string text)

@@ -127,10 +127,13 @@ namespace XTerminal.Main.Instrument
         public bool Upgrade(string fileName)
         {
             int port = this.PortNumber;
+            // The log beside the program, as the HMITerminal iDPC has it: mono maps the backslashes of a
+            // relative path such as FM\Log.txt nowhere for File.Exists.
+            string logFile = System.Windows.Forms.Application.StartupPath + @"\FM\Log.txt";
             string args = @"COM({0}, {2}) DEVICE(LPC2138, 11.0592) ERASE(DEVICE, PROTECTISP) HEXFILE({1}, NOCHECKSUMS, NOFILL, PROTECTISP) VERIFY({1}, NOCHECKSUMS) QUIET({3})";
             // Placeholders: {0} port number, {1} file, {2} baud rate, {3} log path. The log is
             // read for "Verify passed" to decide success.
-            string fullArgs = string.Format(args, port, fileName, 115200, @"FM\Log.txt");
+            string fullArgs = string.Format(args, port, fileName, 115200, logFile);
 
             Process process = new Process();
             process.StartInfo.FileName = @"FM\FM.EXE";
@@ -143,9 +146,9 @@ namespace XTerminal.Main.Instrument
             process.Close();
             this.Open();
 
-            if (File.Exists(@"FM\Log.txt"))
+            if (File.Exists(logFile))
             {
-                string content = File.ReadAllText(@"FM\Log.txt");
+                string content = File.ReadAllText(logFile);
                 if(content.Contains("Verify passed"))
                 {
                     return true;

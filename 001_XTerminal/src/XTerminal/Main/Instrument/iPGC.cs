@@ -82,10 +82,13 @@ namespace XTerminal.Main.Instrument
         public bool Upgrade(string fileName)
         {
             int port = this.PortNumber;
+            // The log beside the program, as the HMITerminal iDPC has it: mono maps the backslashes of a
+            // relative path such as FM\Log.txt nowhere for File.Exists.
+            string logFile = Application.StartupPath + @"\FM\Log.txt";
             // {0} is the port number, {1} the hex file (used for both flashing and verifying), {2}
             // the baud rate, and {3} the log path.
             string arg = @"COM({0}, {2}) DEVICE(LPC2138, 16.000000) ERASE(DEVICE, PROTECTISP) HEXFILE({1}, NOCHECKSUMS, NOFILL, PROTECTISP) VERIFY({1}, NOCHECKSUMS) QUIET({3})";
-            string command = string.Format(arg, port, fileName, 115200, @"FM\Log.txt");
+            string command = string.Format(arg, port, fileName, 115200, logFile);
             Process process = new Process();
             process.StartInfo.FileName = @"FM\FM.EXE";
             process.StartInfo.Arguments = command;
@@ -103,11 +106,10 @@ namespace XTerminal.Main.Instrument
             // The port is reopened only after the tool exits, whatever the outcome.
             Open();
 
-            // The FM paths are relative, so they resolve against the current working directory.
             // Success is judged only from the log text.
-            if (File.Exists(@"FM\Log.txt"))
+            if (File.Exists(logFile))
             {
-                string log = File.ReadAllText(@"FM\Log.txt");
+                string log = File.ReadAllText(logFile);
                 if (log.Contains(@"Verify passed"))
                 {
                     return true;
