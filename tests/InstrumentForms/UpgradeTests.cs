@@ -18,13 +18,18 @@ namespace XTerminal.Tests.InstrumentForms
     /// FM_PORT_PREFIX + n for COM(n); the pairs here live outside /dev so that a scan running beside
     /// these tests does not find them.
     /// </summary>
-    public class UpgradeTests
+    public class UpgradeTests : IDisposable
     {
         private const string Prefix = "/tmp/xt-fm-ttyUSB";
 
         public UpgradeTests()
         {
             Environment.SetEnvironmentVariable("FM_PORT_PREFIX", Prefix);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("FM_PORT_PREFIX", null);
         }
 
         private static void Call(Form form, string handler)
