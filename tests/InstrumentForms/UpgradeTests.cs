@@ -16,10 +16,8 @@ namespace XTerminal.Tests.InstrumentForms
     /// <summary>
     /// Firmware upgrades through FM.EXE started by the PGC and LPC windows. The flasher opens the port
     /// FM_PORT_PREFIX + n for COM(n); the pairs here live outside /dev so that a scan running beside
-    /// these tests does not find them. Mono's forms measure text through pango, which crashes when
-    /// two threads make forms at once: the tests share the collection (thread) of InstrumentFormTests.
+    /// these tests does not find them.
     /// </summary>
-    [Collection("Test collection for XTerminal.Tests.InstrumentForms.InstrumentFormTests")]
     public class UpgradeTests : IDisposable
     {
         private const string Prefix = "/tmp/xt-fm-ttyUSB";
