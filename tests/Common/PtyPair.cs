@@ -5,7 +5,8 @@ using System.IO;
 using System.Threading;
 using devices::Stubs.Devices;
 
-// Tests that scan every serial port must not see another test's ports.
+// Tests that scan every serial port must not see another test's ports, and mono's forms crash when
+// two threads make forms at once.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace XTerminal.Tests.Common
