@@ -14,7 +14,9 @@ namespace OpenCV
         /// </summary>
         public static IplImage CvLoadImage(string fileName, int flags)
         {
-            using (Bitmap bmp = new Bitmap(fileName))
+            // Read through a FileStream, which follows MONO_IOMAP for the callers' backslash paths.
+            using (System.IO.Stream file = System.IO.File.OpenRead(fileName))
+            using (Bitmap bmp = new Bitmap(file))
             {
                 IplImage image = new IplImage();
                 image.width = bmp.Width;
