@@ -19,8 +19,10 @@ namespace XTerminal.Tests.Dpc
 {
     /// <summary>
     /// The DPC service form's jobs through its own handlers, against the DPC stand-in, with the
-    /// service pack the program ships (ServicePack\DPC beside the executable).
+    /// service pack the program ships (ServicePack\DPC beside the executable). Mono's WinForms must
+    /// not make forms on two threads at once: the tests share the collection (thread) of InstrumentFormTests.
     /// </summary>
+    [Collection("Test collection for XTerminal.Tests.InstrumentForms.InstrumentFormTests")]
     public class DpcFormTests
     {
         private static readonly string Pack = Path.Combine(Application.StartupPath, "ServicePack", "DPC");
