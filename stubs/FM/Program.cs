@@ -18,6 +18,19 @@ namespace Stubs.FM
     {
         static int Main(string[] args)
         {
+            // Started as <dir>\FM\FM.EXE, mono takes "<dir>\FM" for a file name and does not look
+            // beside this program for the ISP library: it is loaded from here by hand.
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string dll = Path.Combine(Path.GetDirectoryName(LocalPath(Assembly.GetEntryAssembly().Location)), new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(dll) ? Assembly.LoadFrom(dll) : null;
+            };
+            return Run(args);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static int Run(string[] args)
+        {
             string line = string.Join(" ", args).Trim('"');
             Match com = Regex.Match(line, @"COM\(\s*(\d+)\s*,\s*(\d+)\s*\)");
             Match device = Regex.Match(line, @"DEVICE\(\s*LPC2138\s*,\s*([\d.]+)\s*\)");
