@@ -7,6 +7,10 @@ gcc -shared -fPIC -O2 -o stubs/bin/ptyshim.so stubs/ptyshim/ptyshim.c -ldl || { 
 dotnet build tests/XTerminal.Tests.csproj -c Release -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 OUT=tests/bin/Release/net48
+# The runner runs from the test output, so Application.StartupPath (the runner's folder under mono)
+# is where Profile and ServicePack are copied, as beside XTerminal.exe.
+cp "$RUNNER" "$RUNNER.config" "$OUT/"
+RUNNER=$OUT/xunit.console.exe
 export MONO_IOMAP=all
 export LD_PRELOAD=$PWD/stubs/bin/ptyshim.so
 xvfb-run -a mono "$RUNNER" "$OUT/XTerminal.Tests.dll" -xml tests/bin/results.xml -noshadow "$@"

@@ -24,6 +24,9 @@ namespace Stubs.Devices
         /// <summary>Set by "Update": the boot loader is waiting for "#".</summary>
         public bool Bootloader;
 
+        /// <summary>No working firmware (a load that did not finish): only the boot loader answers, until a load.</summary>
+        public bool NoFirmware;
+
         private string pendingRange;
 
         public ApcDevice()
@@ -47,6 +50,8 @@ namespace Stubs.Devices
         protected override string Answer(string addr, string op, string name, string[] args)
         {
             string ok = addr + ":F:" + name + ":OK", error = addr + ":E:" + name;
+            if (NoFirmware)
+                return "";
             if (addr == "255" && op == "W")
             {
                 switch (name)
@@ -140,6 +145,7 @@ namespace Stubs.Devices
         private void LoadFirmware()
         {
             Firmware = Sink(10000, 1000);
+            NoFirmware = false;
             MemoryStream checksummed = new MemoryStream();
             checksummed.Write(Firmware, 0, System.Math.Min(255, Firmware.Length));
             if (Firmware.Length > 4352)

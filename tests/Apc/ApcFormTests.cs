@@ -1,0 +1,231 @@
+extern alias devices;
+using System;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using devices::Stubs.Devices;
+using XTerminal.Main;
+using XTerminal.Main.Instrument;
+using XTerminal.Tests.Common;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace XTerminal.Tests.Apc
+{
+    /// <summary>
+    /// The APC form against the APC stand-in, with the service pack shipped in the program's
+    /// ServicePack\APC folder (OS\APC-LP_V05.03.BIN, Language\05_03, Library\HARTDD.bin, XA).
+    /// </summary>
+    public class ApcFormTests
+    {
+        private static string ServicePack(string name)
+        {
+            return Path.Combine(Application.StartupPath, "ServicePack", "APC", name);
+        }
+
+        private static MemberInfo Private(Form form, string name)
+        {
+            for (Type t = form.GetType(); t != null; t = t.BaseType)
+            {
+                MemberInfo[] m = t.GetMember(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m.Length > 0)
+                    return m[0];
+            }
+            throw new MissingMemberException(name);
+        }
+
+        private static void Call(Form form, string handler)
+        {
+            ((MethodInfo)Private(form, handler)).Invoke(form, new object[] { null, null });
+        }
+
+        private static T Field<T>(Form form, string name)
+        {
+            return (T)((FieldInfo)Private(form, name)).GetValue(form);
+        }
+
+        private static bool Upgrading(Form form)
+        {
+            Thread t = Field<Thread>(form, "t");
+            return t != null && t.IsAlive;
+        }
+
+        /// <summary>Clicks Upgrade and pumps messages until the upgrade thread ends; returns the log box text.</summary>
+        private static string Upgrade(IapcInstrument form)
+        {
+            Call(form, "btnUpgradeLoad_Click");
+            while (Upgrading(form))
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Application.DoEvents();
+            return Field<TextBox>(form, "txtUpgradingLog").Text;
+        }
+
+        private static string Label(Form form, string name)
+        {
+            return Field<Control>(form, name).Text;
+        }
+
+        [Fact]
+        public void UpgradeLoadsFirmwareLanguagesAndHartLibraryIntoTheApc()
+        {
+            ApcDevice device = new ApcDevice();
+            device.Values["OSOFTVER"] = "APC V05.02";
+            string log;
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    Assert.Equal("A0000001", Label(form, "lblSerialNumber"));
+                    Assert.Equal("APC V05.02", Label(form, "lblFirmwareVersion"));
+                    Assert.Equal("APC-LP_V05.03.BIN", Label(form, "lblServicePackFileName"));
+                    log = Upgrade(form);
+                    Assert.Equal("APC V05.03", Label(form, "lblFirmwareVersion"));
+                }
+                apc.Close();
+            }
+            Assert.Contains(aResource.GetString("UpgradeLog_Firmware_UpdateSuccess"), log);
+            Assert.Equal(File.ReadAllBytes(ServicePack("OS/APC-LP_V05.03.BIN")), device.Firmware);
+            Assert.Equal(3, device.LanguageMask);
+            Assert.Equal(new[] { "0_Chinese.lng", "1_English.lng" }.Select(f => File.ReadAllBytes(ServicePack("Language/05_03/" + f))), device.LanguageFiles);
+            Assert.Equal("1", device.Values["OLANGINDEX"]);
+            Assert.Equal(File.ReadAllBytes(ServicePack("Library/HARTDD.bin")).Skip(64), device.Hart.Data);
+            Assert.Equal("1", device.Values["OENABLEABS"]);
+            Assert.Equal("-95KPA:250KPA:G", device.Values["130:ORAN"]);
+            Assert.Equal("", BackupDataFile.GetFile().GetValue("761", "SN"));
+            Assert.Contains("Firmware Update Success!", File.ReadAllText(Path.Combine(Application.StartupPath, "Log", DateTime.Now.ToString("yyyyMMdd") + ".log")));
+        }
+
+        [Fact]
+        public void WizardOpensTheFormOnTheBackupAndUpgradesAnApcThatNoLongerAnswers()
+        {
+            BackupDataFile backup = BackupDataFile.GetFile();
+            backup.SetValue("761", "MODEL", "APC-6363");
+            backup.SetValue("761", "SN", "A0000001");
+            backup.SetValue("761", "SW", "APC V05.02");
+            backup.SetValue("761", "HW", "APC-LP V03.04.03.02");
+            ApcDevice device = new ApcDevice { NoFirmware = true };
+            string serialNumber = null, servicePack = null, log = null;
+            // The wizard lists SerialPort.GetPortNames(): the pty's host end is linked as a ttyUSB.
+            using (PtyPair pair = new PtyPair("/dev/ttyUSB" + (4000 + Environment.TickCount % 1000)))
+            using (FormEntry entry = new FormEntry())
+            {
+                pair.Start(device.Serve);
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    Form wizard = Application.OpenForms.OfType<XapcUpdateWizard>().FirstOrDefault();
+                    Form question = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Text == "Telveria");
+                    IapcInstrument form = Application.OpenForms.OfType<IapcInstrument>().FirstOrDefault();
+                    if (wizard != null && wizard.DialogResult == DialogResult.None)
+                    {
+                        Field<ComboBox>(wizard, "cboPort").SelectedItem = pair.HostPath;
+                        Call(wizard, "btnOK_Click");
+                    }
+                    else if (question != null)
+                        question.DialogResult = DialogResult.Yes;
+                    else if (form != null && serialNumber == null)
+                    {
+                        serialNumber = Label(form, "lblSerialNumber");
+                        servicePack = Label(form, "lblServicePackFileName");
+                        Call(form, "btnUpgradeLoad_Click");
+                    }
+                    else if (form != null && !Upgrading(form))
+                    {
+                        timer.Stop();
+                        log = Field<TextBox>(form, "txtUpgradingLog").Text;
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                Call(entry, "btnXapcUpdateWizard_Click");
+                timer.Stop();
+            }
+            Assert.Equal("A0000001", serialNumber);
+            Assert.Equal("APC-LP_V05.03.BIN", servicePack);
+            Assert.Contains(aResource.GetString("UpgradeLog_Firmware_UpdateSuccess"), log);
+            Assert.Equal(File.ReadAllBytes(ServicePack("OS/APC-LP_V05.03.BIN")), device.Firmware);
+            Assert.Equal(2, device.LanguageFiles.Count);
+            Assert.NotEmpty(device.Hart.Data);
+            Assert.Equal("", backup.GetValue("761", "SN"));
+        }
+
+        [Theory]
+        [InlineData("APC-LP V03.04.03.02", "0.000:700.000:BAR", "APC-LP_V05.03.BIN")]
+        [InlineData("APC-HP V03.04.03.02", "0.000:700.000:BAR", "APC-LP_V05.03.BIN")]
+        [InlineData("APC-HP V03.04.03.02", "0.000:1000.000:BAR", "???")]
+        [InlineData("APC-LP V02.03.03.02", "0.000:700.000:BAR", "???")]
+        public void ServicePackIsTheFileForTheHardwareVersion(string hardware, string highRange, string expected)
+        {
+            ApcDevice device = new ApcDevice();
+            device.Values["OHARDVER"] = hardware;
+            device.Values["ORANH"] = highRange;
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                    Assert.Equal(expected, Field<LinkLabel>(form, "lblServicePackFileName").Tag.ToString() == "???" ? "???" : Label(form, "lblServicePackFileName"));
+                apc.Close();
+            }
+        }
+
+        [Fact]
+        public void LowPressureRangeOfCategoryAIsOpenedDownToItsCap()
+        {
+            ApcDevice device = new ApcDevice();
+            device.Values["130:ORAN"] = "0.500bar:7.000bar:A";
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                    Upgrade(form);
+                apc.Close();
+            }
+            Assert.Equal("0.05BAR:7BAR:A", device.Values["130:ORAN"]);
+            Assert.Equal("0", device.Values["OIPMBAUD"]);
+        }
+
+        [Fact]
+        public void MissingLanguageFileStopsTheUpgradeAndKeepsTheBackup()
+        {
+            // A firmware whose version (05.09) has no language folder in the service pack.
+            string firmware = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".BIN");
+            byte[] image = File.ReadAllBytes(ServicePack("OS/APC-LP_V05.03.BIN"));
+            image[10] = (byte)'9';
+            File.WriteAllBytes(firmware, image);
+            ApcDevice device = new ApcDevice();
+            string log;
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    Field<LinkLabel>(form, "lblServicePackFileName").Tag = firmware;
+                    log = Upgrade(form);
+                }
+                apc.Close();
+            }
+            File.Delete(firmware);
+            Assert.Equal("APC V05.09", device.Values["OSOFTVER"]);
+            Assert.EndsWith(aResource.GetString("LanguageFile_Missed") + "\r\n", log);
+            Assert.Empty(device.LanguageFiles);
+            Assert.Empty(device.Hart.Data);
+            Assert.Equal("A0000001", BackupDataFile.GetFile().GetValue("761", "SN"));
+            BackupDataFile.GetFile().Clear();
+        }
+    }
+}
