@@ -158,6 +158,93 @@ namespace XTerminal.Tests.Apc
             Assert.Equal("", backup.GetValue("761", "SN"));
         }
 
+        /// <summary>Answers every message box captioned caption with result until the returned timer is stopped.</summary>
+        private static Timer AnswerMessageBoxes(string caption, DialogResult result)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Text == caption).ToArray())
+                    box.DialogResult = result;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void StopEndsTheRunningUpgradeAndClosingIsRefusedUntilThen()
+        {
+            ApcDevice device = new ApcDevice();
+            string log;
+            bool closeRefused;
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    Timer answer = AnswerMessageBoxes("Telveria/Terminal", DialogResult.OK);
+                    Call(form, "btnUpgradeLoad_Click");
+                    // The firmware load takes about 6 s; 1.5 s in, the image is on its way.
+                    for (DateTime end = DateTime.Now.AddSeconds(1.5); DateTime.Now < end; Thread.Sleep(20))
+                        Application.DoEvents();
+                    Assert.True(Upgrading(form));
+                    FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                    ((MethodInfo)Private(form, "IapcInstrument_FormClosing")).Invoke(form, new object[] { form, closing });
+                    closeRefused = closing.Cancel;
+                    Call(form, "btnUpgradeStop_Click");
+                    answer.Stop();
+                    Assert.Null(Field<Thread>(form, "t"));
+                    log = Field<TextBox>(form, "txtUpgradingLog").Text;
+                }
+                apc.Close();
+            }
+            Assert.True(closeRefused);
+            Assert.EndsWith(aResource.GetString("UpgradeLog_Abort") + "\r\n", log);
+            Assert.DoesNotContain(aResource.GetString("UpgradeLog_Firmware_UpdateSuccess"), log);
+        }
+
+        [Fact]
+        public void PickedServicePackFileIsShownAndRefreshMatchesAgain()
+        {
+            string other = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".BIN");
+            byte[] image = File.ReadAllBytes(ServicePack("OS/APC-LP_V05.03.BIN"));
+            image[10] = (byte)'4';
+            File.WriteAllBytes(other, image);
+            ApcDevice device = new ApcDevice();
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    // The file dialog (mono's CommonDialog form): type the name and click Open.
+                    Timer timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+                        if (dialog == null)
+                            return;
+                        timer.Stop();
+                        dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = other;
+                        dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                    };
+                    timer.Start();
+                    LinkLabel link = Field<LinkLabel>(form, "lblServicePackFileName");
+                    ((MethodInfo)Private(form, "lblUpgradeLocalFile_LinkClicked")).Invoke(form, new object[] { link, null });
+                    Assert.Equal(other, link.Tag);
+                    Assert.Equal("APC V05.04", Label(form, "lblServicePackFwVersion"));
+                    Call(form, "btnUpgradeRefresh_Click");
+                    Assert.Equal("APC-LP_V05.03.BIN", link.Text);
+                    Assert.Equal("APC V05.03", Label(form, "lblServicePackFwVersion"));
+                }
+                apc.Close();
+            }
+            File.Delete(other);
+        }
+
         [Theory]
         [InlineData("APC-LP V03.04.03.02", "0.000:700.000:BAR", "APC-LP_V05.03.BIN")]
         [InlineData("APC-HP V03.04.03.02", "0.000:700.000:BAR", "APC-LP_V05.03.BIN")]
@@ -175,6 +262,22 @@ namespace XTerminal.Tests.Apc
                 Assert.True(apc.Open());
                 using (IapcInstrument form = new IapcInstrument(apc))
                     Assert.Equal(expected, Field<LinkLabel>(form, "lblServicePackFileName").Tag.ToString() == "???" ? "???" : Label(form, "lblServicePackFileName"));
+                apc.Close();
+            }
+        }
+
+        [Fact]
+        public void ApcThatDoesNotAnswerIsShownAsUnknown()
+        {
+            ApcDevice device = new ApcDevice { NoFirmware = true };
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                    Assert.All(new[] { "lblModel", "lblSerialNumber", "lblFirmwareVersion", "lblHardwareVersion", "lblHMIModuleVersion", "lblServicePackFileName" },
+                        name => Assert.Equal("???", Label(form, name)));
                 apc.Close();
             }
         }
