@@ -57,10 +57,10 @@ namespace XTerminal.Tests.Apc
         private static string Upgrade(IapcInstrument form)
         {
             Call(form, "btnUpgradeLoad_Click");
-            while (Upgrading(form))
+            for (DateTime end = DateTime.Now.AddSeconds(50); Upgrading(form); Thread.Sleep(50))
             {
+                Assert.True(DateTime.Now < end, "the upgrade did not end");
                 Application.DoEvents();
-                Thread.Sleep(50);
             }
             Application.DoEvents();
             return Field<TextBox>(form, "txtUpgradingLog").Text;
@@ -84,6 +84,7 @@ namespace XTerminal.Tests.Apc
                 Assert.True(apc.Open());
                 using (IapcInstrument form = new IapcInstrument(apc))
                 {
+                    form.Show();
                     Assert.Equal("A0000001", Label(form, "lblSerialNumber"));
                     Assert.Equal("APC V05.02", Label(form, "lblFirmwareVersion"));
                     Assert.Equal("APC-LP_V05.03.BIN", Label(form, "lblServicePackFileName"));

@@ -469,7 +469,18 @@ namespace XTerminal.Main.Instrument
         }
         void apc_OnFirmwareUpdateStatusChanged(object sender, string message)
         {
-            this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", message));
+            this.AppendLog(string.Format(">> {0}\r\n", message));
+        }
+        /// <summary>
+        /// Appends to the log box on the UI thread: the upgrade runs on its own thread, and under
+        /// mono a text box scrolled from another thread waits forever for its redraw.
+        /// </summary>
+        void AppendLog(string text)
+        {
+            if (this.InvokeRequired)
+                this.Invoke(new Action<string>(this.txtUpgradingLog.AppendText), text);
+            else
+                this.txtUpgradingLog.AppendText(text);
         }
         /// <summary>
         /// Progress events can arrive from another thread and are marshalled to the UI thread. The
@@ -528,7 +539,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                this.txtUpgradingLog.AppendText("\r\n");
+                this.AppendLog("\r\n");
                 string filename = this.lblServicePackFileName.Tag.ToString();
 
                 // A failed firmware load stops the upgrade before anything else is sent.
@@ -540,7 +551,7 @@ namespace XTerminal.Main.Instrument
 
                 sysLog.WriteLine("Firmware load Success.");
                 this.progressBar1.Value = 0;
-                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
+                this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
                 string s = string.Empty;
                 // Loading firmware restarts the calibrator. The loop polls every 2 s and ends only
                 // when the device answers a firmware-version query. Until then the later steps
@@ -564,7 +575,7 @@ namespace XTerminal.Main.Instrument
                 // firmware. LANGPATH below depends on the new FwVersion, not the one read before
                 // the load.
                 this._update(false);
-                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadLanguage")));
+                this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadLanguage")));
 
                 // The folder name is the firmware major and minor, each padded to two digits. For
                 // example, V5.3 gives "...\Language\05_03".
@@ -594,7 +605,7 @@ namespace XTerminal.Main.Instrument
 
 
                 this.progressBar1.Value = 0;
-                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
+                this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
                 // Loading the language files restarts the device again, so the same wait is needed
                 // before the language ID is set.
                 while (true)
@@ -615,12 +626,12 @@ namespace XTerminal.Main.Instrument
                     apc.SetLanguageSelectedID((int)LanguagePackHelper.LanguageCategory.English);
 
                 progressBar1.Value = 0;
-                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadHARTDD")));
+                this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadHARTDD")));
                 string ddfile = String.Format("{0}\\ServicePack\\APC\\Library\\{1}", Application.StartupPath, this.Profile.GetValue("Library", "DDLib"));
                 // A failed HART library load aborts, so unlock and range correction never run.
                 if (apc.LoadHartLibrary(ddfile))
                 {
-                    this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadHARTDD_Success")));
+                    this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadHARTDD_Success")));
                     sysLog.WriteLine(" Load HARTDD Success!");
                 }
                 else
@@ -648,7 +659,7 @@ namespace XTerminal.Main.Instrument
                                     sysLog.WriteLine("Unlock Abs Pressure Type Failed!");
                                     throw new XException(aResource.GetString("Unlock_AbsPressureType_Failed"));
                                 }
-                                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_Unlock_AbsPressureType_Success")));
+                                this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_Unlock_AbsPressureType_Success")));
                                 sysLog.WriteLine("Unlock Abs Pressure Type Success!");
                                 break;
                             }
@@ -748,7 +759,7 @@ namespace XTerminal.Main.Instrument
                 }
 
                 progressBar1.Value = 0;
-                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_Firmware_UpdateSuccess")));
+                this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_Firmware_UpdateSuccess")));
                 sysLog.WriteLine("Firmware Update Success!");
 
                 // The backup is cleared only after every step succeeds. Any XException leaves it
@@ -760,7 +771,7 @@ namespace XTerminal.Main.Instrument
             }
             catch (XException ex)
             {
-                this.txtUpgradingLog.AppendText(string.Format(">> {0}\r\n", ex.Message));
+                this.AppendLog(string.Format(">> {0}\r\n", ex.Message));
                 if (sysLog != null) sysLog.WriteLine(ex.Message);
             }
             finally
