@@ -16,9 +16,19 @@ using Timer = System.Windows.Forms.Timer;
 namespace XTerminal.Tests.Apc
 {
     /// <summary>
+    /// Runs alone: libgdiplus crashes when forms are made on several threads at once, and the tests
+    /// answer message boxes found among all open forms.
+    /// </summary>
+    [CollectionDefinition("APC form", DisableParallelization = true)]
+    public class ApcFormCollection
+    {
+    }
+
+    /// <summary>
     /// The APC form against the APC stand-in, with the service pack shipped in the program's
     /// ServicePack\APC folder (OS\APC-LP_V05.03.BIN, Language\05_03, Library\HARTDD.bin, XA).
     /// </summary>
+    [Collection("APC form")]
     public class ApcFormTests
     {
         private static string ServicePack(string name)
