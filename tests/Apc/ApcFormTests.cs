@@ -217,6 +217,28 @@ namespace XTerminal.Tests.Apc
         }
 
         [Fact]
+        public void MissingFirmwareFileIsRefused()
+        {
+            ApcDevice device = new ApcDevice();
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    Field<LinkLabel>(form, "lblServicePackFileName").Tag = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".BIN");
+                    Timer answer = AnswerMessageBoxes("Telveria/Terminal", DialogResult.OK);
+                    Call(form, "btnUpgradeLoad_Click");
+                    answer.Stop();
+                    Assert.Null(Field<Thread>(form, "t"));
+                }
+                apc.Close();
+            }
+            Assert.Null(device.Firmware);
+        }
+
+        [Fact]
         public void PickedServicePackFileIsShownAndRefreshMatchesAgain()
         {
             string other = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".BIN");
