@@ -13,7 +13,9 @@ cp "$RUNNER" "$RUNNER.config" "$OUT/"
 RUNNER=$OUT/xunit.console.exe
 export MONO_IOMAP=all
 export LD_PRELOAD=$PWD/stubs/bin/ptyshim.so
-xvfb-run -a mono "$RUNNER" "$OUT/XTerminal.Tests.dll" -xml tests/bin/results.xml -noshadow "$@"
+# One test at a time: libgdiplus/fontconfig crash when forms are made on several threads at once.
+rm -f tests/bin/results.xml
+xvfb-run -a mono "$RUNNER" "$OUT/XTerminal.Tests.dll" -xml tests/bin/results.xml -noshadow -parallel none "$@"
 rc=$?
 if [ -f tests/bin/results.xml ]; then
   python3 - tests/bin/results.xml <<'PY'
