@@ -12,6 +12,7 @@ using XTerminal.Main.Instrument;
 using XTerminal.Tests.Common;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
+using static XTerminal.Tests.Common.Handlers;
 
 namespace XTerminal.Tests.Apc
 {
@@ -26,26 +27,6 @@ namespace XTerminal.Tests.Apc
             return Path.Combine(Application.StartupPath, "ServicePack", "APC", name);
         }
 
-        private static MemberInfo Private(Form form, string name)
-        {
-            for (Type t = form.GetType(); t != null; t = t.BaseType)
-            {
-                MemberInfo[] m = t.GetMember(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (m.Length > 0)
-                    return m[0];
-            }
-            throw new MissingMemberException(name);
-        }
-
-        private static void Call(Form form, string handler)
-        {
-            ((MethodInfo)Private(form, handler)).Invoke(form, new object[] { null, null });
-        }
-
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)((FieldInfo)Private(form, name)).GetValue(form);
-        }
 
         private static bool Upgrading(Form form)
         {

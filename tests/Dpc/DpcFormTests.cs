@@ -14,6 +14,7 @@ using IdpcInstrument = HMITerminal.Main.Instrument.IdpcInstrument;
 using XTerminal.Main.ListBox;
 using XTerminal.Tests.Common;
 using Xunit;
+using static XTerminal.Tests.Common.Handlers;
 
 namespace XTerminal.Tests.Dpc
 {
@@ -25,20 +26,6 @@ namespace XTerminal.Tests.Dpc
     {
         private static readonly string Pack = Path.Combine(Application.StartupPath, "ServicePack", "DPC");
 
-        private static MemberInfo Private(string name)
-        {
-            return typeof(IdpcInstrument).GetMember(name, BindingFlags.NonPublic | BindingFlags.Instance)[0];
-        }
-
-        private static void Call(Form form, string handler)
-        {
-            ((MethodInfo)Private(handler)).Invoke(form, new object[] { null, null });
-        }
-
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)((FieldInfo)Private(name)).GetValue(form);
-        }
 
         /// <summary>Answers the next modal dialog of type T (a MessageBox when T is Form) with OK after set has filled it in.</summary>
         private static void Answer<T>(Action<T> set = null) where T : Form

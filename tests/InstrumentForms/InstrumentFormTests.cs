@@ -9,6 +9,7 @@ using devices::Stubs.Devices;
 using XTerminal.Main.Instrument;
 using XTerminal.Tests.Common;
 using Xunit;
+using static XTerminal.Tests.Common.Handlers;
 
 namespace XTerminal.Tests.InstrumentForms
 {
@@ -16,27 +17,6 @@ namespace XTerminal.Tests.InstrumentForms
     {
         private const string ServicePack = "@F000\n31 40 00 03 B2 40 80 5A 20 01\n@FFFE\n00 F0\nq\n";
 
-        /// <summary>A private member of the form's class or of its base form.</summary>
-        private static MemberInfo Private(Form form, string name)
-        {
-            for (Type t = form.GetType(); t != null; t = t.BaseType)
-            {
-                MemberInfo[] m = t.GetMember(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (m.Length > 0)
-                    return m[0];
-            }
-            throw new MissingMemberException(name);
-        }
-
-        private static void Call(Form form, string handler)
-        {
-            ((MethodInfo)Private(form, handler)).Invoke(form, new object[] { null, null });
-        }
-
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)((FieldInfo)Private(form, name)).GetValue(form);
-        }
 
         /// <summary>Answers the next modal dialog of type T with OK after set has filled it in.</summary>
         private static void AnswerDialog<T>(Action<T> set) where T : Form

@@ -10,6 +10,7 @@ using devices::Stubs.Devices;
 using XTerminal.Main.Instrument;
 using XTerminal.Tests.Common;
 using Xunit;
+using static XTerminal.Tests.Common.Handlers;
 
 namespace XTerminal.Tests.InstrumentForms
 {
@@ -32,15 +33,6 @@ namespace XTerminal.Tests.InstrumentForms
             Environment.SetEnvironmentVariable("FM_PORT_PREFIX", null);
         }
 
-        private static void Call(Form form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
-        }
-
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
 
         /// <summary>
         /// Closes the note before flashing and every message box while handler runs; returns the

@@ -10,6 +10,7 @@ using XTerminal.Main;
 using XTerminal.Main.Instrument;
 using XTerminal.Tests.Common;
 using Xunit;
+using static XTerminal.Tests.Common.Handlers;
 
 namespace XTerminal.Tests.Main
 {
@@ -29,15 +30,6 @@ namespace XTerminal.Tests.Main
             File.WriteAllText(profile, saved);
         }
 
-        private static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        private static void Invoke(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-        }
 
         [Fact]
         public void StartShowsTheMenusAndReleaseHidesTheDeveloperEntries()
@@ -69,7 +61,7 @@ namespace XTerminal.Tests.Main
             {
                 using (FormEntry form = new FormEntry())
                 {
-                    Invoke(form, "menuLanguage_DropDownOpening");
+                    Call(form, "menuLanguage_DropDownOpening");
                     Assert.True(Field<ToolStripMenuItem>(form, "menuLanguageCHS").Checked);
                     Assert.False(Field<ToolStripMenuItem>(form, "menuLanguageEN").Checked);
                     Assert.Equal("扫描", Field<ToolStripMenuItem>(form, "menuScan").Text.Replace("(&S)", ""));
@@ -90,12 +82,12 @@ namespace XTerminal.Tests.Main
                 using (FormSerialport dialog = new FormSerialport())
                 {
                     Field<ComboBox>(dialog, "cmbBaudRate").SelectedItem = "19200";
-                    Invoke(dialog, "btnOK_Click");
+                    Call(dialog, "btnOK_Click");
                 }
                 using (FormEntry form = new FormEntry())
                 {
                     form.Show();
-                    Invoke(form, "menuScan_Click");
+                    Call(form, "menuScan_Click");
                     iInstrumentBox box = Field<iInstrumentBox>(form, "iMachineBox1");
                     Assert.Equal(19200, box.BaudRate);
                     iInstrumentItem row = null;

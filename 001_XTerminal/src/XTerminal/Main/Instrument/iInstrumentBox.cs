@@ -50,7 +50,10 @@ namespace XTerminal.Main.Instrument
                 catch { };
             }
             this.items.Clear();
-            this.Controls.Clear();
+            // The rows are disposed: a removed row that lives on still gets the paints queued for
+            // it, and then has no Parent to paint with.
+            while (this.Controls.Count > 0)
+                this.Controls[0].Dispose();
         }
 
         /// <summary>
