@@ -140,19 +140,6 @@ namespace XTerminal.Tests.Apc
             Assert.Equal("", backup.GetValue("761", "SN"));
         }
 
-        /// <summary>Answers every message box captioned caption with result until the returned timer is stopped.</summary>
-        private static Timer AnswerMessageBoxes(string caption, DialogResult result)
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Text == caption).ToArray())
-                    box.DialogResult = result;
-            };
-            timer.Start();
-            return timer;
-        }
-
         [Fact]
         public void StopEndsTheRunningUpgradeAndClosingIsRefusedUntilThen()
         {

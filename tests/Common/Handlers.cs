@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 
 namespace XTerminal.Tests.Common
 {
@@ -27,6 +29,19 @@ namespace XTerminal.Tests.Common
         public static T Field<T>(object target, string name)
         {
             return (T)((FieldInfo)Private(target, name)).GetValue(target);
+        }
+
+        /// <summary>Answers every message box captioned caption with result until the returned timer is stopped.</summary>
+        public static Timer AnswerMessageBoxes(string caption, DialogResult result)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Text == caption).ToArray())
+                    box.DialogResult = result;
+            };
+            timer.Start();
+            return timer;
         }
     }
 }

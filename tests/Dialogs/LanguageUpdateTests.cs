@@ -4,9 +4,13 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using XTerminal.Main;
+using XTerminal.Main.Instrument;
 using XTerminal.Main.Zip;
 using Xunit;
+using static XTerminal.Tests.Common.Handlers;
+using Timer = System.Windows.Forms.Timer;
 
 namespace XTerminal.Tests.Dialogs
 {
@@ -25,9 +29,9 @@ namespace XTerminal.Tests.Dialogs
             Root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Root);
             File.WriteAllText(Path.Combine(Root, "text.lua"), "lang");
-            foreach (string name in new[] { "05_03.zip", "05_04.zip" })
+            foreach (string name in new[] { "09_01.zip", "09_02.zip" })
                 Run("python3", "-m zipfile -c " + name + " text.lua").WaitForExit();
-            File.WriteAllText(Path.Combine(Root, "list.txt"), "05_03.zip\n05_04.zip\n");
+            File.WriteAllText(Path.Combine(Root, "list.txt"), "09_01.zip\n09_02.zip\n");
 
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -67,28 +71,37 @@ namespace XTerminal.Tests.Dialogs
         [Fact]
         public void EveryListedPackageIsDownloadedAndUnpacked()
         {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            string[] packages = ADT761LangPackage.GetAllPackages(server.Url + "/");
-            Assert.Equal(new[] { server.Url + "/05_03.zip", server.Url + "/05_04.zip" }, packages);
-
-            foreach (string url in packages)
+            string pack = Path.Combine(Application.StartupPath, "ServicePack", "APC");
+            string profile = Path.Combine(pack, "Profile");
+            string saved = File.ReadAllText(profile);
+            string[] unpacked = { Path.Combine(pack, "Language", "09_01", "text.lua"), Path.Combine(pack, "Language", "09_02", "text.lua") };
+            try
             {
-                string name = url.Substring(url.LastIndexOf('/') + 1).ToUpper();
-                string zip = Path.Combine(dir, name);
-                string message;
-                Assert.True(WebLoader.Download(url, zip));
-                Assert.True(new ZipHelper().UnZipFile(zip, Path.Combine(dir, name.Replace(".ZIP", "")), out message));
+                new Profile(profile).SetValue("Language", "URL", server.Url);
+                using (FormEntry form = new FormEntry())
+                {
+                    Timer answer = AnswerMessageBoxes("Telveria", DialogResult.OK);
+                    Call(form, "menuUpdateLanguge_Click");
+                    answer.Stop();
+                }
+                Assert.Equal("lang", File.ReadAllText(unpacked[0]));
+                Assert.Equal("lang", File.ReadAllText(unpacked[1]));
             }
-            Assert.Equal("lang", File.ReadAllText(Path.Combine(dir, "05_03", "text.lua")));
-            Assert.Equal("lang", File.ReadAllText(Path.Combine(dir, "05_04", "text.lua")));
-            Directory.Delete(dir, true);
+            finally
+            {
+                File.WriteAllText(profile, saved);
+                foreach (string file in unpacked)
+                    if (File.Exists(file))
+                        Directory.Delete(Path.GetDirectoryName(file), true);
+                foreach (string zip in new[] { "09_01.ZIP", "09_02.ZIP" })
+                    File.Delete(Path.Combine(pack, "Language", zip));
+            }
         }
 
         [Fact]
         public void PackageMissingOnServerIsNotDownloaded()
         {
-            Assert.False(WebLoader.Download(server.Url + "/05_09.zip", Path.GetTempFileName()));
+            Assert.False(WebLoader.Download(server.Url + "/09_09.zip", Path.GetTempFileName()));
         }
 
         [Fact]

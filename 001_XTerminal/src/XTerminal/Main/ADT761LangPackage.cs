@@ -23,7 +23,7 @@ namespace XTerminal.Main
         /// <summary>
         /// The URL of every package listed at url, or null when the list cannot be had.
         /// </summary>
-        public static string[] GetAllPackages(string url)
+        private static string[] GetAllPackages(string url)
         {
             if (string.IsNullOrEmpty(url))
                 return null;
