@@ -133,11 +133,6 @@ namespace BradaTia.Tool.ISP
         /// </summary>
         public bool Download()
         {
-            if (null == this.image)
-            {
-                FireError(ISPError.FileError, "No hex file is open.");
-                return false;
-            }
             try
             {
                 if (!Connect())
@@ -187,11 +182,6 @@ namespace BradaTia.Tool.ISP
         /// </summary>
         public bool Verify()
         {
-            if (null == this.image)
-            {
-                FireError(ISPError.FileError, "No hex file is open.");
-                return false;
-            }
             try
             {
                 if (!Connect())
@@ -248,10 +238,16 @@ namespace BradaTia.Tool.ISP
         }
 
         /// <summary>
-        /// Synchronizes with the bootloader, unlocks it and checks the part ID, once per loader.
+        /// Needs an open hex file; synchronizes with the bootloader, unlocks it and checks the part ID,
+        /// once per loader.
         /// </summary>
         private bool Connect()
         {
+            if (null == this.image)
+            {
+                FireError(ISPError.FileError, "No hex file is open.");
+                return false;
+            }
             if (this.isConnected)
                 return true;
 
