@@ -346,6 +346,7 @@ namespace XTerminal.Main.ListBox
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			this.Refresh();
+			base.OnSizeChanged(e);
 		}
 
 		#region OnPaint Methods
