@@ -125,7 +125,7 @@ namespace XTerminal.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Firmware update done. You may now log out and reconnect. Then verify the firmware revision level..
+        ///   Looks up a localized string similar to Please restart the calibrator (switch it off and on again) so that the firmware load can begin..
         /// </summary>
         internal static string APC_Firmware_Restart {
             get {
@@ -636,7 +636,7 @@ namespace XTerminal.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please reconnect calibrator and try again..
+        ///   Looks up a localized string similar to Reconnecting to the calibrator....
         /// </summary>
         internal static string UpgradeLog_ReConnectCalibrator {
             get {
