@@ -46,6 +46,8 @@ namespace XTerminal.Tests.Common
         {
             try { socat.Kill(); } catch (Exception) { }
             socat.WaitForExit(2000);
+            // socat ends by SIGKILL and cannot remove the links it made.
+            try { File.Delete(HostPath); File.Delete(DevicePath); } catch (Exception) { }
             try { devicePort?.Dispose(); } catch (Exception) { }
         }
     }
