@@ -25,10 +25,9 @@ namespace BradaTia.Tool.ISP
 
             if (null == handler) return;
 
-            // Each event gets its own thread, so the caller never blocks and the order in which
-            // handlers see events is not guaranteed. Windows Forms handlers must marshal to the UI
-            // thread.
-            new Thread((threadStart) => { handler(this, msg); }).Start();
+            // Called on the caller's thread, so handlers see progress in order. Windows Forms
+            // handlers must marshal to the UI thread.
+            handler(this, msg);
         }
 
         //

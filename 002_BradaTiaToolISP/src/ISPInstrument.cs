@@ -64,13 +64,9 @@ namespace BradaTia.Tool.ISP
                 pollingTime = 2;
         }
 
-        /// <summary>
-        /// The baudRate, parity, dataBits and stopBits arguments are not used; the port is always
-        /// opened at 115200 8N1.
-        /// </summary>
         public ISPInstrument(string portName, Int32 baudRate, Parity parity, Int32 dataBits, StopBits stopBits)
         {
-            serialPort = new SerialPort(portName, 115200, Parity.None, 8, StopBits.One);
+            serialPort = new SerialPort(portName, baudRate, parity, dataBits, stopBits);
             pollingTime = 100000 / serialPort.BaudRate;
             if (pollingTime < 2)
                 pollingTime = 2;
@@ -444,7 +440,15 @@ namespace BradaTia.Tool.ISP
         {
             // The chip will not prepare, erase, copy or go until it has been unlocked with this
             // code.
-            string reply = SendCommand("U 23130", 1);
+            string reply = null;
+            try
+            {
+                reply = SendCommand("U 23130", 1);
+            }
+            catch (TimeoutException)
+            {
+                return false;
+            }
             return IsCommandSuccess(reply);
         }
 

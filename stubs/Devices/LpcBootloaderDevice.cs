@@ -31,6 +31,9 @@ namespace Stubs.Devices
         /// <summary>A worn-out flash: copying reports success but the cells keep what they held.</summary>
         public bool Worn;
 
+        /// <summary>A chip that synchronises and then answers no command.</summary>
+        public bool Silent;
+
         private uint partId;
         private List<int> sectorStart;   // start address of each sector, and the end of flash last
         private bool[] prepared;
@@ -120,6 +123,8 @@ namespace Stubs.Devices
 
         private void Command(string line)
         {
+            if (Silent)
+                return;
             if (echo)
                 Write(line + "\r\n");
             string[] a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);

@@ -93,6 +93,21 @@ namespace XTerminal.Tests.ISP
         }
 
         [Fact]
+        public void ChipSilentAtUnlockFailsWithUnlockError()
+        {
+            LpcBootloaderDevice device = new LpcBootloaderDevice("LPC2138") { Silent = true };
+            List<ISPErrorReceivedEventArgs> errors = new List<ISPErrorReceivedEventArgs>();
+            WithBootloader(device, loader =>
+            {
+                loader.ErrorReceived += (s, e) => errors.Add(e);
+                Assert.True(loader.OpenHexFile(WriteHexFile(HexLines)));
+                Assert.False(loader.Download());
+            });
+
+            Assert.Equal(ISPError.UnlockFailed, errors.Single().ErrorType);
+        }
+
+        [Fact]
         public void VerifyFailsWhenFlashDiffers()
         {
             LpcBootloaderDevice device = new LpcBootloaderDevice("LPC2138");

@@ -67,8 +67,7 @@ namespace BradaTia.Tool.ISP.IntelHexFile.Records
 			get
 			{
 				if(!this.isAvailable) return 0;
-                // Only the low 20 bits are kept: 0x12345678 gives 0x45678.
-                return this.startSegmentAddress & 0xFFFFF;  // 20-bit equalent
+                return ((uint)this.CS << 4) + this.IP;  // 20-bit equalent: CS * 16 + IP
 			}
 		}
 
@@ -77,7 +76,7 @@ namespace BradaTia.Tool.ISP.IntelHexFile.Records
 			get
 			{
 				if(!this.isAvailable) return 0;
-                return (ushort)(this.startSegmentAddress & 0xFFFF);
+                return (ushort)(this.startSegmentAddress >> 16);
 			}
 		}
 
@@ -86,7 +85,7 @@ namespace BradaTia.Tool.ISP.IntelHexFile.Records
 			get
 			{
 				if(!this.isAvailable) return 0;
-                return (ushort)((this.startSegmentAddress >> 16) & 0xF);
+                return (ushort)(this.startSegmentAddress & 0xFFFF);
 			}
 		}
 	}
