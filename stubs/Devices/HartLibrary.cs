@@ -14,6 +14,9 @@ namespace Stubs.Devices
         public string Version = "V1.0";
         public byte[] Data = new byte[0];
 
+        /// <summary>A memory that takes no upload.</summary>
+        public bool Locked;
+
         private MemoryStream pending;
         private int pendingCount;
         private string pendingVersion;
@@ -21,7 +24,7 @@ namespace Stubs.Devices
         /// <summary>Takes the fields after HARTDD; true when the step is accepted.</summary>
         public bool Take(string[] args)
         {
-            if (args.Length < 2)
+            if (Locked || args.Length < 2)
                 return false;
             switch (args[0])
             {

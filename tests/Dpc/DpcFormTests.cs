@@ -93,13 +93,17 @@ namespace XTerminal.Tests.Dpc
                 iListBox list = Field<iListBox>(form, "iListBox1");
                 iListBoxItem item = list.Items.Single();
                 Call(form, "btnLoad_Click");
-                for (int i = 0; i < 100 && Field<System.Threading.Thread>(form, "t") != null; i++)
+                // The load ends by itself: the worker hands the rows and buttons to the UI thread.
+                for (int i = 0; i < 100 && "Stop".Equals(Field<RibbonButton>(form, "btnLoad").Tag); i++)
+                {
+                    Application.DoEvents();
                     System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal("Load", Field<RibbonButton>(form, "btnLoad").Tag);
                 Assert.Equal(iListBoxItemStatus.Loaded, item.Status);
+                Assert.Equal(9600, dpc.BaudRate);
                 string crc;
                 Assert.Equal(0, dpc.aCRC(item.FullName, out crc));
-                Call(form, "btnLoad_Click");
-                Assert.Equal("Load", Field<RibbonButton>(form, "btnLoad").Tag);
                 Call(form, "btnClear_Click");
                 Assert.Empty(list.Items);
             });
@@ -122,6 +126,41 @@ namespace XTerminal.Tests.Dpc
             Assert.Equal(new[] { 0x0407, 0x0409 }, device.Languages.Keys.OrderBy(k => k));
             Assert.Equal("Deutsch", device.Languages[0x0407].DisplayName);
             Assert.Equal(new[] { "255:W:OLANG:0", "255:W:ORESTART" }, device.Commands.Where(c => c.StartsWith("255:W:")));
+        }
+
+        [Fact]
+        public void LanguagePackThatFailsIsNotReportedDone()
+        {
+            string shortFile = Path.Combine(Pack, "Language", "02_30", "short.lng");
+            File.WriteAllBytes(shortFile, new byte[10]);
+            try
+            {
+                WithForm(new DpcDevice(), (dpc, form) =>
+                {
+                    RadioButton both = Field<GroupBox>(form, "gboxLangList").Controls.OfType<RadioButton>().Single(r => r.Text == "English, Deutsch");
+                    both.Checked = true;
+                    both.Tag = "short.lng";
+                    Answer<Form>();
+                    Call(form, "btnLanguageLoad_Click");
+                    Assert.Equal("Language Package Downloading failed.", Field<Label>(form, "lblLoadLangNote").Text);
+                });
+            }
+            finally
+            {
+                File.Delete(shortFile);
+            }
+        }
+
+        [Fact]
+        public void LanguagesAreListedFromFirmware230OnAcrossMajorVersions()
+        {
+            DpcDevice device = new DpcDevice();
+            device.Values["VERSION"] = "DPC V3.10";
+            WithForm(device, (dpc, form) =>
+            {
+                Assert.True(Field<RibbonButton>(form, "btnLanguageLoad").Enabled);
+                Assert.Equal("English (United States)", Field<TextBox>(form, "txtLangNames").Text);
+            });
         }
 
         [Fact]
@@ -153,6 +192,14 @@ namespace XTerminal.Tests.Dpc
             Assert.Equal(263, device.Hart.Count);
             Assert.Equal("V2.1", device.Hart.Version);
             Assert.Equal(Enumerable.Range(0, 100).Select(i => (byte)i), device.Hart.Data);
+
+            DpcDevice locked = new DpcDevice();
+            locked.Hart.Locked = true;
+            WithForm(locked, (dpc, form) =>
+            {
+                Call(form, "btnLoadHartDD_Click");
+                Assert.Equal("Load HART language file failed.", Field<Label>(form, "lblLoadDDNote").Text);
+            });
         }
 
         [Fact]
@@ -174,7 +221,7 @@ namespace XTerminal.Tests.Dpc
         {
             DpcDevice device = new DpcDevice();
             byte[] file = File.ReadAllBytes(Path.Combine(Pack, "Language", "02_30", "0407.lng"));
-            // A body of exactly two packets: the last packet then carries its marker byte alone.
+            // A body of exactly two full packets.
             string even = Path.GetTempFileName();
             byte[] evenFile = new byte[64 + 510];
             evenFile[0] = 0x04; evenFile[1] = 0x0C;
@@ -186,6 +233,7 @@ namespace XTerminal.Tests.Dpc
                 pair.Start(device.Serve);
                 iDPC dpc = new iDPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
                 Assert.True(dpc.Open());
+                Assert.Equal(0x0407, dpc.GetLangFileLcid(Path.Combine(Pack, "Language", "02_30", "0407.lng")));
                 Assert.True(dpc.LoadLanguagePackage(Path.Combine(Pack, "Language", "02_30", "0407.lng")));
                 Assert.True(dpc.LoadLanguagePackage(even));
                 dpc.Close();
@@ -198,7 +246,7 @@ namespace XTerminal.Tests.Dpc
             DpcDevice.LanguagePack fr = device.Languages[0x040C];
             Assert.Equal(new string('F', 34), fr.DisplayName);
             Assert.Equal("fr-FR", fr.Name);
-            Assert.Equal(evenFile.Skip(64).Take(255), fr.Body);
+            Assert.Equal(evenFile.Skip(64), fr.Body);
             Assert.Equal(510, fr.Length);
         }
 

@@ -902,6 +902,7 @@ namespace HMITerminal.Main.Instrument
             }
             // Files are sent at the loading baud rate. The 500 ms pause lets the port settle after
             // the rate changes.
+            int baudRate = m.BaudRate;
             if (m.BaudRate != BaudrateLoading)
             {
                 m.BaudRate = BaudrateLoading;
@@ -909,14 +910,16 @@ namespace HMITerminal.Main.Instrument
             }
             for (int i = 0; i < items.Count; i++)
             {
-                items[i].Status = iListBoxItemStatus.Loading;
+                this.Invoke(new MethodInvoker(() => items[i].Status = iListBoxItemStatus.Loading));
                 m.aLoadFile(items[i].FullName);
                 // Waits 2 s after each file before the next one is sent.
                 iSerialPort.Sleep(2000);
-                items[i].Status = iListBoxItemStatus.Loaded;
+                this.Invoke(new MethodInvoker(() => items[i].Status = iListBoxItemStatus.Loaded));
             }
-            btnAdd.Enabled = btnClear.Enabled = true;
+            m.BaudRate = baudRate;
+            // With no thread left, aStop only sets the buttons back to Load.
             this.t = null;
+            this.Invoke(new MethodInvoker(aStop));
         }
 
         private void btnClear_Click(object sender, EventArgs e)
@@ -1183,7 +1186,7 @@ namespace HMITerminal.Main.Instrument
 			{
 				// Takes the signature plus 10 more hex digits, that is 5 more characters after the
 				// signature. If fewer remain, the result stays "Unknow".
-				if(sb.Length > (p+sigFilter.Length+10))
+				if(sb.Length >= (p+sigFilter.Length+10))
 				{
 					fwVer         = string.Empty;
 					string tmp = sb.ToString().Substring(p, sigFilter.Length+10);
@@ -1354,10 +1357,8 @@ namespace HMITerminal.Main.Instrument
                 dpc.Update();
                 this.lblModel.Text = dpc.Model;
             }
-            // Language lists are only read when the firmware is 2.30 or later in this sense. Both
-            // parts are tested on their own, so a version such as 3.10 fails this check because
-            // its minor number is below 30.
-            if (dpc.FwVersion.Major >= 2 && dpc.FwVersion.Minor >= 30)
+            // Language lists are only read when the firmware is 2.30 or later.
+            if (dpc.FwVersion.Major > 2 || (dpc.FwVersion.Major == 2 && dpc.FwVersion.Minor >= 30))
             {
                 int[] langs = dpc.GetLanguageList();
                 string text = string.Empty;
@@ -1379,7 +1380,7 @@ namespace HMITerminal.Main.Instrument
                         {
                             // The leading ", " that this format adds before the first name is
                             // trimmed after the loop.
-                            text = string.Format("{0}, Unknow({1})", text, langs[i].ToString("0x"));
+                            text = string.Format("{0}, Unknow(0x{1:X4})", text, langs[i]);
                         }
                     }
                 }
@@ -1426,6 +1427,7 @@ namespace HMITerminal.Main.Instrument
             }
             log.WriteLine("Format language memory okay.");
             iSerialPort.Sleep(1000);
+            bool failed = false;
             for (int i = 0; i < this.gboxLangList.Controls.Count; i++)
             {
                 if (this.gboxLangList.Controls[i] is RadioButton)
@@ -1451,12 +1453,16 @@ namespace HMITerminal.Main.Instrument
                                     log.WriteLine(string.Format("Download file failed:    {0}", fname));
                                     this.lblLoadLangNote.Text = "Language Package Downloading failed.";
                                     MessageBox.Show("Language Package Downloading failed.");
+                                    failed = true;
                                     break;
                                 }
                             }
                             catch (Exception x1)
                             {
                                 log.WriteLine(string.Format("Downloading error: {0}", x1.Message));
+                                this.lblLoadLangNote.Text = "Language Package Downloading failed.";
+                                MessageBox.Show("Language Package Downloading failed.");
+                                failed = true;
                                 break;
                             }
                         }
@@ -1468,7 +1474,8 @@ namespace HMITerminal.Main.Instrument
             // After a language load the instrument is set to the first language and restarted. The
             // 5.5 s wait gives it time to come back before the language list is read again.
             dpc.SetMUILanguageByIndex(0);
-            this.lblLoadLangNote.Text = "Done.";
+            if (!failed)
+                this.lblLoadLangNote.Text = "Done.";
             dpc.Restart();
             iSerialPort.Sleep(5500);
             this.btnLanguageRefresh_Click(null, new EventArgs());
@@ -1557,7 +1564,7 @@ namespace HMITerminal.Main.Instrument
                 LoadLocalLanguage();
                 // Uses the same major/minor test as the language refresh, so both places enable
                 // and disable the language features together.
-                if (dpc.FwVersion.Major >= 2 && dpc.FwVersion.Minor >= 30)
+                if (dpc.FwVersion.Major > 2 || (dpc.FwVersion.Major == 2 && dpc.FwVersion.Minor >= 30))
                 {
                     btnLanguageRefresh.Enabled = true;
                     btnLanguageLoad.Enabled = true;
@@ -1568,7 +1575,7 @@ namespace HMITerminal.Main.Instrument
                     btnLanguageRefresh.Enabled = false;
                     btnLanguageLoad.Enabled = false;
                     this.gboxLangList.Enabled = false;
-                    lblLoadLangNote.Text = lblNotice.Text = aResource.GetString("aDpcLangSupportVersion");
+                    lblLoadLangNote.Text = lblLangNotice.Text = aResource.GetString("aDpcLangSupportVersion");
                 }
             }
             if (!bFirmware)
@@ -1679,7 +1686,7 @@ namespace HMITerminal.Main.Instrument
                 }
                 else
                 {
-                    this.lblLoadDDNote.Text = aResource.GetString("iDPCHartDDNote_DownloadComplete");                   
+                    this.lblLoadDDNote.Text = aResource.GetString("LoadHARTDD_Failed");
                 }
             }
             // The progress handler is unsubscribed on every exit path that reaches this line,

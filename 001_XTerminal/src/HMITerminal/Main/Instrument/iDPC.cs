@@ -226,9 +226,8 @@ namespace HMITerminal.Main.Instrument
                         }
                         if (!hasLocaleName)
                         {
-                            // With no matching entry in the table, the numeric ID is shown through
-                            // the "0x" custom format.
-                            names[i] = lcids[i].ToString("0x");
+                            // With no matching entry in the table, the numeric ID is shown in hex.
+                            names[i] = "0x" + lcids[i].ToString("X4");
                         }
                     }
                 }
@@ -238,14 +237,14 @@ namespace HMITerminal.Main.Instrument
 
         public int GetLangFileLcid(string fileName)
         {
-            Stream stream = new FileStream(fileName, FileMode.Open);
+            Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             byte[] buffer = new byte[stream.Length];
             stream.Read(buffer, 0, buffer.Length);
             stream.Close();
             stream.Dispose();
 
             //echo { byte[0], byte[1] } hex value to UInt16;
-            return Convert.ToInt32(string.Format("{0}{1}", buffer[0], buffer[1]), 16);
+            return Convert.ToInt32(string.Format("{0:X2}{1:X2}", buffer[0], buffer[1]), 16);
         }
 
         public bool SetMUILanguageByLcid(int lcid)
@@ -326,11 +325,10 @@ namespace HMITerminal.Main.Instrument
                 }
                 else
                 {
-                    // The last packet holds the remainder only. When the body is an exact multiple
-                    // of 255 the remainder is 0, so this packet carries the marker byte alone.
-                    bytes = new byte[(buffer.Length - 64) % 255 + 1];
+                    // The last packet holds the rest of the body, 1 to 255 bytes.
+                    bytes = new byte[(buffer.Length - 64 - 255 * i) + 1];
                     bytes[0] = 1;
-                    Array.Copy(buffer, 64 + 255 * i, bytes, 1, (buffer.Length - 64) % 255);
+                    Array.Copy(buffer, 64 + 255 * i, bytes, 1, (buffer.Length - 64 - 255 * i));
                 }
                 resp = SendTelegram(new CTelegram(255, 130, bytes), 5);
                 if (resp.Response != CResponse.OK)

@@ -36,7 +36,7 @@ namespace XTerminal.Main.Instrument
         {
             // The whole file is read, although only the first 64 bytes are used; a shorter file
             // makes the indexing below throw.
-            Stream stream = new FileStream(fullFileName, FileMode.Open);
+            Stream stream = new FileStream(fullFileName, FileMode.Open, FileAccess.Read);
             byte[] buffer = new byte[stream.Length];
 
             stream.Read(buffer, 0, buffer.Length);

@@ -169,6 +169,7 @@ namespace XTerminal.Main.Instrument
 
             // Switches to the loading baud rate only when needed. The 500 ms pause lets the port
             // settle before the first transfer.
+            int baudRate = ins.BaudRate;
             if (ins.BaudRate != this.BaudrateLoading)
             {
                 ins.BaudRate = this.BaudrateLoading;
@@ -176,15 +177,17 @@ namespace XTerminal.Main.Instrument
             }
             for (int i = 0; i < this.items.Count; i++)
             {
-                this.items[i].Status = iListBoxItemStatus.Loading;
+                this.Invoke(new MethodInvoker(() => this.items[i].Status = iListBoxItemStatus.Loading));
                 ins.aLoadFile(this.items[i].FullName);
                 // A 2 second pause separates files before the next transfer begins.
                 iSerialPort.Sleep(2000);
-                this.items[i].Status = iListBoxItemStatus.Loaded;
+                this.Invoke(new MethodInvoker(() => this.items[i].Status = iListBoxItemStatus.Loaded));
             }
-            btnAdd.Enabled = btnClear.Enabled = true;
-            // Clearing the thread reference tells aStop there is nothing left to abort.
+            ins.BaudRate = baudRate;
+            // Clearing the thread reference tells aStop there is nothing left to abort, so it
+            // only sets the buttons back to Load.
             this.t = null;
+            this.Invoke(new MethodInvoker(aStop));
         }
 
         private void btnClear_Click(object sender, EventArgs e)
@@ -647,7 +650,7 @@ namespace XTerminal.Main.Instrument
                         }
                         if (!flag)
                         {
-                            sNames = string.Format("{0}, Unknow({1})", sNames, lcids[i].ToString("0x"));
+                            sNames = string.Format("{0}, Unknow(0x{1:X4})", sNames, lcids[i]);
                         }
                     }
                 }
@@ -701,6 +704,7 @@ namespace XTerminal.Main.Instrument
             iSerialPort.Sleep(1000);
 
             //计算可下载的语言
+            bool failed = false;
             for (int i = 0; i < gboxLangList.Controls.Count; i++)
             {
                 if (gboxLangList.Controls[i] is RadioButton)
@@ -733,12 +737,16 @@ namespace XTerminal.Main.Instrument
                                     MessageBox.Show("Language Package Downloading failed.");
                                     // A failed download stops the rest of the list. The instrument
                                     // is still set to English and restarted below.
+                                    failed = true;
                                     break;
                                 }
                             }
                             catch (Exception ex)
                             {
                                 log.WriteLine(string.Format("Downloading error: {0}", ex.Message));
+                                lblLoadLangNote.Text = "Language Package Downloading failed.";
+                                MessageBox.Show("Language Package Downloading failed.");
+                                failed = true;
                                 break;
                             }
                         }
@@ -749,7 +757,8 @@ namespace XTerminal.Main.Instrument
             }
             // LCID 1033 is English (United States).
             dpc.SetMUILanguageByLcid(1033);//设为英文
-            lblLoadLangNote.Text = "Done.";
+            if (!failed)
+                lblLoadLangNote.Text = "Done.";
             dpc.Restart();
             // Waits 5.5 seconds for the instrument to restart before the language list is read
             // again.
@@ -851,7 +860,7 @@ namespace XTerminal.Main.Instrument
                     this.btnLanguageRefresh.Enabled = false;
                     this.btnLanguageLoad.Enabled = false;
                     this.gboxLangList.Enabled = false;
-                    this.lblLoadLangNote.Text = this.lblNotice.Text = aResource.GetString("aDpcLangSupportVersion");
+                    this.lblLoadLangNote.Text = this.lblLangNotice.Text = aResource.GetString("aDpcLangSupportVersion");
                 }
             }
 

@@ -226,7 +226,7 @@ namespace XTerminal.Main.Instrument
 
 						if (!found)
 						{
-							langNames[i] = langIds[i].ToString("0x");
+							langNames[i] = "0x" + langIds[i].ToString("X4");
 						}
 					}
 				}
@@ -236,14 +236,14 @@ namespace XTerminal.Main.Instrument
 
 		public int GetLangFileLcid(string fileName)
 		{
-			Stream fs = new FileStream(fileName, FileMode.Open);
+			Stream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 			
 			byte[] buffer = new byte[fs.Length];
 			fs.Read(buffer, 0, buffer.Length);
 			fs.Close();
 
 			fs.Dispose();
-			return Convert.ToInt32(string.Format("{0}{1}", buffer[0], buffer[1]), 16);
+			return Convert.ToInt32(string.Format("{0:X2}{1:X2}", buffer[0], buffer[1]), 16);
 		}
 
 		public bool SetMUILanguageByLcid(int lcid)
@@ -327,9 +327,9 @@ namespace XTerminal.Main.Instrument
 				}
 				else
 				{
-					dataBuffer = new byte[1 + ((buffer.Length - 64) % 255)];
+					dataBuffer = new byte[1 + (buffer.Length - 64 - 255 * i)];
 					dataBuffer[0] = 1;
-					Array.Copy(buffer, 64 + 255 * i, dataBuffer, 1, ((buffer.Length - 64) % 255));
+					Array.Copy(buffer, 64 + 255 * i, dataBuffer, 1, (buffer.Length - 64 - 255 * i));
 				}
 				ret = SendTelegram(new CTelegram(0xFF, 0x82, dataBuffer), 5);
 				if (ret.Response != CResponse.OK)
