@@ -27,6 +27,9 @@ namespace Stubs.Devices
         /// <summary>No working firmware (a load that did not finish): only the boot loader answers, until a load.</summary>
         public bool NoFirmware;
 
+        /// <summary>A flash that garbles the first byte of each load, so the CRC frame tells of another image.</summary>
+        public bool Corrupt;
+
         private string pendingRange;
 
         public ApcDevice()
@@ -145,6 +148,8 @@ namespace Stubs.Devices
         private void LoadFirmware()
         {
             Firmware = Sink(10000, 1000);
+            if (Corrupt && Firmware.Length > 0)
+                Firmware[0] ^= 0xFF;
             NoFirmware = false;
             MemoryStream checksummed = new MemoryStream();
             checksummed.Write(Firmware, 0, System.Math.Min(255, Firmware.Length));

@@ -278,17 +278,70 @@ namespace XTerminal.Tests.Apc
         {
             ApcDevice device = new ApcDevice();
             device.Values["130:ORAN"] = "0.500bar:7.000bar:A";
+            // The device's numbers keep their points under a culture that writes decimal commas.
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (PtyPair pair = new PtyPair())
+                {
+                    pair.Start(device.Serve);
+                    iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                    Assert.True(apc.Open());
+                    using (IapcInstrument form = new IapcInstrument(apc))
+                        Upgrade(form);
+                    apc.Close();
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+            }
+            Assert.Equal("0.05BAR:7BAR:A", device.Values["130:ORAN"]);
+            Assert.Equal("0", device.Values["OIPMBAUD"]);
+        }
+
+        [Fact]
+        public void FirmwareWhoseCrcDiffersFailsTheUpgrade()
+        {
+            ApcDevice device = new ApcDevice { Corrupt = true };
+            string log;
             using (PtyPair pair = new PtyPair())
             {
                 pair.Start(device.Serve);
                 iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
                 Assert.True(apc.Open());
                 using (IapcInstrument form = new IapcInstrument(apc))
-                    Upgrade(form);
+                    log = Upgrade(form);
                 apc.Close();
             }
-            Assert.Equal("0.05BAR:7BAR:A", device.Values["130:ORAN"]);
-            Assert.Equal("0", device.Values["OIPMBAUD"]);
+            Assert.Contains(aResource.GetString("APC_Firmeare_CRCFailed"), log);
+            Assert.EndsWith(aResource.GetString("Firmware_UpdateFailed") + "\r\n", log);
+            Assert.Empty(device.LanguageFiles);
+            BackupDataFile.GetFile().Clear();
+        }
+
+        [Fact]
+        public void ApcWithNoHardwareVersionIsUpgradedWithoutTheLowRangeStep()
+        {
+            ApcDevice device = new ApcDevice();
+            device.Values.Remove("OHARDVER");
+            string log;
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    Field<LinkLabel>(form, "lblServicePackFileName").Tag = ServicePack("OS/APC-LP_V05.03.BIN");
+                    log = Upgrade(form);
+                }
+                apc.Close();
+            }
+            Assert.Contains(aResource.GetString("UpgradeLog_Firmware_UpdateSuccess"), log);
+            Assert.Equal("0.000kPa:250.000kPa:G", device.Values["130:ORAN"]);
         }
 
         [Fact]

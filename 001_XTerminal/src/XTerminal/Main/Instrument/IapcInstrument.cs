@@ -200,7 +200,7 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         void IapcInstrument_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (t != null && t.ThreadState != System.Threading.ThreadState.Stopped)
+            if (t != null && t.IsAlive)
             {
                 MessageBox.Show("The thread is running , please stop it and try again.", "Telveria/Terminal", MessageBoxButtons.OK, MessageBoxIcon.Question);
                 e.Cancel = true;
@@ -499,7 +499,7 @@ namespace XTerminal.Main.Instrument
         }
         void apc_OnLanguageUpdateProgressChanged(object sender, float progress)
         {
-            this.progressBar1.Value = (int)progress;
+            this.apc_OnUpdatingProgressChanged(sender, progress);
         }
         /// <summary>
         /// Steps run in order: firmware, reconnect, language files, reconnect, language ID, HART
@@ -550,7 +550,7 @@ namespace XTerminal.Main.Instrument
                 }
 
                 sysLog.WriteLine("Firmware load Success.");
-                this.progressBar1.Value = 0;
+                this.apc_OnUpdatingProgressChanged(this, 0);
                 this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
                 string s = string.Empty;
                 // Loading firmware restarts the calibrator. The loop polls every 2 s and ends only
@@ -574,7 +574,7 @@ namespace XTerminal.Main.Instrument
                 // This refreshes the labels and the apc version fields from the newly flashed
                 // firmware. LANGPATH below depends on the new FwVersion, not the one read before
                 // the load.
-                this._update(false);
+                if (this.InvokeRequired) this.Invoke(new Action<bool>(this._update), false); else this._update(false);
                 this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadLanguage")));
 
                 // The folder name is the firmware major and minor, each padded to two digits. For
@@ -604,7 +604,7 @@ namespace XTerminal.Main.Instrument
                 else sysLog.WriteLine("Load Language Failed!");
 
 
-                this.progressBar1.Value = 0;
+                this.apc_OnUpdatingProgressChanged(this, 0);
                 this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
                 // Loading the language files restarts the device again, so the same wait is needed
                 // before the language ID is set.
@@ -625,7 +625,7 @@ namespace XTerminal.Main.Instrument
                 else
                     apc.SetLanguageSelectedID((int)LanguagePackHelper.LanguageCategory.English);
 
-                progressBar1.Value = 0;
+                this.apc_OnUpdatingProgressChanged(this, 0);
                 this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_LoadHARTDD")));
                 string ddfile = String.Format("{0}\\ServicePack\\APC\\Library\\{1}", Application.StartupPath, this.Profile.GetValue("Library", "DDLib"));
                 // A failed HART library load aborts, so unlock and range correction never run.
@@ -669,7 +669,7 @@ namespace XTerminal.Main.Instrument
 
                 // Low-range correction runs only for V05 firmware on APC-LP hardware.
                 if (!string.IsNullOrEmpty(apc.FwVersion.Text) && apc.FwVersion.Text.StartsWith("APC V05.") &&
-                    !string.IsNullOrEmpty(apc.HwVersion.Text) && apc.HwVersion.Text.StartsWith("APC-LP"))
+                    apc.HwVersion != null && !string.IsNullOrEmpty(apc.HwVersion.Text) && apc.HwVersion.Text.StartsWith("APC-LP"))
                 {
                     bool bRat = false;
                     apc.GetLowPressureModuleDeviceSN(out s);
@@ -758,7 +758,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                progressBar1.Value = 0;
+                this.apc_OnUpdatingProgressChanged(this, 0);
                 this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_Firmware_UpdateSuccess")));
                 sysLog.WriteLine("Firmware Update Success!");
 
@@ -776,11 +776,17 @@ namespace XTerminal.Main.Instrument
             }
             finally
             {
-                this.btnUpgradeLoad.Visible = true;
-                this.btnUpgradeStop.Visible = false;
-                this.btnUpgradeRefresh.Enabled = true;
-                if (this.IsManualUpdated) this.lblServicePackFileName.Enabled = true;
-                progressBar1.Value = 0;
+                // BeginInvoke: Stop's Abort waits for this block to end, so it must not wait for
+                // the UI thread.
+                MethodInvoker restore = delegate
+                {
+                    this.btnUpgradeLoad.Visible = true;
+                    this.btnUpgradeStop.Visible = false;
+                    this.btnUpgradeRefresh.Enabled = true;
+                    if (this.IsManualUpdated) this.lblServicePackFileName.Enabled = true;
+                    progressBar1.Value = 0;
+                };
+                if (this.InvokeRequired) this.BeginInvoke(restore); else restore();
                 // The Stop button closes the port, so it is reopened here so the form can keep
                 // talking to the device.
                 if (!instrument.IsOpen) instrument.Open();

@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Ports;
 using System.CRC;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace XTerminal.Main.Instrument
@@ -540,7 +541,7 @@ namespace XTerminal.Main.Instrument
 
                 // The reply frame is expected at positions 1 to 6 as AA 55, CRC high byte, CRC low
                 // byte, 55 AA. Byte 0 is not checked. A frame that does not match this layout
-                // reports nothing.
+                // reports nothing and fails the load.
                 if (lstRecBuffer.Count >= 7 && lstRecBuffer[1] == 0xAA && lstRecBuffer[2] == 0x55 && lstRecBuffer[5] == 0x55 && lstRecBuffer[6] == 0xAA)
                 {
                     // The instrument's CRC is rebuilt high byte first: 0x12, 0x34 gives 0x1234,
@@ -548,6 +549,7 @@ namespace XTerminal.Main.Instrument
                     if (((lstRecBuffer[3] << 8) | (lstRecBuffer[4])) == crcLocal)
                     {
                         if (OnUpdateStatusChangedEvent != null) OnUpdateStatusChangedEvent(this, aResource.GetString("APC_Firmeare_CRCSuccess"));
+                        retVal = true;
                     }
                     else
                     {
@@ -555,9 +557,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                // A CRC mismatch is only reported through the status event. The method still
-                // returns true once the image has been written.
-                retVal = true;
+                // Only a reply frame whose CRC matches the local one makes the load succeed.
             }
             catch (Exception ex)
             {
@@ -706,12 +706,11 @@ namespace XTerminal.Main.Instrument
                         int Number = m * 1024 + 1024 <= bytes.Length ? 1024 : bytes.Length - m * 1024;
                         try
                         {
-                            // A failed write of one block is ignored, and the transfer goes on
-                            // with the next block.
+                            // A failed write of one block ends the transfer as failed.
                             this.Write(bytes, m * 1024, Number);
                         }
                         catch
-                        { }
+                        { return false; }
 
                         if (OnWritingBufferProgressChangedEvent != null) OnWritingBufferProgressChangedEvent(this, 100.0f * (k++) / byteTotalNumber);
                         System.Threading.Thread.Sleep(100);
@@ -844,7 +843,7 @@ namespace XTerminal.Main.Instrument
                     string[] items = reply.Split(':');
                     if (items != null && items.Length > 5)
                     {
-                        if (Single.TryParse(items[3].Trim(), out lower) && Single.TryParse(items[4].Trim(), out upper))
+                        if (Single.TryParse(items[3].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out lower) && Single.TryParse(items[4].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out upper))
                         {
                             return true;
                         }
@@ -877,7 +876,7 @@ namespace XTerminal.Main.Instrument
                     string[] items = reply.Split(':');
                     if (items != null && items.Length > 5)
                     {
-                        if (Single.TryParse(items[3].Trim(), out lower) && Single.TryParse(items[4].Trim(), out upper))
+                        if (Single.TryParse(items[3].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out lower) && Single.TryParse(items[4].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out upper))
                         {
                             return true;
                         }
@@ -949,7 +948,7 @@ namespace XTerminal.Main.Instrument
 
                         // The read counts only if both limits parse and both carry the same unit,
                         // ignoring case.
-                        if (Single.TryParse(lowerstr.Trim(), out lower) && Single.TryParse(higherstr.Trim(), out upper) && unit1.Equals(unit2,StringComparison.OrdinalIgnoreCase))
+                        if (Single.TryParse(lowerstr.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out lower) && Single.TryParse(higherstr.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out upper) && unit1.Equals(unit2,StringComparison.OrdinalIgnoreCase))
                         {
                             unit = unit1.Trim();
                             pType = items[5].Trim();
@@ -1021,7 +1020,7 @@ namespace XTerminal.Main.Instrument
                         break;
                     case 1:
                         //step 1
-                        retVal = SendCommand(string.Format("130:W:OCRAN:{0}:{1}:{2}\0", lrv, urv, unit.ToUpper()), "\0", 6);
+                        retVal = SendCommand(string.Format(CultureInfo.InvariantCulture, "130:W:OCRAN:{0}:{1}:{2}\0", lrv, urv, unit.ToUpper()), "\0", 6);
                         if (retVal.Contains("OK"))
                         {
                             step = 2;
