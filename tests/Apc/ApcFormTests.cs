@@ -47,6 +47,25 @@ namespace XTerminal.Tests.Apc
             return Field<TextBox>(form, "txtUpgradingLog").Text;
         }
 
+        /// <summary>Opens the form on the device, lets set change it, and upgrades; returns the log box text.</summary>
+        private static string UpgradeOn(ApcDevice device, Action<IapcInstrument> set = null)
+        {
+            using (PtyPair pair = new PtyPair())
+            {
+                pair.Start(device.Serve);
+                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
+                Assert.True(apc.Open());
+                string log;
+                using (IapcInstrument form = new IapcInstrument(apc))
+                {
+                    set?.Invoke(form);
+                    log = Upgrade(form);
+                }
+                apc.Close();
+                return log;
+            }
+        }
+
         private static string Label(Form form, string name)
         {
             return Field<Control>(form, name).Text;
@@ -283,15 +302,7 @@ namespace XTerminal.Tests.Apc
             Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try
             {
-                using (PtyPair pair = new PtyPair())
-                {
-                    pair.Start(device.Serve);
-                    iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
-                    Assert.True(apc.Open());
-                    using (IapcInstrument form = new IapcInstrument(apc))
-                        Upgrade(form);
-                    apc.Close();
-                }
+                UpgradeOn(device);
             }
             finally
             {
@@ -306,16 +317,7 @@ namespace XTerminal.Tests.Apc
         public void FirmwareWhoseCrcDiffersFailsTheUpgrade()
         {
             ApcDevice device = new ApcDevice { Corrupt = true };
-            string log;
-            using (PtyPair pair = new PtyPair())
-            {
-                pair.Start(device.Serve);
-                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
-                Assert.True(apc.Open());
-                using (IapcInstrument form = new IapcInstrument(apc))
-                    log = Upgrade(form);
-                apc.Close();
-            }
+            string log = UpgradeOn(device);
             Assert.Contains(aResource.GetString("APC_Firmeare_CRCFailed"), log);
             Assert.EndsWith(aResource.GetString("Firmware_UpdateFailed") + "\r\n", log);
             Assert.Empty(device.LanguageFiles);
@@ -327,19 +329,7 @@ namespace XTerminal.Tests.Apc
         {
             ApcDevice device = new ApcDevice();
             device.Values.Remove("OHARDVER");
-            string log;
-            using (PtyPair pair = new PtyPair())
-            {
-                pair.Start(device.Serve);
-                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
-                Assert.True(apc.Open());
-                using (IapcInstrument form = new IapcInstrument(apc))
-                {
-                    Field<LinkLabel>(form, "lblServicePackFileName").Tag = ServicePack("OS/APC-LP_V05.03.BIN");
-                    log = Upgrade(form);
-                }
-                apc.Close();
-            }
+            string log = UpgradeOn(device, form => Field<LinkLabel>(form, "lblServicePackFileName").Tag = ServicePack("OS/APC-LP_V05.03.BIN"));
             Assert.Contains(aResource.GetString("UpgradeLog_Firmware_UpdateSuccess"), log);
             Assert.Equal("0.000kPa:250.000kPa:G", device.Values["130:ORAN"]);
         }
@@ -353,19 +343,7 @@ namespace XTerminal.Tests.Apc
             image[10] = (byte)'9';
             File.WriteAllBytes(firmware, image);
             ApcDevice device = new ApcDevice();
-            string log;
-            using (PtyPair pair = new PtyPair())
-            {
-                pair.Start(device.Serve);
-                iAPC apc = new iAPC(pair.HostPath, 9600, Parity.None, 8, StopBits.One);
-                Assert.True(apc.Open());
-                using (IapcInstrument form = new IapcInstrument(apc))
-                {
-                    Field<LinkLabel>(form, "lblServicePackFileName").Tag = firmware;
-                    log = Upgrade(form);
-                }
-                apc.Close();
-            }
+            string log = UpgradeOn(device, form => Field<LinkLabel>(form, "lblServicePackFileName").Tag = firmware);
             File.Delete(firmware);
             Assert.Equal("APC V05.09", device.Values["OSOFTVER"]);
             Assert.EndsWith(aResource.GetString("LanguageFile_Missed") + "\r\n", log);

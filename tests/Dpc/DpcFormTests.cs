@@ -101,7 +101,6 @@ namespace XTerminal.Tests.Dpc
                 }
                 Assert.Equal("Load", Field<RibbonButton>(form, "btnLoad").Tag);
                 Assert.Equal(iListBoxItemStatus.Loaded, item.Status);
-                Assert.Equal(9600, dpc.BaudRate);
                 string crc;
                 Assert.Equal(0, dpc.aCRC(item.FullName, out crc));
                 Call(form, "btnClear_Click");

@@ -126,10 +126,11 @@ namespace HMITerminal.Main
             Application.DoEvents();
             ZipHelper zipHelper = new ZipHelper();
             string[] packages = ADT761LangPackage.GetAllPackages();
+            int i = 0;
             // A null or empty list is reported as a network problem.
             if (packages != null && packages.Length > 0)
             {
-                for (int i = 0; i < packages.Length; i++)
+                for (i = 0; i < packages.Length; i++)
                 {
                     string url = packages[i];
                     string[] items = url.Split('/');
@@ -197,7 +198,8 @@ namespace HMITerminal.Main
             dlg.Close();
             this.Enabled = true;
             this.Cursor = Cursors.Default;
-            MessageBox.Show("Updating language files complete.", "Telveria", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            if (packages != null && packages.Length > 0 && i == packages.Length)
+                MessageBox.Show("Updating language files complete.", "Telveria", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         private void btnUpdatewizard_Click(object sender, EventArgs e)
         {

@@ -478,9 +478,10 @@ namespace XTerminal.Main
             //获得语言包列表
             ZipHelper zip = new ZipHelper();
             string[] packageList = ADT761LangPackage.GetAllPackages();
+            int i = 0;
             if (packageList != null && packageList.Length > 0)
             {
-                for (int i = 0; i < packageList.Length; i++)
+                for (i = 0; i < packageList.Length; i++)
                 {
                     string url = packageList[i];
                     string[] strs = url.Split(new char[] { '/' });
@@ -504,7 +505,7 @@ namespace XTerminal.Main
                             MessageBox.Show("Deleting obsolete files failed. Please try again.", "Telveria", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             // Any failure stops the loop at that package. Packages already
                             // unpacked stay in place, and the completion message at the end is
-                            // still shown.
+                            // not shown.
                             break;
                         }
                     }
@@ -550,7 +551,8 @@ namespace XTerminal.Main
             this.Enabled = true;
             this.Cursor = Cursors.Default;
 
-            MessageBox.Show("Updating language files complete.", "Telveria", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            if (packageList != null && packageList.Length > 0 && i == packageList.Length)
+                MessageBox.Show("Updating language files complete.", "Telveria", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void btnUpdatewizard_Click(object sender, EventArgs e)

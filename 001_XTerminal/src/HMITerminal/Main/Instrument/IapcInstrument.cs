@@ -138,11 +138,14 @@ namespace HMITerminal.Main.Instrument
             {
                 BaudrateInstrument = 9600;
             }
-            urlLanguage = _Profile.GetValue("Language", "URL");
+            string url = _Profile.GetValue("Language", "URL");
+            if (!string.IsNullOrEmpty(url)) urlLanguage = url;
 
-            bool.TryParse(_Profile.GetValue("Service", "Images"), out _ImagesVisible);
-            bool.TryParse(_Profile.GetValue("Service", "Language"), out _LanguageVisible);
-            bool.TryParse(_Profile.GetValue("Service", "Firmware"), out _FirmwareVisible);
+            // A missing or non-boolean value keeps the tab's default.
+            bool visible;
+            if (bool.TryParse(_Profile.GetValue("Service", "Images"), out visible)) _ImagesVisible = visible;
+            if (bool.TryParse(_Profile.GetValue("Service", "Language"), out visible)) _LanguageVisible = visible;
+            if (bool.TryParse(_Profile.GetValue("Service", "Firmware"), out visible)) _FirmwareVisible = visible;
             if ((m as iAPC) != null)
             {
                 if (!_FirmwareVisible)
@@ -193,6 +196,8 @@ namespace HMITerminal.Main.Instrument
                       MessageBoxButtons.OK, MessageBoxIcon.Question);
                 e.Cancel = true;
             }
+            // The port this form opened for an instrument that is not an APC is closed with it.
+            else if (!(this.iListBox1.Instrument is iAPC)) this.instrument.Close();
         }
 
         /// <summary>
@@ -511,15 +516,18 @@ namespace HMITerminal.Main.Instrument
             }
             for (int i = 0; i < items.Count; i++)
             {
-                items[i].Status = iListBoxItemStatus.Loading;
+                this.Invoke(new MethodInvoker(() => items[i].Status = iListBoxItemStatus.Loading));
                 aIns.aLoadFile(items[i].FullName);
                 iSerialPort.Sleep(2000);
-                items[i].Status = iListBoxItemStatus.Loaded;
+                this.Invoke(new MethodInvoker(() => items[i].Status = iListBoxItemStatus.Loaded));
             }
-            btnAdd.Enabled = btnClear.Enabled = btnVerify.Enabled = true;
-            tabLanguage.Enabled = tabFirmware.Enabled = true;
-            btnLoad.Visible = true;
-            btnStop.Visible = false;
+            this.Invoke(new MethodInvoker(delegate
+            {
+                btnAdd.Enabled = btnClear.Enabled = btnVerify.Enabled = true;
+                tabLanguage.Enabled = tabFirmware.Enabled = true;
+                btnLoad.Visible = true;
+                btnStop.Visible = false;
+            }));
             t = null;
         }
 
@@ -571,27 +579,33 @@ namespace HMITerminal.Main.Instrument
             for (int i = 0; i < items.Count; i++)
             {
                 string filename = items[i].FullName;
-                items[i].Status = iListBoxItemStatus.Verifying;
+                this.Invoke(new MethodInvoker(() => items[i].Status = iListBoxItemStatus.Verifying));
                 string value = string.Empty;
                 int ret = instrument.aCRC(filename, out value);
-                if (ret == 0)
+                this.Invoke(new MethodInvoker(delegate
                 {
-                    items[i].Status = iListBoxItemStatus.VerifyPass;
-                }
-                else if (ret == 1)
-                {
-                    items[i].Status = iListBoxItemStatus.VerifyFailed;
-                }
-                else if (ret == 2)
-                {
-                    items[i].Status = iListBoxItemStatus.VerifyNoRespone;
-                }
-                items[i].VerifyText = value;
+                    if (ret == 0)
+                    {
+                        items[i].Status = iListBoxItemStatus.VerifyPass;
+                    }
+                    else if (ret == 1)
+                    {
+                        items[i].Status = iListBoxItemStatus.VerifyFailed;
+                    }
+                    else if (ret == 2)
+                    {
+                        items[i].Status = iListBoxItemStatus.VerifyNoRespone;
+                    }
+                    items[i].VerifyText = value;
+                }));
             }
-            btnAdd.Enabled = btnClear.Enabled = btnLoad.Enabled = true;
-            tabLanguage.Enabled = tabFirmware.Enabled = true;
-            btnVerify.Visible = true;
-            btnStop.Visible = false;
+            this.Invoke(new MethodInvoker(delegate
+            {
+                btnAdd.Enabled = btnClear.Enabled = btnLoad.Enabled = true;
+                tabLanguage.Enabled = tabFirmware.Enabled = true;
+                btnVerify.Visible = true;
+                btnStop.Visible = false;
+            }));
             t = null;
         }
 
@@ -837,12 +851,18 @@ namespace HMITerminal.Main.Instrument
         private void aLoadLanguagePacks()
         {
             iAPC apc = instrument as iAPC;
-            this.Cursor = Cursors.WaitCursor;
-            toolStripStatusLabel1.Text = "Downloading language packages...";
+            this.Invoke(new MethodInvoker(delegate
+            {
+                this.Cursor = Cursors.WaitCursor;
+                toolStripStatusLabel1.Text = "Downloading language packages...";
+            }));
 
             apc.LoadLanguageFiles(langPackFiles);
             string currentVersion = string.Empty;
-            while (true)
+            // The instrument restarts after the packages; it has as long to come back as a
+            // firmware load gives it to connect.
+            DateTime start = DateTime.Now;
+            while ((DateTime.Now - start).TotalSeconds < apc.UpdateConnectionTimeout)
             {
                 iSerialPort.Sleep(1000);
                 apc.GetFirmwareVersion(out currentVersion);
@@ -853,13 +873,19 @@ namespace HMITerminal.Main.Instrument
             }
             apc.SetLanguageSelectedID(1);
 
-            this.Cursor = Cursors.Default;
-            this.btnRefresh_langpack.Enabled = btnLoad_langpack.Enabled = true;
-            this.tabImages.Enabled = tabLanguage.Enabled = tabFirmware.Enabled = true;
-            this.gBoxLang.Enabled = true;
-            toolStripStatusLabel1.Text = "Ready.";
-            lblNotice.Visible = false;
-            MessageBox.Show("Language package download complete.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            this.Invoke(new MethodInvoker(delegate
+            {
+                this.Cursor = Cursors.Default;
+                this.btnRefresh_langpack.Enabled = btnLoad_langpack.Enabled = true;
+                this.tabImages.Enabled = tabLanguage.Enabled = tabFirmware.Enabled = true;
+                this.gBoxLang.Enabled = true;
+                toolStripStatusLabel1.Text = "Ready.";
+                lblNotice.Visible = false;
+            }));
+            if (currentVersion == string.Empty)
+                MessageBox.Show("The instrument did not come back after the language packages.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            else
+                MessageBox.Show("Language package download complete.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>
@@ -1162,7 +1188,7 @@ namespace HMITerminal.Main.Instrument
             int baudrateold = apc.BaudRate;
             StopBits stopold = apc.StopBits;
             #region 第一步骤
-            this.txtUpgradingLog.AppendText(string.Format("{0}", "\r\n>> Please restart the instrument by power off and on again...\r\n"));
+            this.AppendLog(string.Format("{0}", "\r\n>> Please restart the instrument by power off and on again...\r\n"));
             #endregion
 
             if (!apc.IsOpen) apc.Open();
@@ -1180,7 +1206,7 @@ namespace HMITerminal.Main.Instrument
                 str = apc.ReadExisting();
                 if (str.Contains("!"))
                 {
-                    this.txtUpgradingLog.AppendText(">> The instrument has been connected(This process may take several minutes, please do not interrupt the upgrade process).\r\n");
+                    this.AppendLog(">> The instrument has been connected(This process may take several minutes, please do not interrupt the upgrade process).\r\n");
                     break;
                 }
             }
@@ -1198,10 +1224,15 @@ namespace HMITerminal.Main.Instrument
                 }
                 else if ((DateTime.Now - start).TotalSeconds > 3)
                 {
+                    // With no thread left to stop, the stop handler puts the form back.
+                    apc.BaudRate = baudrateold;
+                    apc.StopBits = stopold;
+                    t = null;
+                    this.Invoke(new EventHandler(this.btnUpgradeStop_Click), this, EventArgs.Empty);
                     return;
                 }
             }
-            this.txtUpgradingLog.AppendText(">> Upgrading the firmware...\r\n");
+            this.AppendLog(">> Upgrading the firmware...\r\n");
             iSerialPort.Sleep(500);
             //清空缓冲区
             apc.DiscardInBuffer();
@@ -1209,14 +1240,14 @@ namespace HMITerminal.Main.Instrument
             byte[] fluxBuffer = File.ReadAllBytes(filename);
             iSerialPort.Sleep(500);
             apc.Write(fluxBuffer, 0, fluxBuffer.Length);
-            this.txtUpgradingLog.AppendText(">> Firmware update succeeded.\r\n");
+            this.AppendLog(">> Firmware update succeeded.\r\n");
             //检测是否含有HART-DD Libray加载
             bool ddEnabled = false;
             if (bool.TryParse(_Profile.GetValue("Library", "DDEnabled"), out ddEnabled))
             {
                 if (ddEnabled)
                 {
-                    this.txtUpgradingLog.AppendText(">> Please wait, connecting instrument(Do not exit the process)...\r\n");
+                    this.AppendLog(">> Please wait, connecting instrument(Do not exit the process)...\r\n");
                 }
             }
             iSerialPort.Sleep(5000);
@@ -1245,11 +1276,11 @@ namespace HMITerminal.Main.Instrument
                 {
                     if ((int)((crcBuffer[3] << 8) + crcBuffer[4]) == localCRC)
                     {
-                        this.txtUpgradingLog.AppendText(">> Firmware CRC Okay.\r\n");
+                        this.AppendLog(">> Firmware CRC Okay.\r\n");
                     }
                     else
                     {
-                        this.txtUpgradingLog.AppendText(">> Firmware CRC Error.\r\n");
+                        this.AppendLog(">> Firmware CRC Error.\r\n");
                     }
                 }
             }
@@ -1274,32 +1305,43 @@ namespace HMITerminal.Main.Instrument
                         }
                     }
                     iSerialPort.Sleep(500);
-                    this.txtUpgradingLog.AppendText(">> Downloading HART-DD Library...\r\n");
+                    this.AppendLog(">> Downloading HART-DD Library...\r\n");
                     bLoadLanguage = apc.LoadHartLibrary(libraryFile);
                     if (bLoadLanguage)
                     {
                         apc.Restart();
-                        this.txtUpgradingLog.AppendText(">> HART-DD download succeeded.\r\n");
+                        this.AppendLog(">> HART-DD download succeeded.\r\n");
                     }
                     else
                     {
-                        this.txtUpgradingLog.AppendText(">> HART-DD download failed, please retry the process.\r\n");
+                        this.AppendLog(">> HART-DD download failed, please retry the process.\r\n");
                     }
                 }
             }
 
-            this.btnUpgradeRefresh.Enabled = true;
-            this.btnUpgradeLoad.Visible = true;
-            this.btnUpgradeStop.Visible = false;
-            this.lblServicePackFileName.Enabled = true;
-            this.tabImages.Enabled = tabLanguage.Enabled = tabFirmware.Enabled = true;
-            lblModel.Enabled = true;
-            this.Cursor = Cursors.Default;
+            this.Invoke(new MethodInvoker(delegate
+            {
+                this.btnUpgradeRefresh.Enabled = true;
+                this.btnUpgradeLoad.Visible = true;
+                this.btnUpgradeStop.Visible = false;
+                this.lblServicePackFileName.Enabled = true;
+                this.tabImages.Enabled = tabLanguage.Enabled = tabFirmware.Enabled = true;
+                lblModel.Enabled = true;
+                this.Cursor = Cursors.Default;
+            }));
             t = null;
             if (bLoadLanguage)
             {
                 MessageBox.Show("Upgrade complete, please download language package.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
+        }
+
+        /// <summary>
+        /// The upgrade runs on its own thread; the log box is written on the UI thread.
+        /// </summary>
+        private void AppendLog(string text)
+        {
+            this.Invoke(new Action<string>(this.txtUpgradingLog.AppendText), text);
         }
 
         /// <summary>
@@ -1367,11 +1409,15 @@ namespace HMITerminal.Main.Instrument
                     t = null;
                 }
             }
+            // The upgrade may have left the port at 115200 with two stop bits.
+            ii.BaudRate = BaudrateInstrument;
+            ii.StopBits = StopBits.One;
             lblServicePackFileName.Enabled = true;
             lblModel.Enabled = true;
             btnUpgradeRefresh.Enabled = true;
             btnUpgradeStop.Visible = false;
             btnUpgradeLoad.Visible = true;
+            this.tabImages.Enabled = tabLanguage.Enabled = tabFirmware.Enabled = true;
             this.Cursor = Cursors.Default;
             this.txtUpgradingLog.AppendText(">> Upgrading aborted.\r\n");
         }

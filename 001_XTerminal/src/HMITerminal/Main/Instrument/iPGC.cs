@@ -102,7 +102,9 @@ namespace HMITerminal.Main.Instrument
             cmd.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;  
             cmd.StartInfo.UseShellExecute = true;
             // The port is closed first so the flashing tool can open the same COM port, and it is
-            // reopened afterwards whatever the tool did.
+            // reopened afterwards whatever the tool did. A log left from an earlier run must not be
+            // read as this run's result.
+            if (File.Exists("FM\\Log.txt")) File.Delete("FM\\Log.txt");
             Close();
             cmd.Start();
             cmd.WaitForExit();  

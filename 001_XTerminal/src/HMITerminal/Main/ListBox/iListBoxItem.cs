@@ -312,8 +312,9 @@ namespace XTerminal.Main.ListBox
 			}
 			else
 			{
-				g.DrawString(string.Format("{0}", statusInfo), this.Font, Brushes.Black, new PointF(250, (Height - Font.GetHeight()) / 2));
+				g.DrawString(string.Format("{0}", statusInfo), this.Font, sBrush, new PointF(250, (Height - Font.GetHeight()) / 2));
 			}
+			sBrush.Dispose();
 		
 			base.OnPaint(e);
 		}
@@ -368,6 +369,7 @@ namespace XTerminal.Main.ListBox
 			gp.CloseAllFigures();
 
 			g.DrawPath(pen, gp);
+			gp.Dispose();
 		}
 
 		/// <summary>
@@ -382,7 +384,9 @@ namespace XTerminal.Main.ListBox
 			gp.AddArc(bounds.X, bounds.Y + bounds.Height - radius, radius, radius, 90, 90);
 			gp.CloseAllFigures();
 
-			g.FillPath(new SolidBrush(fillColor), gp);
+			using (SolidBrush brush = new SolidBrush(fillColor))
+				g.FillPath(brush, gp);
+			gp.Dispose();
 		}
 		#endregion
 

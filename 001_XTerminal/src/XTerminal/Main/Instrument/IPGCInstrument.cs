@@ -264,6 +264,7 @@ namespace XTerminal.Main.Instrument
             // whichever way it is closed.
             FormPGCMessage f = new FormPGCMessage();
             f.ShowDialog();
+            f.Dispose();
             lblNotice.Visible = true;
             lblNotice.Text = "Upgrading firmware, be patient......" + "\r\n" + "\r\n" + "(This process may take several minutes, please do not interrupt the upgrade process)";
             // The notice fills the page while flashing runs. Afterwards only Visible is reset.

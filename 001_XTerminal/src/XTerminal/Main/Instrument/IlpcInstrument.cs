@@ -118,6 +118,7 @@ namespace XTerminal.Main.Instrument
             // The same ISP loading note as the PGC: flashing starts when it is closed.
             FormPGCMessage f = new FormPGCMessage();
             f.ShowDialog();
+            f.Dispose();
             lblNotice.Visible = true;
             lblNotice.Text = "Upgrading firmware, be patient......" + "\r\n" + "\r\n" + "(This process may take several minutes, please do not interrupt the upgrade process)";
             lblNotice.Refresh();

@@ -540,10 +540,9 @@ namespace XTerminal.Main.Instrument
                     //Increment the progress
                     if (OnLoadingProgressChanged != null)
                     {
-                        // The post-increment reports the share of packets that were done before
-                        // this one. Values therefore run from 0 up to (total - 1) / total × 100
-                        // and never quite reach 100.
-                        float percentage = ((float)(writtenPackets++) / totalPackets) * 100.0f;
+                        // The share of packets written so far, this one included: the last
+                        // report is 100.
+                        float percentage = ((float)(++writtenPackets) / totalPackets) * 100.0f;
                         OnLoadingProgressChanged(this, percentage);
                     }
                 }

@@ -401,7 +401,7 @@ namespace XTerminal.Main.Instrument
 
                     if (OnLoadingProgressChanged != null)
                     {
-                        float per = (float)(n++) / (float)(total) * 100.0f;
+                        float per = (float)(++n) / (float)(total) * 100.0f;
                         OnLoadingProgressChanged(this, per);
                     }
                 }

@@ -424,9 +424,8 @@ namespace XTerminal.Main.Instrument
 
                     if (LoadingProgressChangedCore != null)
                     {
-                        // Progress is computed before the increment, so it runs from 0 and the
-                        // last report is below 100.
-                        float progressPercentage = ((float)currTimes++ / (float)totalTimes) * 100.0f;
+                        // Progress counts this chunk, so the last report is 100.
+                        float progressPercentage = ((float)++currTimes / (float)totalTimes) * 100.0f;
                         LoadingProgressChangedCore(this, progressPercentage);
                     }
                 }

@@ -322,7 +322,7 @@ namespace XTerminal.Main.Instrument
         public static Color aGetRGB32Bits(byte high, byte low)
         {
             byte R = (byte)(high & 0xf8);
-            byte G = (byte)((high << 5 + low) & 0xE0);
+            byte G = (byte)(((high << 5) & 0xE0) | ((low >> 3) & 0x1C));
             byte B = (byte)(low << 3);
 
             return Color.FromArgb(R, G, B);
@@ -480,6 +480,7 @@ namespace XTerminal.Main.Instrument
                             return 0x01;
                         }
                     }
+                    return 0x01;
                 }
                 else
                 {

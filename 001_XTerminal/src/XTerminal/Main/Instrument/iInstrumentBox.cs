@@ -167,12 +167,15 @@ namespace XTerminal.Main.Instrument
                     // The probe port is released before the instrument opens its own connection on
                     // the same port name.
                     iPort.Close();
-                    instrument.Open();
-                    instrument.Update();
-                    return instrument;
+                    if (instrument.Open() && instrument.Update())
+                        return instrument;
+                    instrument.Close();
                 }
             }
-            catch { }
+            catch
+            {
+                if (instrument != null) instrument.Close();
+            }
             iPort.Close();
             return null;
         }
@@ -196,6 +199,7 @@ namespace XTerminal.Main.Instrument
                     item.Height = itemHeight;
                     item.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                     item.Instrument = this.items[i];
+                    item.MouseClick += new MouseEventHandler(item_MouseClick);
                     this.Controls.Add(item);
                 }
             }
@@ -213,6 +217,7 @@ namespace XTerminal.Main.Instrument
                         item.Height = itemHeight;
                         item.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                         item.Instrument = this.items[i];
+                        item.MouseClick += new MouseEventHandler(item_MouseClick);
                         this.Controls.Add(item);
                     }
                 }
@@ -311,6 +316,7 @@ namespace XTerminal.Main.Instrument
                                 if (!item.Instrument.IsAvailable)
                                 {
                                     this.Controls.RemoveAt(i);
+                                    item.Dispose();
                                 }
                             }
                         }

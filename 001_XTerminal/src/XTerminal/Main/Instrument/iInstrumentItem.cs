@@ -122,6 +122,7 @@ namespace XTerminal.Main.Instrument {
                 g.DrawString(string.Format("{0}:  {1}", port, this.Instrument.PortName), Font,
                     forceBrush, new PointF(450, offset));
             }           
+            forceBrush.Dispose();
 
             base.OnPaint(e);
         }
@@ -130,12 +131,13 @@ namespace XTerminal.Main.Instrument {
             // A right click raises no MouseClick event.
             if (e.Button == MouseButtons.Right) { 
             }
-            else {
+            else if (Instrument != null) {
                 // InstrumentType must have a public constructor that takes this instrument.
                 // ShowDialog blocks until that window closes, so base.OnMouseClick runs only
                 // afterwards.
                 SubForm = (Form)Activator.CreateInstance(Instrument.InstrumentType, Instrument);
                 SubForm.ShowDialog();
+                SubForm.Dispose();
 
                 base.OnMouseClick(e);
             }
@@ -183,6 +185,7 @@ namespace XTerminal.Main.Instrument {
             gfxPath.CloseAllFigures();
 
             g.DrawPath(pen, gfxPath);
+            gfxPath.Dispose();
         }
 
         private void FillRoundedRectangle(Graphics g, Rectangle bounds, int radius, Color fillColor) {
@@ -193,7 +196,9 @@ namespace XTerminal.Main.Instrument {
             gfxPath.AddArc(bounds.X, bounds.Y + bounds.Height - radius, radius, radius, 90, 90);
             gfxPath.CloseAllFigures();
 
-            g.FillPath(new SolidBrush(fillColor), gfxPath);
+            using (Brush brush = new SolidBrush(fillColor))
+                g.FillPath(brush, gfxPath);
+            gfxPath.Dispose();
         }
 
         private void InitializeComponent() {

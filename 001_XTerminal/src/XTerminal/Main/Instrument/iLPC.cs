@@ -140,11 +140,19 @@ namespace XTerminal.Main.Instrument
             process.StartInfo.Arguments = fullArgs;
             process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             process.StartInfo.UseShellExecute = true;
+            // A log left from an earlier run must not be read as this run's result.
+            if (File.Exists(logFile)) File.Delete(logFile);
             this.Close();
-            process.Start();
-            process.WaitForExit();
-            process.Close();
-            this.Open();
+            try
+            {
+                process.Start();
+                process.WaitForExit();
+            }
+            finally
+            {
+                process.Close();
+                this.Open();
+            }
 
             if (File.Exists(logFile))
             {

@@ -95,16 +95,24 @@ namespace XTerminal.Main.Instrument
             process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             process.StartInfo.UseShellExecute = true;
 
+            // A log left from an earlier run must not be read as this run's result.
+            if (File.Exists(logFile)) File.Delete(logFile);
             // The port is released because the flashing tool needs the same COM port, and Windows
             // allows only one open handle.
             Close();
-            process.Start();
+            try
+            {
+                process.Start();
 
-            process.WaitForExit();
-            process.Close();
+                process.WaitForExit();
+            }
+            finally
+            {
+                process.Close();
 
-            // The port is reopened only after the tool exits, whatever the outcome.
-            Open();
+                // The port is reopened only after the tool exits, whatever the outcome.
+                Open();
+            }
 
             // Success is judged only from the log text.
             if (File.Exists(logFile))
