@@ -43,7 +43,7 @@ namespace BradaTia.Tool.ISP
 
             if (null == handler) return;
 
-            new Thread((threadStart)=> { handler(this, msg);}).Start();
+            new Thread((state)=> { handler(this, msg);}).Start();
         }
 
         //

@@ -21,7 +21,7 @@ namespace BradaTia.Tool.ISP
         private const string synchronized = "Synchronized";
 
         /// <summary>
-        /// Only computed in the constructors and floored at 2 ms; nothing shown reads it.
+        /// Only computed in the constructors and floored at 2 ms; nothing reads it.
         /// </summary>
         private int pollingTime = 10;
 
@@ -348,8 +348,7 @@ namespace BradaTia.Tool.ISP
         /// </summary>
         public bool IsCommandSuccess(string reply)
         {
-            byte byte0 = 0;
-            return byte0.ToString().Equals(reply);
+            return "0".Equals(reply);
         }
 
         /// <summary>
@@ -380,7 +379,7 @@ namespace BradaTia.Tool.ISP
 
                 if (string.IsNullOrEmpty(reply) ||
                     (reply.IndexOf(ISPInstrument.synchronized) < 0 &&
-                     !reply.Equals(((byte)0x01).ToString()) &&
+                     !reply.Equals("1") &&
                      reply.IndexOf("1") != 0))
                 {
                     Thread.Sleep(100);
@@ -405,7 +404,7 @@ namespace BradaTia.Tool.ISP
                 }
                 if (string.IsNullOrEmpty(reply) ||
                     ((reply.IndexOf("OK") < 0) &&
-                     !reply.Equals(((byte)0x01).ToString()) &&
+                     !reply.Equals("1") &&
                      (reply.IndexOf("1") != 0)))
                 {
                     Thread.Sleep(100);
@@ -429,7 +428,7 @@ namespace BradaTia.Tool.ISP
             }
             if (string.IsNullOrEmpty(reply) ||
                 (!reply.Equals("OK") &&
-                 !reply.Equals(((byte)0x01).ToString()) &&
+                 !reply.Equals("1") &&
                  (reply.IndexOf("1") != 0)))
                 return false;
 
@@ -629,10 +628,9 @@ namespace BradaTia.Tool.ISP
         /// </summary>
         public bool WriteData(string uuData)
         {
-            string reply = null;
             try
             {
-                reply = SendCommand(uuData, 0);
+                SendCommand(uuData, 0);
             }
             catch (TimeoutException)
             {

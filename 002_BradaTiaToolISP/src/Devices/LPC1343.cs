@@ -23,7 +23,7 @@ namespace BradaTia.Tool.ISP.Devices
         }
 
         public LPC1343()
-            : base(MIN_SECTOR, MAX_SECTOR, MIN_SECTOR, MAX_SECTOR, (UInt64)12000, SIGNATURE)
+            : base(MIN_SECTOR, MAX_SECTOR, MIN_SECTOR, MAX_SECTOR, 12000, SIGNATURE)
         {
         }
     }

@@ -22,7 +22,7 @@ namespace BradaTia.Tool.ISP.Devices
         }
 
         public LPC2138()
-            : base(MIN_SECTOR, MAX_SECTOR, MIN_SECTOR, MAX_SECTOR, (UInt64)11059, SIGNATURE)
+            : base(MIN_SECTOR, MAX_SECTOR, MIN_SECTOR, MAX_SECTOR, 11059, SIGNATURE)
         {
         }
     }

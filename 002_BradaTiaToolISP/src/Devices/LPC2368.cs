@@ -19,7 +19,7 @@ namespace BradaTia.Tool.ISP.Devices
         }
 
         public LPC2368()
-            : base(MIN_SECTOR, MAX_SECTOR, MIN_SECTOR, MAX_SECTOR, (UInt64)12000, SIGNATURE)
+            : base(MIN_SECTOR, MAX_SECTOR, MIN_SECTOR, MAX_SECTOR, 12000, SIGNATURE)
         {
         }
 
@@ -35,7 +35,7 @@ namespace BradaTia.Tool.ISP.Devices
                     return false;
                 // Convert only parses the text; the value is discarded, and non-numeric text or
                 // overflow throws into the catch and returns false.
-                UInt64 signature = Convert.ToUInt64(signatureStr);
+                Convert.ToUInt64(signatureStr);
                 return true;
             }
             catch
