@@ -160,12 +160,12 @@ namespace HMITerminal.Main
                     // The unpack folder is the file name with ".ZIP" removed, so "EN-US.ZIP"
                     // unpacks into "...\Language\EN-US". Every ".ZIP" in the name is removed, not
                     // only the extension.
-                    string luaDir = string.Format("{0}\\ServicePack\\APC\\Language\\{1}", Application.StartupPath, fileName.Replace(".ZIP", string.Empty));
-                    if (System.IO.Directory.Exists(luaDir))
+                    string destDir = string.Format("{0}\\ServicePack\\APC\\Language\\{1}", Application.StartupPath, fileName.Replace(".ZIP", string.Empty));
+                    if (System.IO.Directory.Exists(destDir))
                     {
                         try
                         {
-                            System.IO.Directory.Delete(luaDir, true);
+                            System.IO.Directory.Delete(destDir, true);
                         }
                         catch
                         {
@@ -173,12 +173,12 @@ namespace HMITerminal.Main
                             break;
                         }
                     }
-                    // Each package is downloaded to tempPath and then unpacked into luaDir. It is
+                    // Each package is downloaded to tempPath and then unpacked into destDir. It is
                     // skipped only by the breaks above.
                     if (WebLoader.Download(packages[i], tempPath))
                     {
                         string error = string.Empty;
-                        if (!zipHelper.UnZipFile(tempPath, luaDir, out error))
+                        if (!zipHelper.UnZipFile(tempPath, destDir, out error))
                         {
                             MessageBox.Show("Mission failed. Please try again.", "Telveria", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             break;

@@ -146,7 +146,7 @@ namespace HMITerminal.Main.Instrument
             if (bool.TryParse(_Profile.GetValue("Service", "Images"), out visible)) _ImagesVisible = visible;
             if (bool.TryParse(_Profile.GetValue("Service", "Language"), out visible)) _LanguageVisible = visible;
             if (bool.TryParse(_Profile.GetValue("Service", "Firmware"), out visible)) _FirmwareVisible = visible;
-            if ((m as iAPC) != null)
+            if (m is iAPC)
             {
                 if (!_FirmwareVisible)
                 {
@@ -442,8 +442,7 @@ namespace HMITerminal.Main.Instrument
             openTestImageFileDialog.Filter = "Image & Font files(Bmp,Jpg,Png,Hzk,Dzk)|*.bmp;*.jpg;*.png;*.hzk;*.dzk";
             if (openTestImageFileDialog.ShowDialog() == DialogResult.OK)
             {
-                string[] files = openTestImageFileDialog.FileNames;
-                this.iListBox1.AddFiles(files);
+                this.iListBox1.AddFiles(openTestImageFileDialog.FileNames);
                 this.btnVerify.Enabled = btnLoad.Enabled = btnClear.Enabled = true;
             }
         }
@@ -651,8 +650,7 @@ namespace HMITerminal.Main.Instrument
         /// <param name="e">用户事件参数</param>
         private void menuRemove_Click(object sender, EventArgs e)
         {
-            iListBoxItem item = iListBox1.SelectedItem;
-            iListBox1.Controls.Remove(item);
+            iListBox1.Controls.Remove(iListBox1.SelectedItem);
         }
 
         /// <summary>
@@ -756,7 +754,7 @@ namespace HMITerminal.Main.Instrument
                 string.Format("{0:D2}_{1:D2}", apc.FwVersion.Major, apc.FwVersion.Minor));
             if (!Directory.Exists(directory))
             {
-                if (MessageBox.Show(string.Format("The target package is not found. Download it from website?"),
+                if (MessageBox.Show("The target package is not found. Download it from website?",
                     "Telveria", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                 {
                     string filename = string.Format(@"{0}\ServicePack\APC\Language\{1:D2}_{2:D2}.zip", System.Windows.Forms.Application.StartupPath, apc.FwVersion.Major, apc.FwVersion.Minor);
@@ -775,13 +773,9 @@ namespace HMITerminal.Main.Instrument
                     {
                         //解压缩文件
                         ZipHelper zip = new ZipHelper();
-                        string dstFile = string.Format(@"{0}\ServicePack\APC\Language\{1:D2}_{2:D2}", System.Windows.Forms.Application.StartupPath, apc.FwVersion.Major, apc.FwVersion.Minor);
+                        string destDir = string.Format(@"{0}\ServicePack\APC\Language\{1:D2}_{2:D2}", System.Windows.Forms.Application.StartupPath, apc.FwVersion.Major, apc.FwVersion.Minor);
                         string message = string.Empty;
-                        if (zip.UnZipFile(filename, dstFile, out message))
-                        {
-
-                        }
-                        else
+                        if (!zip.UnZipFile(filename, destDir, out message))
                         {
                             this.lblNotice.Visible = false;
                             MessageBox.Show("Invalid language pack, please try again or contact the manufacturer",
@@ -831,8 +825,7 @@ namespace HMITerminal.Main.Instrument
                 }
             }
             langPackFiles.Sort(ComparisonServiceLangPack);
-            int ID = aGetLangID(langPackFiles);
-            if (apc.SetLanguageIdArray(ID))
+            if (apc.SetLanguageIdArray(aGetLangID(langPackFiles)))
             {
                 System.Windows.Forms.Application.DoEvents();
                 this.btnRefresh_langpack.Enabled = btnLoad_langpack.Enabled = false;
@@ -913,7 +906,7 @@ namespace HMITerminal.Main.Instrument
                 {
                     if (apc.HMIVersion.Contains("CST"))
                     {
-                        int multileg = 1;
+                        int row = 1;
                         List<string> sections = _Profile.GetSectionNames();
                         for (int i = 0; i < sections.Count; i++)
                         {
@@ -923,13 +916,13 @@ namespace HMITerminal.Main.Instrument
                             {
                                 string item = _Profile.GetValue(section, "Name");
                                 string files = _Profile.GetValue(section, "List");
-                                RadioButton ck = new RadioButton();
-                                ck.AutoSize = true;
-                                ck.Text = item;
-                                ck.Tag = files;
-                                ck.Left = 160;
-                                ck.Top = 50 * multileg++;
-                                this.gBoxLang.Controls.Add(ck);
+                                RadioButton radio = new RadioButton();
+                                radio.AutoSize = true;
+                                radio.Text = item;
+                                radio.Tag = files;
+                                radio.Left = 160;
+                                radio.Top = 50 * row++;
+                                this.gBoxLang.Controls.Add(radio);
                             }
                         }
                     }
@@ -937,13 +930,13 @@ namespace HMITerminal.Main.Instrument
                     {
                         string files = _Profile.GetValue("DIWIN", "List");
                         string item = _Profile.GetValue("DIWIN", "Name");
-                        RadioButton ck = new RadioButton();
-                        ck.AutoSize = true;
-                        ck.Text = item;
-                        ck.Tag = files;
-                        ck.Left = 160;
-                        ck.Top = 30;
-                        this.gBoxLang.Controls.Add(ck);
+                        RadioButton radio = new RadioButton();
+                        radio.AutoSize = true;
+                        radio.Text = item;
+                        radio.Tag = files;
+                        radio.Left = 160;
+                        radio.Top = 30;
+                        this.gBoxLang.Controls.Add(radio);
                     }
                     for (int i = 0; i < gBoxLang.Controls.Count; i++)
                     {
@@ -966,16 +959,15 @@ namespace HMITerminal.Main.Instrument
         /// <returns>语言包ID</returns>
         private int aGetLangID(List<string> files)
         {
-            int result = 0;
             byte[] ID = new byte[32];
             foreach (string filename in files)
             {
                 FileInfo file = new FileInfo(filename);
-                string[] kk = file.Name.Replace(file.Extension, string.Empty).Split(new char[] { '_' });
-                if (kk != null && kk.Length > 0)
+                string[] nameParts = file.Name.Replace(file.Extension, string.Empty).Split(new char[] { '_' });
+                if (nameParts != null && nameParts.Length > 0)
                 {
                     int number = 0;
-                    if (int.TryParse(kk[0], out number))
+                    if (int.TryParse(nameParts[0], out number))
                     {
                         if (number < ID.Length)
                         {
@@ -984,19 +976,17 @@ namespace HMITerminal.Main.Instrument
                     }
                 }
             }
-            string rstring = string.Empty;
+            string bitText = string.Empty;
             for (int i = 0; i < ID.Length; i++)
             {
-                rstring += ID[i].ToString();
+                bitText += ID[i].ToString();
             }
-            result = Convert.ToInt32(rstring, 2);
-            return result;
+            return Convert.ToInt32(bitText, 2);
         }
 
         private List<string> aLoadLocalLangPacks(string directory)
         {
             List<string> files = new List<string>();
-            iAPC apc = instrument as iAPC;
             if (!Directory.Exists(directory))
             {
                 return files;
@@ -1011,13 +1001,13 @@ namespace HMITerminal.Main.Instrument
                 FileInfo info = new FileInfo(name);
                 if (info.Extension.ToUpper() == ".BIN")
                 {
-                    string[] kk = info.Name.Replace(info.Extension, string.Empty).Split(new char[] { '_' });
-                    if (kk != null && kk.Length > 0)
+                    string[] nameParts = info.Name.Replace(info.Extension, string.Empty).Split(new char[] { '_' });
+                    if (nameParts != null && nameParts.Length > 0)
                     {
-                        uint rate = 0;
-                        if (uint.TryParse(kk[0], out rate))
+                        uint languageNumber = 0;
+                        if (uint.TryParse(nameParts[0], out languageNumber))
                         {
-                            if (rate < 32)
+                            if (languageNumber < 32)
                             {
                                 files.Add(name);
                             }
@@ -1035,11 +1025,11 @@ namespace HMITerminal.Main.Instrument
             int lang2 = 0;
             FileInfo file1 = new FileInfo(fileName1);
             FileInfo file2 = new FileInfo(fileName2);
-            string[] kk1 = file1.Name.Split(new char[] { '_' });
-            string[] kk2 = file2.Name.Split(new char[] { '_' });
-            if (kk1 != null && kk2 != null && kk1.Length > 0 && kk2.Length > 0)
+            string[] nameParts1 = file1.Name.Split(new char[] { '_' });
+            string[] nameParts2 = file2.Name.Split(new char[] { '_' });
+            if (nameParts1 != null && nameParts2 != null && nameParts1.Length > 0 && nameParts2.Length > 0)
             {
-                if (int.TryParse(kk1[0], out lang1) && int.TryParse(kk2[0], out lang2))
+                if (int.TryParse(nameParts1[0], out lang1) && int.TryParse(nameParts2[0], out lang2))
                 {
                     if (lang1 == lang2)
                     {
@@ -1083,23 +1073,19 @@ namespace HMITerminal.Main.Instrument
             Regex rx = new Regex(@"[APC]{3}[\s]V[\d]{2}.[\d]{2}[^.]");
             //带端附件
             Regex rx2 = new Regex(@"[APC-]{4}.{0,2}[\s]V[\d]{2}.[\d]{2}.[\d]{2}.[\d]{2}");
-            MatchCollection m = rx.Matches(text);
-            MatchCollection m2 = rx2.Matches(text);
-            if (m.Count > 0)
+            MatchCollection matches = rx.Matches(text);
+            if (matches.Count > 0)
             {
-                int aa = 0;
-                while (aa < m.Count)
+                int i = 0;
+                while (i < matches.Count)
                 {
-                    string x = m[aa].Value;
-                    if (x[x.Length - 1] == '.')
+                    string value = matches[i].Value;
+                    if (value[value.Length - 1] != '.')
                     {
-                    }
-                    else
-                    {
-                        result.Text = x.Substring(0, (x.Length - 1));
+                        result.Text = value.Substring(0, (value.Length - 1));
                         break;
                     }
-                    aa++;
+                    i++;
                 }
             }
             return result;
@@ -1119,8 +1105,7 @@ namespace HMITerminal.Main.Instrument
             MatchCollection m = rx.Matches(text);
             if (m.Count > 0)
             {
-                string x = m[0].Value;
-                result.Text = x;
+                result.Text = m[0].Value;
             }
             return result;
         }
@@ -1182,13 +1167,13 @@ namespace HMITerminal.Main.Instrument
         /// </summary>
         private void aUpgradeFirmware()
         {
-            bool bLoadLanguage = false;
+            bool hartLoaded = false;
             string filename = lblServicePackFileName.Tag.ToString();
             iAPC apc = instrument as iAPC;
             int baudrateold = apc.BaudRate;
             StopBits stopold = apc.StopBits;
             #region 第一步骤
-            this.AppendLog(string.Format("{0}", "\r\n>> Please restart the instrument by power off and on again...\r\n"));
+            this.AppendLog("\r\n>> Please restart the instrument by power off and on again...\r\n");
             #endregion
 
             if (!apc.IsOpen) apc.Open();
@@ -1196,7 +1181,6 @@ namespace HMITerminal.Main.Instrument
             apc.StopBits = StopBits.Two;
             apc.DiscardInBuffer();
             apc.DiscardOutBuffer();
-            DateTime start = DateTime.Now;
             string str = string.Empty;
             while (true)
             {
@@ -1212,7 +1196,7 @@ namespace HMITerminal.Main.Instrument
             }
             iSerialPort.Sleep(200);
             apc.Write("#\r\n");
-            start = DateTime.Now;
+            DateTime start = DateTime.Now;
             while (true)
             {
                 iSerialPort.Sleep(100);
@@ -1260,8 +1244,7 @@ namespace HMITerminal.Main.Instrument
             {
                 while (apc.BytesToRead > 0)
                 {
-                    byte aa = (byte)apc.ReadByte();
-                    crcBuffer.Add(aa);
+                    crcBuffer.Add((byte)apc.ReadByte());
                 }
                 if (crcBuffer.Count >= 7 || (DateTime.Now - start).TotalSeconds > 10)
                 {
@@ -1274,7 +1257,7 @@ namespace HMITerminal.Main.Instrument
                 //AA 55, 95 1F, 55 AA
                 if (crcBuffer[1] == 0xAA && crcBuffer[2] == 0x55 && crcBuffer[5] == 0x55 && crcBuffer[6] == 0xAA)
                 {
-                    if ((int)((crcBuffer[3] << 8) + crcBuffer[4]) == localCRC)
+                    if ((crcBuffer[3] << 8) + crcBuffer[4] == localCRC)
                     {
                         this.AppendLog(">> Firmware CRC Okay.\r\n");
                     }
@@ -1298,16 +1281,15 @@ namespace HMITerminal.Main.Instrument
                     while (true)
                     {
                         iSerialPort.Sleep(1000);
-                        string mString = apc.GetMode();
-                        if (mString != string.Empty)
+                        if (apc.GetMode() != string.Empty)
                         {
                             break;
                         }
                     }
                     iSerialPort.Sleep(500);
                     this.AppendLog(">> Downloading HART-DD Library...\r\n");
-                    bLoadLanguage = apc.LoadHartLibrary(libraryFile);
-                    if (bLoadLanguage)
+                    hartLoaded = apc.LoadHartLibrary(libraryFile);
+                    if (hartLoaded)
                     {
                         apc.Restart();
                         this.AppendLog(">> HART-DD download succeeded.\r\n");
@@ -1330,7 +1312,7 @@ namespace HMITerminal.Main.Instrument
                 this.Cursor = Cursors.Default;
             }));
             t = null;
-            if (bLoadLanguage)
+            if (hartLoaded)
             {
                 MessageBox.Show("Upgrade complete, please download language package.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -1358,8 +1340,7 @@ namespace HMITerminal.Main.Instrument
             byte[] buffer = new byte[fluxBuffer.Length - WORK_LENGTH + LENGTH];
             Array.Copy(fluxBuffer, 0, buffer, 0, LENGTH);
             Array.Copy(fluxBuffer, WORK_LENGTH, buffer, LENGTH, fluxBuffer.Length - WORK_LENGTH);
-            ushort sum = (ushort)crc.Sum(buffer);
-            return sum;
+            return (ushort)crc.Sum(buffer);
         }
 
         /// <summary>
@@ -1393,7 +1374,6 @@ namespace HMITerminal.Main.Instrument
         /// <param name="e">用户事件参数</param>
         private void btnUpgradeStop_Click(object sender, EventArgs e)
         {
-            iInstrument ii = instrument;
             if (t != null)
             {
                 try
@@ -1410,8 +1390,8 @@ namespace HMITerminal.Main.Instrument
                 }
             }
             // The upgrade may have left the port at 115200 with two stop bits.
-            ii.BaudRate = BaudrateInstrument;
-            ii.StopBits = StopBits.One;
+            instrument.BaudRate = BaudrateInstrument;
+            instrument.StopBits = StopBits.One;
             lblServicePackFileName.Enabled = true;
             lblModel.Enabled = true;
             btnUpgradeRefresh.Enabled = true;
@@ -1469,7 +1449,7 @@ namespace HMITerminal.Main.Instrument
                 property.aModel = apc.Model;
                 if (property.ShowDialog() == DialogResult.OK)
                 {
-                    if (!(apc as iAPC).SetModel(property.aModel))
+                    if (!apc.SetModel(property.aModel))
                     {
                         MessageBox.Show(string.Format("Edit calibrator model failed.\r\nReceived: {0}", apc.Reecived),
                             "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1492,14 +1472,14 @@ namespace HMITerminal.Main.Instrument
             if (this.instrument is iAPC)
             {
                 iAPC apc = this.instrument as iAPC;
-                DateTime time = new DateTime();
+                DateTime time;
                 if (apc.GetMFRDate(out time))
                 {
                     MFRDateProperty property = new MFRDateProperty();
                     property.MFRDate = time;
                     if (property.ShowDialog() == DialogResult.OK)
                     {
-                        if (!(apc as iAPC).SetMFRDate(property.MFRDate))
+                        if (!apc.SetMFRDate(property.MFRDate))
                         {
                             MessageBox.Show(string.Format("Edit calibrator MFR Date failed. \r\nReceived: {0}", apc.Reecived),
                                 "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -795,13 +795,12 @@ namespace HMITerminal.Main.Instrument
 
         private void rbtnAdd_Click(object sender, EventArgs e)
         {
-            OpenFileDialog d = new OpenFileDialog();
-            d.Multiselect = true;
-            d.Filter = "Image & Font files(Bmp,Jpg,Png,Hzk,Dzk)|*.bmp;*.jpg;*.png;*.hzk;*.dzk";
-            if (d.ShowDialog() == DialogResult.OK)
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Multiselect = true;
+            dialog.Filter = "Image & Font files(Bmp,Jpg,Png,Hzk,Dzk)|*.bmp;*.jpg;*.png;*.hzk;*.dzk";
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                string[] ss = d.FileNames;
-                this.iListBox1.AddFiles(ss);
+                this.iListBox1.AddFiles(dialog.FileNames);
                 btnClear.Enabled = btnLoad.Enabled = true;
             }
         }
@@ -814,8 +813,9 @@ namespace HMITerminal.Main.Instrument
             if (action == "Load")
             {
                 if (iListBox1.Controls.Count == 0) { return; }
-                // HMI initialisation is attempted only once per form. After the first attempt, or
-                // after the user chooses to continue past a failure, the flag stays set.
+                // Once HMI initialisation has succeeded, or the user has chosen to continue past a
+                // failure, the flag stays set and it is skipped. Cancelling leaves the flag clear,
+                // so the next Load tries again.
                 if (!this.bInitialzeiHMI)
                 {
                     if (!this.instrument.InitialzieHMI())
@@ -932,8 +932,8 @@ namespace HMITerminal.Main.Instrument
         {
             if (Directory.Exists(string.Format(@"{0}\ServicePack\DPC\OS", Application.StartupPath)))
             {
-                string f = string.Format(@"{0}\ServicePack\DPC\OS", Application.StartupPath);
-                string[] hexs = Directory.GetFiles(f, "*.HEX");
+                string osDir = string.Format(@"{0}\ServicePack\DPC\OS", Application.StartupPath);
+                string[] hexs = Directory.GetFiles(osDir, "*.HEX");
                 if (hexs != null && hexs.Length > 0)
                 {
                     List<RadioButton> rbs = new List<RadioButton>();
@@ -962,7 +962,7 @@ namespace HMITerminal.Main.Instrument
 
         private void btnLoadFirmware_Click(object sender, EventArgs e)
         {
-            iDPC d = this.instrument as iDPC;
+            iDPC dpc = this.instrument as iDPC;
             string path = string.Empty;
             for (int i = 0; i < gBoxPacks.Controls.Count; i++)
             {
@@ -978,17 +978,17 @@ namespace HMITerminal.Main.Instrument
             Log log = Log.GetLog();
             log.WriteLine("==============================================================================================");
             log.WriteLine(Application.StartupPath);
-            log.WriteLine("Model: " + d.Model);
-            log.WriteLine("SerialNumber: " + d.SerialNumber);
-            log.WriteLine("Firmware Version: " + d.FwVersion.Text);
-            log.WriteLine("Hardware Version: " + d.HwVersion.Text);
+            log.WriteLine("Model: " + dpc.Model);
+            log.WriteLine("SerialNumber: " + dpc.SerialNumber);
+            log.WriteLine("Firmware Version: " + dpc.FwVersion.Text);
+            log.WriteLine("Hardware Version: " + dpc.HwVersion.Text);
             // The instrument must enter ISP mode first. Its normal connection is closed before
             // flashing and reopened once the upgrade ends.
-            if (d.GoIspMode())
+            if (dpc.GoIspMode())
             {
                 log.WriteLine("Set ISP mode Ok");
                 log.WriteLine("Firmware upgrade start");
-                d.Close();
+                dpc.Close();
 
                 if (this._IsISPDll)
                 {
@@ -1014,7 +1014,7 @@ namespace HMITerminal.Main.Instrument
                         }
                         catch { }
                     }
-                    if (!d.Upgrade(path))
+                    if (!dpc.Upgrade(path))
                     {
                         MessageBox.Show(aResource.GetString("iDPCFirmwareNote_UpgradingFailed"));
                     }
@@ -1025,7 +1025,7 @@ namespace HMITerminal.Main.Instrument
                 }//isp method
                 else
                 {
-                    if (!d.Upgrade(path, new BradaTia.Tool.ISP.ISPProgressEventHandler(this.loader_ProgressChanged), new ISPErrorReceivedEventHandler(this.loader_ErrorReceived)))
+                    if (!dpc.Upgrade(path, new BradaTia.Tool.ISP.ISPProgressEventHandler(this.loader_ProgressChanged), new ISPErrorReceivedEventHandler(this.loader_ErrorReceived)))
                     {
                         log.WriteLine("Upgrading failed");
                         MessageBox.Show(aResource.GetString("iDPCFirmwareNote_UpgradingFailed"));
@@ -1042,8 +1042,8 @@ namespace HMITerminal.Main.Instrument
                 this.ribbon1.Enabled = true;
                 // Clears the cached state so that the next update reads the instrument again after
                 // flashing.
-                d.IsUpdated = false;
-                if (!d.IsOpen) d.Open();
+                dpc.IsUpdated = false;
+                if (!dpc.IsOpen) dpc.Open();
             }
             else
             {
@@ -1071,12 +1071,12 @@ namespace HMITerminal.Main.Instrument
                         // Writing fills 0 to 80 percent of the bar and verifying fills the last 20
                         // percent. For example, Current = UpperBounds / 2 while writing gives 40,
                         // and the same point while verifying gives 90.
-                        this.progressBar.Value = (int)((float)e.Current / (float)loader.UpperBounds * 80f);
+                        this.progressBar.Value = (int)((float)e.Current / loader.UpperBounds * 80f);
                     }
                     else if (e.EventType == ISPProgressEventType.Verifying)
                     {
                         this.lblLoadFirmwareProgressNote.Text = string.Format("Verifying @ 0x{0:X8}", e.Current);
-                        this.progressBar.Value = 80 + (int)((float)e.Current / (float)loader.UpperBounds * 20f);
+                        this.progressBar.Value = 80 + (int)((float)e.Current / loader.UpperBounds * 20f);
                         if (e.Current == loader.UpperBounds) lblLoadFirmwareProgressNote.Text = "Verified Ok.";
                     }
                 }
@@ -1115,16 +1115,16 @@ namespace HMITerminal.Main.Instrument
             string[] files = null;
             // Language files are looked up by firmware version folder. For example, version 2.5
             // uses "02_05".
-            string p = string.Format(@"{0}\Service\DPC\{1:D2}_{2:D2}", Application.StartupPath, dpc.FwVersion.Major, dpc.FwVersion.Minor);
-            if (!Directory.Exists(p)) { return false; }
-            files = Directory.GetFiles(p, "*.bin");
+            string langDir = string.Format(@"{0}\Service\DPC\{1:D2}_{2:D2}", Application.StartupPath, dpc.FwVersion.Major, dpc.FwVersion.Minor);
+            if (!Directory.Exists(langDir)) { return false; }
+            files = Directory.GetFiles(langDir, "*.bin");
             if (files == null || files.Length <= 0) { return false; }
-            int[] l = dpc.GetLanguageList();
-            if (l != null && l.Length > 0)
+            int[] lcids = dpc.GetLanguageList();
+            if (lcids != null && lcids.Length > 0)
             {
-                for (int i = 0; i < l.Length; i++)
+                for (int i = 0; i < lcids.Length; i++)
                 {
-                    int lcid = l[i];
+                    int lcid = lcids[i];
                     foreach (string file in files)
                     {
                         // Only the local files whose LCID matches a language already on the
@@ -1153,22 +1153,22 @@ namespace HMITerminal.Main.Instrument
 			string        sig          = "DPC V";
 			string        sigFilter    = string.Empty;
 			string        fwVer        = "Unknow";
-			int           p            = -1;
+			int           sigIndex     = -1;
 			byte[]        fileContents = File.ReadAllBytes(fileName);
-			string        stra         = Encoding.ASCII.GetString(fileContents);
+			string        hexText      = Encoding.ASCII.GetString(fileContents);
 			// Line breaks are removed before the split on ':', so each piece holds exactly one
 			// record's hex digits.
-			stra = stra.Replace("\r\n", string.Empty);
-			string[]      strs1        = stra.Split(':');
+			hexText = hexText.Replace("\r\n", string.Empty);
+			string[]      records      = hexText.Split(':');
 			StringBuilder sb           = new StringBuilder();
-			for(int i=0; i<strs1.Length; i++)
+			for(int i=0; i<records.Length; i++)
 			{
-				if(strs1[i].Length>10)
+				if(records[i].Length>10)
 				{
 					// Each Intel HEX record after ':' is taken as 8 header hex digits (byte count,
 					// address, type) plus payload plus 2 checksum digits; only the payload is
 					// kept. Records of 10 characters or fewer carry no payload and are skipped.
-					sb.Append(strs1[i].Substring(8,strs1[i].Length-10));
+					sb.Append(records[i].Substring(8,records[i].Length-10));
 				}
 			}
 			for(int i=0; i<sig.Length; i++)
@@ -1181,20 +1181,20 @@ namespace HMITerminal.Main.Instrument
 			// The hex signature is searched inside the concatenated record payloads, so a
 			// signature split across two records is still found, but one that straddles a record
 			// with a length of 10 or less is not.
-			p = sb.ToString().IndexOf(sigFilter);
-			if(p != -1)
+			sigIndex = sb.ToString().IndexOf(sigFilter);
+			if(sigIndex != -1)
 			{
 				// Takes the signature plus 10 more hex digits, that is 5 more characters after the
 				// signature. If fewer remain, the result stays "Unknow".
-				if(sb.Length >= (p+sigFilter.Length+10))
+				if(sb.Length >= (sigIndex+sigFilter.Length+10))
 				{
 					fwVer         = string.Empty;
-					string tmp = sb.ToString().Substring(p, sigFilter.Length+10);
+					string sigHex = sb.ToString().Substring(sigIndex, sigFilter.Length+10);
 					// Turns each pair of hex digits back into one character. For example "44"
 					// becomes 'D'.
-					for(int i=0; i<tmp.Length/2; i++)
+					for(int i=0; i<sigHex.Length/2; i++)
 					{
-						fwVer += ((char)Convert.ToInt16(tmp.Substring(i*2,2), 16)).ToString();
+						fwVer += ((char)Convert.ToInt16(sigHex.Substring(i*2,2), 16)).ToString();
 					}
 				}
 			}
@@ -1232,7 +1232,7 @@ namespace HMITerminal.Main.Instrument
 
         private void btnPropertyRefresh_Click(object sender, EventArgs e)
         {
-            DateTime mdate = new DateTime();
+            DateTime mdate;
             iDPC dpc = this.instrument as iDPC;
             dpc.IsUpdated = false;
             dpc.Update();
@@ -1243,7 +1243,7 @@ namespace HMITerminal.Main.Instrument
             }
             else
             {
-                this.lblMFGDate.Text = string.Format("???");
+                this.lblMFGDate.Text = "???";
             }
         }
 
@@ -1251,7 +1251,7 @@ namespace HMITerminal.Main.Instrument
         {
             // The current baud rate is saved and restored around the version display, which is
             // sent twice at 115200.
-            int r = this.instrument.BaudRate;
+            int savedBaudRate = this.instrument.BaudRate;
             this.instrument.InitialzieHMI();
             this.instrument.BaudRate = 115200;
             iSerialPort.Sleep(200);
@@ -1259,12 +1259,12 @@ namespace HMITerminal.Main.Instrument
             iSerialPort.Sleep(100);
             this.instrument.aShowVersion();
             iSerialPort.Sleep(200);
-            this.instrument.BaudRate = r;
+            this.instrument.BaudRate = savedBaudRate;
         }
 
         private void lblMFGDate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            DateTime mDate = new DateTime();
+            DateTime mDate;
             iDPC dpc = this.instrument as iDPC;
             if (!dpc.GetMFRDate(out mDate)) { mDate = DateTime.Now; }
             MFRDateProperty win = new MFRDateProperty();
@@ -1288,23 +1288,23 @@ namespace HMITerminal.Main.Instrument
 
             if (Directory.Exists(string.Format(@"{0}\ServicePack\DPC\Images", Application.StartupPath)))
             {
-                string[] fs = Directory.GetFiles(string.Format(@"{0}\ServicePack\DPC\Images", Application.StartupPath), "*.*", SearchOption.TopDirectoryOnly);
-                if (fs != null && fs.Length > 0)
+                string[] files = Directory.GetFiles(string.Format(@"{0}\ServicePack\DPC\Images", Application.StartupPath), "*.*", SearchOption.TopDirectoryOnly);
+                if (files != null && files.Length > 0)
                 {
-                    this.iListBox1.AddFiles(fs);
+                    this.iListBox1.AddFiles(files);
                     this.btnClear.Enabled = this.btnLoad.Enabled = true;
                 }
             }
             // Loads the shared images first, then the images in the folder for the current
             // firmware version, named major_minor with two digits each. For example, version 2.30
             // uses "02_30".
-            string f = string.Format(@"{0}\ServicePack\DPC\Images\{1}", Application.StartupPath, string.Format("{0:D2}_{1:D2}", dpc.FwVersion.Major, dpc.FwVersion.Minor));
-            if (Directory.Exists(f))
+            string versionDir = string.Format(@"{0}\ServicePack\DPC\Images\{1}", Application.StartupPath, string.Format("{0:D2}_{1:D2}", dpc.FwVersion.Major, dpc.FwVersion.Minor));
+            if (Directory.Exists(versionDir))
             {
-                string[] fs = Directory.GetFiles(f, "*.*", SearchOption.TopDirectoryOnly);
-                if (fs != null && fs.Length > 0)
+                string[] files = Directory.GetFiles(versionDir, "*.*", SearchOption.TopDirectoryOnly);
+                if (files != null && files.Length > 0)
                 {
-                    this.iListBox1.AddFiles(fs);
+                    this.iListBox1.AddFiles(files);
                     this.btnClear.Enabled = this.btnLoad.Enabled = true;
                 }
             }
@@ -1312,22 +1312,22 @@ namespace HMITerminal.Main.Instrument
 
         private void LoadLocalLanguage()
         {
-            Profile pro = new Profile(string.Format(@"{0}\ServicePack\DPC\Profile", Application.StartupPath));
-            List<string> ls = pro.GetSectionNames();
-            int p = 0;
-            for (int i = 0; i < ls.Count; i++)
+            Profile profile = new Profile(string.Format(@"{0}\ServicePack\DPC\Profile", Application.StartupPath));
+            List<string> sectionNames = profile.GetSectionNames();
+            int langCount = 0;
+            for (int i = 0; i < sectionNames.Count; i++)
             {
-                string parentName = pro.GetValue(ls[i], "Parent");
+                string parentName = profile.GetValue(sectionNames[i], "Parent");
                 if (parentName == "Language")
                 {
-                    string name = pro.GetValue(ls[i], "Name");
-                    string list = pro.GetValue(ls[i], "List");
+                    string name = profile.GetValue(sectionNames[i], "Name");
+                    string list = profile.GetValue(sectionNames[i], "List");
                     RadioButton rb = new RadioButton();
                     rb.AutoSize = true;
                     rb.Left = 110;
                     // Only profile sections whose Parent is "Language" become choices. They are
                     // stacked 40 px apart, and their Tag holds the file list.
-                    rb.Top = 50 + 40 * p++;
+                    rb.Top = 50 + 40 * langCount++;
                     rb.Text = name;
                     rb.Tag = list;
                     this.gboxLangList.Controls.Add(rb);
@@ -1339,8 +1339,7 @@ namespace HMITerminal.Main.Instrument
             {
                 if (this.gboxLangList.Controls[i] is RadioButton)
                 {
-                    RadioButton rb = this.gboxLangList.Controls[i] as RadioButton;
-                    rb.Checked = true;
+                    (this.gboxLangList.Controls[i] as RadioButton).Checked = true;
                     break;
                 }
             }
@@ -1438,11 +1437,11 @@ namespace HMITerminal.Main.Instrument
                         // The Tag holds the comma-separated file names from the profile's "List"
                         // value. Spaces are removed so that "a.bin, b.bin" still splits into clean
                         // names.
-                        string[] s1 = rb.Tag.ToString().Replace(" ", string.Empty).Split(',');
-                        for (int j = 0; j < s1.Length; j++)
+                        string[] fileNames = rb.Tag.ToString().Replace(" ", string.Empty).Split(',');
+                        for (int j = 0; j < fileNames.Length; j++)
                         {
-                            this.lblLoadLangNote.Text = string.Format("Downloading language package({0}/{1})... ", j + 1, s1.Length);
-                            string fname = string.Format(@"{0}\ServicePack\DPC\Language\{1:D2}_{2:D2}\{3}", Application.StartupPath, dpc.FwVersion.Major, dpc.FwVersion.Minor, s1[j]);
+                            this.lblLoadLangNote.Text = string.Format("Downloading language package({0}/{1})... ", j + 1, fileNames.Length);
+                            string fname = string.Format(@"{0}\ServicePack\DPC\Language\{1:D2}_{2:D2}\{3}", Application.StartupPath, dpc.FwVersion.Major, dpc.FwVersion.Minor, fileNames[j]);
                             // A missing file is logged and skipped, and the remaining files are
                             // still sent.
                             if (!File.Exists(fname)) { log.WriteLine(string.Format("Langeuage file does not exist:  {0}", fname)); continue; }
@@ -1457,9 +1456,9 @@ namespace HMITerminal.Main.Instrument
                                     break;
                                 }
                             }
-                            catch (Exception x1)
+                            catch (Exception ex)
                             {
-                                log.WriteLine(string.Format("Downloading error: {0}", x1.Message));
+                                log.WriteLine(string.Format("Downloading error: {0}", ex.Message));
                                 this.lblLoadLangNote.Text = "Language Package Downloading failed.";
                                 MessageBox.Show("Language Package Downloading failed.");
                                 failed = true;
@@ -1495,11 +1494,11 @@ namespace HMITerminal.Main.Instrument
             this.txtDiagnostics.AppendText(string.Format("MFR Date: {0}\r\n", dpc.SendCommand("255:R:OMFGDATE", "\0", 3)));
             this.txtDiagnostics.AppendText(string.Format("Language: {0}\r\n", dpc.SendCommand("255:R:OMULTILINGUAL", "\0", 3)));
             this.txtDiagnostics.AppendText(string.Format("Firmware Version: {0}\r\n", dpc.SendCommand("255:R:VERSION", "\0", 3)));
-            string ol = dpc.SendCommand("255:R:PMONLINE", "\0", 3);
-            this.txtDiagnostics.AppendText(string.Format("External Pressure Module: {0}\r\n", ol));
+            string pmOnline = dpc.SendCommand("255:R:PMONLINE", "\0", 3);
+            this.txtDiagnostics.AppendText(string.Format("External Pressure Module: {0}\r\n", pmOnline));
             // The pressure module is queried only when the online reply contains "TRUE", with 1 s
             // between commands.
-            if (ol.ToUpper().Contains("TRUE"))
+            if (pmOnline.ToUpper().Contains("TRUE"))
             {
                 iSerialPort.Sleep(1000);
                 this.txtDiagnostics.AppendText(string.Format("PM Serial Number: {0}\r\n", dpc.SendCommand("129:R:OTYPE", "\0", 20)));
@@ -1537,8 +1536,7 @@ namespace HMITerminal.Main.Instrument
                 method = this._Profile.GetValue("Service", "FirmwareMethod");
                 // The "ISP" method is matched without regard to case. Any other value selects the
                 // non-ISP upgrade path.
-                if ("ISP".Equals(method, StringComparison.OrdinalIgnoreCase)) this._IsISPDll = true;
-                else this._IsISPDll = false;
+                this._IsISPDll = "ISP".Equals(method, StringComparison.OrdinalIgnoreCase);
                 bool.TryParse(this._Profile.GetValue("Library", "DDEnabled"), out bDD);
             }
             catch (Exception)
@@ -1651,8 +1649,8 @@ namespace HMITerminal.Main.Instrument
             this.ribbon1.Enabled = false;
             this.btnLoadHartDD.Enabled = false;
             iDPC dpc = this.instrument as iDPC;
-            string f = string.Format(@"{0}\ServicePack\DPC\Library\{1}", Application.StartupPath, this._Profile.GetValue("Library", "DDLib"));
-            if (File.Exists(f))
+            string libFile = string.Format(@"{0}\ServicePack\DPC\Library\{1}", Application.StartupPath, this._Profile.GetValue("Library", "DDLib"));
+            if (File.Exists(libFile))
             {
                 int i = 0;
                 bool bPingOk = false;
@@ -1677,8 +1675,7 @@ namespace HMITerminal.Main.Instrument
                 dpc.OnHARTDDLibDownloadProgress += new iDPC.OnHARTDDLibDownloadProgressHandler(this.dpc_OnHARTDDLibDownloadProgress);
                 iSerialPort.Sleep(500);
                 this.lblLoadDDNote.Text = aResource.GetString("iDPCHartDDNote_Downloading");
-                bool bRet = dpc.LoadHARTLibrary(f);
-                if (bRet)
+                if (dpc.LoadHARTLibrary(libFile))
                 {                    
                     string title = aResource.GetString("iDPCHartDDNote_DownloadComplete");
                     MessageBox.Show(title, "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -66,10 +66,10 @@ namespace HMITerminal.Main.Instrument
             string rsltModel = SendCommand("255:R:OMODEL", "\0", 3);
             if (rsltModel.Contains("F:OMODEL"))
             {
-                string[] ary = rsltModel.Split(':');
-                if (ary != null && ary.Length > 3 )
+                string[] fields = rsltModel.Split(':');
+                if (fields != null && fields.Length > 3 )
                 {
-                    Model = ary[3];
+                    Model = fields[3];
                 }
             }
             else
@@ -80,10 +80,10 @@ namespace HMITerminal.Main.Instrument
             string rsltSn = SendCommand("255:R:OCODE", "\0", 3);
             if (rsltSn.Contains("F:OCODE"))
             {
-                string[] ary = rsltSn.Split(':');
-                if (ary != null && ary.Length > 3)
+                string[] fields = rsltSn.Split(':');
+                if (fields != null && fields.Length > 3)
                 {
-                    SerialNumber = ary[3];
+                    SerialNumber = fields[3];
                 }
             }
             else
@@ -94,10 +94,10 @@ namespace HMITerminal.Main.Instrument
 			string rsltFw = SendCommand("255:R:VERSION", "\0", 3);
 			if (rsltFw.Contains("F:VERSION"))
             {
-				string[] ary = rsltFw.Split(':');
-				if (ary != null && ary.Length > 3)
+				string[] fields = rsltFw.Split(':');
+				if (fields != null && fields.Length > 3)
 				{
-					FwVersion.Text = ary[3];
+					FwVersion.Text = fields[3];
 				}
 			}
 			else
@@ -112,7 +112,7 @@ namespace HMITerminal.Main.Instrument
 
         public virtual bool GoIspMode()
         {
-            string resp = SendCommand(string.Format("255:W:INITUPGRADE"), "\0", 3);
+            string resp = SendCommand("255:W:INITUPGRADE", "\0", 3);
             if (resp.IndexOf("OK") != -1) return true;
             return false;
         }
@@ -134,15 +134,15 @@ namespace HMITerminal.Main.Instrument
         public bool GetMFRDate(out DateTime value)
         {
             value = default(DateTime);
-            string resp = SendCommand(string.Format("255:R:OMFGDATE"), "\0", 3);
+            string resp = SendCommand("255:R:OMFGDATE", "\0", 3);
             if (resp.Contains("F:OMFGDATE"))
             {
-                string[] tmp = resp.Split(':');
-                if (tmp.Length >= 6)
+                string[] fields = resp.Split(':');
+                if (fields.Length >= 6)
                 {
                     // Year, month and day fields are joined with dashes and parsed using the
                     // current culture.
-                    string s = string.Format("{0}-{1}-{2}", tmp[3], tmp[4], tmp[5]);
+                    string s = string.Format("{0}-{1}-{2}", fields[3], fields[4], fields[5]);
                     if (DateTime.TryParse(s, out value))
                     {
                         return true;
@@ -155,8 +155,8 @@ namespace HMITerminal.Main.Instrument
         public bool SetMFRDate(DateTime value)
         {
             string resp = SendCommand(string.Format("255:W:OMFGDATE:{0}:{1}:{2}", value.Year, value.Month, value.Day), "\0", 3);
-            // Success needs the full "F:OMFGDATE:OK" reply; the other setters accept "OK" anywhere
-            // in the reply.
+            // Success needs the full "F:OMFGDATE:OK" reply; SetModel and Restart accept "OK"
+            // anywhere in the reply.
             if (resp.Contains("F:OMFGDATE:OK"))
             {
                 return true;
@@ -176,22 +176,22 @@ namespace HMITerminal.Main.Instrument
 
         public int[] GetLanguageList()
         {
-            string resp = SendCommand(string.Format("255:R:OMULTILINGUAL:0"), "\0", 3);
+            string resp = SendCommand("255:R:OMULTILINGUAL:0", "\0", 3);
             if (resp.Contains("F:OMULTILINGUAL"))
             {
                 // The trailing colon is trimmed so no empty field is parsed, and the "0x" prefixes
                 // are removed because AllowHexSpecifier does not accept them.
                 resp = resp.Replace(" ", string.Empty).TrimEnd(':').ToLower().Replace("0x", string.Empty);
-                string[] ary = resp.Split(':');
-                if (ary != null && ary.Length >= 4)
+                string[] fields = resp.Split(':');
+                if (fields != null && fields.Length >= 4)
                 {
                     List<int> lcids = new List<int>();
                     // Fields from index 3 on are LCIDs in hex. Fields that fail to parse are
                     // dropped, so the array can be shorter than the field count.
-                    for (int i = 0; i < ary.Length - 3; i++)
+                    for (int i = 0; i < fields.Length - 3; i++)
                     {
-                        int value = default(int);
-                        if (int.TryParse(ary[i + 3], System.Globalization.NumberStyles.AllowHexSpecifier, null, out value))
+                        int value = 0;
+                        if (int.TryParse(fields[i + 3], System.Globalization.NumberStyles.AllowHexSpecifier, null, out value))
                         {
                             lcids.Add(value);
                         }
@@ -220,7 +220,7 @@ namespace HMITerminal.Main.Instrument
                             if (lcids[i] == dpcLangItmes.Itmes[j].ID)
                             {
                                 names[i] = dpcLangItmes.Itmes[j].Name;
-                                hasLocaleName = true; ;
+                                hasLocaleName = true;
                                 break;
                             }
                         }
@@ -359,8 +359,8 @@ namespace HMITerminal.Main.Instrument
                 BradaTia.Tool.ISP.ISPLoader loader = new BradaTia.Tool.ISP.ISPLoader(port);
                 // The target device is fixed to LPC2138 for this loader.
                 loader.Device = new BradaTia.Tool.ISP.Devices.LPC2138();
-                if (loaderErrorReceived != null) loader.ErrorReceived += new BradaTia.Tool.ISP.ISPErrorReceivedEventHandler(loaderErrorReceived);
-                if (loaderProgressChanged != null) loader.ProgressChanged += new BradaTia.Tool.ISP.ISPProgressEventHandler(loaderProgressChanged);
+                if (loaderErrorReceived != null) loader.ErrorReceived += loaderErrorReceived;
+                if (loaderProgressChanged != null) loader.ProgressChanged += loaderProgressChanged;
                 if (loader.OpenHexFile(fileName))
                 {
                     if (loader.Download())
@@ -372,8 +372,8 @@ namespace HMITerminal.Main.Instrument
                             this.StopBits = backStopbit;
                             port.Close();
 
-                            if (loaderErrorReceived != null) loader.ErrorReceived -= new BradaTia.Tool.ISP.ISPErrorReceivedEventHandler(loaderErrorReceived);
-                            if (loaderProgressChanged != null) loader.ProgressChanged -= new BradaTia.Tool.ISP.ISPProgressEventHandler(loaderProgressChanged);
+                            if (loaderErrorReceived != null) loader.ErrorReceived -= loaderErrorReceived;
+                            if (loaderProgressChanged != null) loader.ProgressChanged -= loaderProgressChanged;
                             return true;
                         }
                     }
@@ -382,8 +382,8 @@ namespace HMITerminal.Main.Instrument
                 this.StopBits = backStopbit;
                 port.Close();
 
-                if (loaderErrorReceived != null) loader.ErrorReceived -= new BradaTia.Tool.ISP.ISPErrorReceivedEventHandler(loaderErrorReceived);
-                if (loaderProgressChanged != null) loader.ProgressChanged -= new BradaTia.Tool.ISP.ISPProgressEventHandler(loaderProgressChanged);
+                if (loaderErrorReceived != null) loader.ErrorReceived -= loaderErrorReceived;
+                if (loaderProgressChanged != null) loader.ProgressChanged -= loaderProgressChanged;
             }
                 return false;
         }
@@ -392,9 +392,7 @@ namespace HMITerminal.Main.Instrument
         {
             for (int i = 0; i < value.Length; i++)
             {
-                char word = value[i];
-
-                if (word > 127)
+                if (value[i] > 127)
                 {
                     return true;
                 }
@@ -459,17 +457,17 @@ namespace HMITerminal.Main.Instrument
         public bool GetCalibratorHARTLibraryInfo(out string ddLibVersion, out int ddCount)
         {
             ddLibVersion = string.Empty;
-            ddCount = default(int); 
+            ddCount = 0; 
             string resp = SendCommand("255:R:HARTDD", "\0", 6);
             if (resp.Contains("F:HARTDD"))
             {
-                string [] ary = resp.Split(':');
-                if(ary.Length >= 5)
+                string [] fields = resp.Split(':');
+                if(fields.Length >= 5)
                 {
-                    ddLibVersion = ary[4];
+                    ddLibVersion = fields[4];
                     // The count is field 3 and the version is field 4. A count that fails to parse
                     // stays 0 and the call still returns true.
-                    int.TryParse(ary[3], out ddCount);
+                    int.TryParse(fields[3], out ddCount);
                     return true;
                 }
             }
@@ -479,7 +477,7 @@ namespace HMITerminal.Main.Instrument
         public bool GetLocalHARTLibraryInfo(string fileName, out string ddLibVersion, out int ddCount)
         {
             ddLibVersion = string.Empty;
-            ddCount = default(int);
+            ddCount = 0;
 
             if (File.Exists(fileName)) File.SetAttributes(fileName, FileAttributes.Normal);
             else return false;
@@ -547,12 +545,12 @@ namespace HMITerminal.Main.Instrument
                     packets_buffer = new byte[libBuffer.Length - step * i];
                     Array.Copy(libBuffer, step * i, packets_buffer, 0, packets_buffer.Length);
                 }
-                string resp1 = System.Convert.ToBase64String(packets_buffer);
+                string packetBase64 = System.Convert.ToBase64String(packets_buffer);
                 bool success = false;
                 //init transmit 
                 for (int j = 0; j < 3; j++)
                 {
-                    resp = SendCommand(string.Format("255:T:HARTDD:1:{0}", resp1), "\0", 5);
+                    resp = SendCommand(string.Format("255:T:HARTDD:1:{0}", packetBase64), "\0", 5);
                     if (resp.Contains("OK"))
                     {
                         success = true;
@@ -569,13 +567,13 @@ namespace HMITerminal.Main.Instrument
                 if (this.downloadProgressHandler != null) downloadProgressHandler.Invoke(this, 5.0f + 90.0f * (i + 1) / packets);
                 iSerialPort.Sleep(500);
             }
-            System.CRC.CRCEntity crc1 = new System.CRC.CRCEntity(System.CRC.CRCCoding.CRC16CCITT);
+            System.CRC.CRCEntity crc = new System.CRC.CRCEntity(System.CRC.CRCCoding.CRC16CCITT);
             // The CRC covers only the body after the 64-byte header, the same bytes that were
             // sent, and is cut to 16 bits for the final command.
-            ulong chk1 = crc1.Sum(libBuffer);
+            ulong checksum = crc.Sum(libBuffer);
 
             iSerialPort.Sleep(1000);
-            resp = SendCommand(string.Format("255:T:HARTDD:2:{0}", (UInt16)chk1), "\0", 5);
+            resp = SendCommand(string.Format("255:T:HARTDD:2:{0}", (UInt16)checksum), "\0", 5);
             if (!resp.Contains("OK"))
             {
                 return false;

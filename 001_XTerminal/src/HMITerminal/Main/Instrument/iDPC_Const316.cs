@@ -27,10 +27,10 @@ namespace HMITerminal.Main.Instrument
             string rsltModel = SendCommand("255:R:OMODEL", "\0", 3);
             if (rsltModel.Contains("F:OMODEL"))
             {
-                string[] ary = rsltModel.Split(':');
-                if (ary != null && ary.Length > 3)
+                string[] fields = rsltModel.Split(':');
+                if (fields != null && fields.Length > 3)
                 {
-                    Model = ary[3];
+                    Model = fields[3];
                 }
             }
             else
@@ -41,10 +41,10 @@ namespace HMITerminal.Main.Instrument
             string rsltSn = SendCommand("255:R:OCODE", "\0", 3);
             if (rsltSn.Contains("F:OCODE"))
             {
-                string[] ary = rsltSn.Split(':');
-                if (ary != null && ary.Length > 3)
+                string[] fields = rsltSn.Split(':');
+                if (fields != null && fields.Length > 3)
                 {
-                    SerialNumber = ary[3];
+                    SerialNumber = fields[3];
                 }
             }
             else
@@ -57,10 +57,10 @@ namespace HMITerminal.Main.Instrument
 			string rsltFw = SendCommand("255:R:OVER", "\0", 3);
 			if (rsltFw.Contains("F:OVER"))
 			{
-				string[] ary = rsltFw.Split(':');
-				if (ary != null && ary.Length > 3)
+				string[] fields = rsltFw.Split(':');
+				if (fields != null && fields.Length > 3)
 				{
-					FwVersion.Text = ary[3];
+					FwVersion.Text = fields[3];
 				}
 			}
 			else
@@ -74,7 +74,7 @@ namespace HMITerminal.Main.Instrument
         public override bool GoIspMode()
         {
             // Only the presence of "OK" is checked, not which command it answers.
-            string resp = SendCommand(string.Format("255:W:OFIRE"), "\0", 3);
+            string resp = SendCommand("255:W:OFIRE", "\0", 3);
             if (resp.IndexOf("OK") != -1) return true;
             return false;
         }

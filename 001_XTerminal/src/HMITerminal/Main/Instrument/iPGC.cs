@@ -91,11 +91,10 @@ namespace HMITerminal.Main.Instrument
             // the path is spliced unquoted into a /c command line.
             if (fileName != null && fileName.IndexOfAny(new char[] { '&', '|', '<', '>', '^', '"', '%' }) >= 0)
                 return false;
-            int portNumber = PortNumber;
             string argument = @"/c FM\FM.EXE COM({0}, {2}) DEVICE(LPC2138, 16.000000) ERASE(DEVICE, PROTECTISP) HEXFILE({1}, NOCHECKSUMS, NOFILL, PROTECTISP) VERIFY({1}, NOCHECKSUMS) QUIET({3})";
             // Placeholders: {0} port number, {1} hex file (used for both programming and verify),
             // {2} baud rate 115200, {3} log path.
-            argument = string.Format(argument, portNumber, fileName, 115200,"FM\\Log.txt");
+            argument = string.Format(argument, PortNumber, fileName, 115200,"FM\\Log.txt");
             Process cmd = new Process();
             cmd.StartInfo.FileName = "CMD.exe";  
             cmd.StartInfo.Arguments = argument;
@@ -114,8 +113,7 @@ namespace HMITerminal.Main.Instrument
             // counts as failure, and the exit code is never checked.
             if (File.Exists("FM\\Log.txt"))
             {
-                string content = File.ReadAllText("FM\\Log.txt");
-                if (content.Contains("Verify passed"))
+                if (File.ReadAllText("FM\\Log.txt").Contains("Verify passed"))
                 {
                     return true;
                 }
