@@ -24,7 +24,7 @@ namespace XTerminal.Main.Instrument
             btnStop.Visible = false;
             this.Profile = new Profile(string.Format("{0}\\ServicePack\\APC\\Profile", Application.StartupPath));
 
-            BackupDataFile bkFile = BackupDataFile.GetFile();
+            BackupDataFile.GetFile();
 
             if (m is iAPC)
             {
@@ -64,11 +64,11 @@ namespace XTerminal.Main.Instrument
         {
 
             iAPC apc = this.instrument as iAPC;
-            bool ret = false;
+            bool answered = false;
             if (apc != null)
-                ret = apc.Update();
+                answered = apc.Update();
             // A manual session whose device does answer falls through to the live branch below.
-            if (isManual && ret == false)
+            if (isManual && !answered)
             {
                 BackupDataFile bkFile = BackupDataFile.GetFile();
                 if (bkFile != null && bkFile.SelectToUsed)
@@ -110,7 +110,7 @@ namespace XTerminal.Main.Instrument
             }
             else
             {
-                if (ret)
+                if (answered)
                 {
                     this.lblServicePackFileName.Enabled = true;
                     this.lblModel.Text = apc.Model;
@@ -218,18 +218,15 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         public void SetStyle(string Name)
         {
-            Color buttonForeColor = System.Drawing.Color.White;
             switch (Name)
             {
                 case "Dark":
                     this.BackColor = System.Drawing.Color.FromArgb(88, 77, 69);
-                    buttonForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
-                    this.SetBase(87, 61, 53, buttonForeColor);
+                    this.SetBase(87, 61, 53, System.Drawing.Color.FromArgb(200, 200, 200));
                     break;
                 case "Nature":
                     this.BackColor = System.Drawing.Color.FromArgb(78, 127, 52);
-                    buttonForeColor = System.Drawing.Color.FromArgb(254, 209, 94);
-                    this.SetBase(73, 118, 46, buttonForeColor);
+                    this.SetBase(73, 118, 46, System.Drawing.Color.FromArgb(254, 209, 94));
                     break;
                 case "Dawn":
                     this.BackColor = System.Drawing.Color.FromArgb(177, 108, 45);
@@ -513,7 +510,7 @@ namespace XTerminal.Main.Instrument
             BackupDataFile bkFile = BackupDataFile.GetFile();
             try
             {
-                iAPC apc = (iAPC)(this.instrument as iAPC);
+                iAPC apc = this.instrument as iAPC;
 
                 sysLog = Log.GetLog();
                 sysLog.WriteLine("==============================================================================================");
@@ -552,13 +549,12 @@ namespace XTerminal.Main.Instrument
                 sysLog.WriteLine("Firmware load Success.");
                 this.apc_OnUpdatingProgressChanged(this, 0);
                 this.AppendLog(string.Format(">> {0}\r\n", aResource.GetString("UpgradeLog_ReConnectCalibrator")));
-                string s = string.Empty;
+                string s;
                 // Loading firmware restarts the calibrator. The loop polls every 2 s and ends only
                 // when the device answers a firmware-version query. Until then the later steps
                 // have no link to talk over.
                 while (true)
                 {
-                    s = string.Empty;
                     if (apc.GetFirmwareVersion(out s))
                     {
                         break;
@@ -610,7 +606,6 @@ namespace XTerminal.Main.Instrument
                 // before the language ID is set.
                 while (true)
                 {
-                    s = string.Empty;
                     if (apc.GetFirmwareVersion(out s))
                     {
                         break;
@@ -671,7 +666,7 @@ namespace XTerminal.Main.Instrument
                 if (!string.IsNullOrEmpty(apc.FwVersion.Text) && apc.FwVersion.Text.StartsWith("APC V05.") &&
                     apc.HwVersion != null && !string.IsNullOrEmpty(apc.HwVersion.Text) && apc.HwVersion.Text.StartsWith("APC-LP"))
                 {
-                    bool bRat = false;
+                    bool rangeChanged = false;
                     apc.GetLowPressureModuleDeviceSN(out s);
                     sysLog.WriteLine(string.Format("Start get low pressure module info: {0}", s));
                     float bottom = 0, ceiling = 0;
@@ -680,7 +675,7 @@ namespace XTerminal.Main.Instrument
                     // down far enough. Category "A" or "1" is capped at 5 kPa, 0.05 bar or 1.2
                     // psi. Any other category is capped at -95 kPa, -0.95 bar or -13.5 psi. For
                     // example, bottom 10 kPa with category A becomes 5. Units other than these
-                    // three are left alone. bRat marks that a write is needed.
+                    // three are left alone. rangeChanged marks that a write is needed.
                     if (apc.GetLowPressureModuleInnerRange(out bottom, out ceiling, out unit, out Category))
                     {
                         sysLog.WriteLine(string.Format("({0} ～ {1}){2} {3}", bottom, ceiling, unit, Category));
@@ -691,7 +686,7 @@ namespace XTerminal.Main.Instrument
                                 if (bottom > 5)
                                 {
                                     bottom = 5;
-                                    bRat = true;
+                                    rangeChanged = true;
                                 }
                             }
                             else
@@ -699,7 +694,7 @@ namespace XTerminal.Main.Instrument
                                 if (bottom > -95)
                                 {
                                     bottom = -95;
-                                    bRat = true;
+                                    rangeChanged = true;
                                 }
                             }
                         }
@@ -710,7 +705,7 @@ namespace XTerminal.Main.Instrument
                                 if (bottom > 0.05F)
                                 {
                                     bottom = 0.05F;
-                                    bRat = true;
+                                    rangeChanged = true;
                                 }
                             }
                             else
@@ -718,7 +713,7 @@ namespace XTerminal.Main.Instrument
                                 if (bottom > -0.95F)
                                 {
                                     bottom = -0.95F;
-                                    bRat = true;
+                                    rangeChanged = true;
                                 }
                             }
                         }
@@ -729,7 +724,7 @@ namespace XTerminal.Main.Instrument
                                 if (bottom > 1.2F)
                                 {
                                     bottom = 1.2F;
-                                    bRat = true;
+                                    rangeChanged = true;
                                 }
                             }
                             else
@@ -737,7 +732,7 @@ namespace XTerminal.Main.Instrument
                                 if (bottom > -13.5F)
                                 {
                                     bottom = -13.5F;
-                                    bRat = true;
+                                    rangeChanged = true;
                                 }
                             }
                         }
@@ -746,7 +741,7 @@ namespace XTerminal.Main.Instrument
                         // 1. If that switch fails, nothing is written. After the write, setting 0
                         // is restored and the device is restarted, whether or not the range write
                         // succeeded.
-                        if (bRat && apc.ChangeIPMBaudrate(1))
+                        if (rangeChanged && apc.ChangeIPMBaudrate(1))
                         {
                             if (apc.SetLowRessureModuleRange(bottom, ceiling, unit))
                             {
@@ -800,20 +795,20 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         private void lblUpgradeLocalFile_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenFileDialog fo = new OpenFileDialog();
-            fo.InitialDirectory = string.Format("{0}\\ServicePack\\APC", Application.StartupPath);
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.InitialDirectory = string.Format("{0}\\ServicePack\\APC", Application.StartupPath);
             if (((Control)sender).Tag != null)
             {
                 string filename = ((Control)sender).Tag.ToString();
                 if (File.Exists(filename))
                 {
-                    fo.InitialDirectory = new FileInfo(filename).DirectoryName;
+                    dialog.InitialDirectory = new FileInfo(filename).DirectoryName;
                 }
             }
-            fo.Filter = "Binary File(*.bin)|*.bin";
-            if (fo.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            dialog.Filter = "Binary File(*.bin)|*.bin";
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                string filename = fo.FileName;
+                string filename = dialog.FileName;
                 FileInfo finfo = new FileInfo(filename);
 
                 this.lblServicePackFileName.Text = finfo.Name;

@@ -92,13 +92,12 @@ namespace XTerminal.Main.Instrument
         /// <returns></returns>
         public override bool Update()
         {
-            IVersion fw = this.FwVersion;
             string reply;
             string[] items;
             string recVal, ver, hardver, hmiver;
-            // Everything starts as "???", so an early return leaves placeholders rather than
-            // values from an earlier call.
-            this.aHMIversion = this.SerialNumber = Model = fw.Text = "???";
+            // Model, serial number, firmware text and HMI version start as "???", so an early
+            // return leaves placeholders rather than values from an earlier call.
+            this.aHMIversion = this.SerialNumber = Model = FwVersion.Text = "???";
             //OTYPE
             reply = this.SendCommand("255:R:OTYPE");
             if (reply.Contains("F:OTYPE"))
@@ -234,13 +233,12 @@ namespace XTerminal.Main.Instrument
                 string[] items = reply.Split(':');
                 if (items != null && items.Length >= 4)
                 {
-                    string recVal = items[3];
-                    string[] a_value = recVal.Split('-');
+                    string[] dateParts = items[3].Split('-');
 
-                    if (a_value != null && a_value.Length >= 3)
+                    if (dateParts != null && dateParts.Length >= 3)
                     {
                         int year, mounth, day;
-                        if (Int32.TryParse(a_value[0], out year) && Int32.TryParse(a_value[1], out mounth) && Int32.TryParse(a_value[2], out day))
+                        if (Int32.TryParse(dateParts[0], out year) && Int32.TryParse(dateParts[1], out mounth) && Int32.TryParse(dateParts[2], out day))
                         {
                             try
                             {
@@ -326,10 +324,10 @@ namespace XTerminal.Main.Instrument
             }
 
             //原始数据结构：| 2Bytes 哈特版本 | 13Bytes 设备描述文件版本 | 49Bytes 参考手册版本 | 1024 Bytes(8192别) PC按字节发送 | 设备描述文件 |		
-            FileStream sr = new FileStream(fileName, FileMode.Open);
-            byte[] data_org = new byte[sr.Length];
-            sr.Read(data_org, 0, data_org.Length);
-            sr.Close();
+            FileStream stream = new FileStream(fileName, FileMode.Open);
+            byte[] data_org = new byte[stream.Length];
+            stream.Read(data_org, 0, data_org.Length);
+            stream.Close();
 
             //去除参考手册版本信息
             byte[] data = new byte[data_org.Length - 64];
@@ -354,27 +352,26 @@ namespace XTerminal.Main.Instrument
 
             Sleep(1000);
             //步骤一：写入HART协议
-            int count = 45;
+            int blockSize = 45;
             // This rounds up to whole 45-byte blocks. For example, 100 bytes give 3 blocks of 45,
             // 45 and 10, and each full block becomes 60 Base64 characters.
-            int n = (data.Length + count - 1) / count;
+            int n = (data.Length + blockSize - 1) / blockSize;
             byte[] data_small;
             string b64_String;
             bool sucess;
             for (int i = 0; i < n; i++)
             {
-                data_small = null;
                 // Every block but the last is exactly 45 bytes, and the last takes what is left (1
                 // to 45 bytes).
                 if (i < n - 1)
                 {
-                    data_small = new byte[count];
-                    Array.Copy(data, count * i, data_small, 0, data_small.Length);
+                    data_small = new byte[blockSize];
+                    Array.Copy(data, blockSize * i, data_small, 0, data_small.Length);
                 }
                 else
                 {
-                    data_small = new byte[data.Length - count * i];
-                    Array.Copy(data, count * i, data_small, 0, data_small.Length);
+                    data_small = new byte[data.Length - blockSize * i];
+                    Array.Copy(data, blockSize * i, data_small, 0, data_small.Length);
                 }
 
                 //copy to buffer
@@ -506,8 +503,8 @@ namespace XTerminal.Main.Instrument
                 {
                     // The block length is 1024, except for the last block, which gets the
                     // remainder.
-                    int j = (i * 1024 + 1024) <= data.Length ? 1024 : (data.Length - i * 1024);
-                    this.Write(data, i * 1024, j);
+                    int blockLength = (i * 1024 + 1024) <= data.Length ? 1024 : (data.Length - i * 1024);
+                    this.Write(data, i * 1024, blockLength);
                     if (OnWritingBufferProgressChangedEvent != null) OnWritingBufferProgressChangedEvent(this, 100.0f * (i + 1) / n);
                 }
 
@@ -522,11 +519,9 @@ namespace XTerminal.Main.Instrument
                 while (true)
                 {
 
-                    byte temp1;
                     while (this.BytesToRead > 0)
                     {
-                        temp1 = (byte)this.ReadByte();
-                        lstRecBuffer.Add(temp1);
+                        lstRecBuffer.Add((byte)this.ReadByte());
                     }
 
                     // Bytes are collected until at least 7 have arrived or 10 s have passed,
@@ -627,11 +622,9 @@ namespace XTerminal.Main.Instrument
             byte[] firmware = new byte[data.Length - 4352 + 255];
             Array.Copy(data, 0, firmware, 0, 255);
             Array.Copy(data, 4352, firmware, 255, data.Length - 4352);
-            ushort crc1 = (ushort)entity.Sum(firmware);
-            ushort crc2 = CRC16(firmware, firmware.Length);
 
             // The returned value is the CRC16CCITT result from CRCEntity.
-            return crc1;
+            return (ushort)entity.Sum(firmware);
         }
 
         /// <summary>
@@ -640,7 +633,7 @@ namespace XTerminal.Main.Instrument
         /// <returns></returns>
         public bool Restart()
         {
-            string reply = SendCommand(string.Format("255:W:ORESET"), "\0", 10);
+            string reply = SendCommand("255:W:ORESET", "\0", 10);
             if (reply.Contains("OK"))
                 return true;
             else
@@ -687,32 +680,32 @@ namespace XTerminal.Main.Instrument
                 // sent.
                 if (OnWritingBufferProgressChangedEvent != null) OnWritingBufferProgressChangedEvent(this, 2);
 
-                int byteTotalNumber = 0;
+                int totalBlockCount = 0;
                 for (int i = 0; i < files.Count; i++)
                 {
                     byte[] bytes = File.ReadAllBytes(files[i]);
                     // Blocks are counted for all files up front, so progress is measured over the
                     // total, not per file.
-                    byteTotalNumber += (bytes.Length - 1) / 1024 + 1;
+                    totalBlockCount += (bytes.Length - 1) / 1024 + 1;
                 }
 
-                int k = 1;
+                int blockNumber = 1;
                 for (int i = 0; i < files.Count; i++)
                 {
                     byte[] bytes = File.ReadAllBytes(files[i]);
-                    int TotalNumber = (bytes.Length - 1) / 1024 + 1;
-                    for (int m = 0; m < TotalNumber; m++)
+                    int blockCount = (bytes.Length - 1) / 1024 + 1;
+                    for (int m = 0; m < blockCount; m++)
                     {
-                        int Number = m * 1024 + 1024 <= bytes.Length ? 1024 : bytes.Length - m * 1024;
+                        int blockLength = m * 1024 + 1024 <= bytes.Length ? 1024 : bytes.Length - m * 1024;
                         try
                         {
                             // A failed write of one block ends the transfer as failed.
-                            this.Write(bytes, m * 1024, Number);
+                            this.Write(bytes, m * 1024, blockLength);
                         }
                         catch
                         { return false; }
 
-                        if (OnWritingBufferProgressChangedEvent != null) OnWritingBufferProgressChangedEvent(this, 100.0f * (k++) / byteTotalNumber);
+                        if (OnWritingBufferProgressChangedEvent != null) OnWritingBufferProgressChangedEvent(this, 100.0f * (blockNumber++) / totalBlockCount);
                         System.Threading.Thread.Sleep(100);
                     }
                     // There is a 100 ms pause after each block and a 1 s pause after each file.
@@ -729,39 +722,36 @@ namespace XTerminal.Main.Instrument
 
         private int GetLanguageIdArray(List<string> files)
         {
-            int retVal = 0;
             //Get bit array
-            byte[] bytes = new byte[32]; //最大支持255门语言，实际值 (0-31)*8 = 248
+            byte[] bits = new byte[32]; //最大支持255门语言，实际值 (0-31)*8 = 248
             foreach (string file in files)
             {
                 FileInfo info = new FileInfo(file);
                 // The id is the file name without its extension, up to the first '_'. A name whose
                 // prefix is not an integer adds no bit.
                 string fileName = info.Name.Replace(info.Extension, String.Empty);
-                string[] strs = fileName.Split('_');
-                if (strs != null && strs.Length > 0)
+                string[] nameParts = fileName.Split('_');
+                if (nameParts != null && nameParts.Length > 0)
                 {
-                    int temp = 0;
-                    if (Int32.TryParse(strs[0], out temp))
+                    int languageId = 0;
+                    if (Int32.TryParse(nameParts[0], out languageId))
                     {
-                        if (temp < bytes.Length)
+                        if (languageId < bits.Length)
                         {
-                            bytes[bytes.Length - 1 - temp] = 1;
+                            bits[bits.Length - 1 - languageId] = 1;
                         }
                     }
                 }
             }
 
             string strbinary = string.Empty;
-            for (int i = 0; i < bytes.Length; i++)
+            for (int i = 0; i < bits.Length; i++)
             {
-                strbinary += bytes[i].ToString();
+                strbinary += bits[i].ToString();
             }
             // The 32 characters are read as binary, most significant bit first. For example, ids 0
             // and 3 give 9. Id 31 sets the sign bit, so the result is negative.
-            retVal = Convert.ToInt32(strbinary, 2);
-
-            return retVal;
+            return Convert.ToInt32(strbinary, 2);
         }
 
         /// <summary>
@@ -1000,7 +990,7 @@ namespace XTerminal.Main.Instrument
         /// <returns></returns>
         public bool SetLowRessureModuleRange(float lrv, float urv, string unit)
         {
-            string retVal = string.Empty;
+            string reply = string.Empty;
             int step = 0;
 
             // A successful step resets sendCount to 0, which the loop then raises to 1. So step 0
@@ -1011,8 +1001,8 @@ namespace XTerminal.Main.Instrument
                 {
                     case 0:
                         // step 0
-                        retVal = SendCommand("130:W:OSRAN:0\0", "\0", 6);
-                        if (retVal.Contains("OK"))
+                        reply = SendCommand("130:W:OSRAN:0\0", "\0", 6);
+                        if (reply.Contains("OK"))
                         {
                             step = 1;
                             sendCount = 0;
@@ -1020,8 +1010,8 @@ namespace XTerminal.Main.Instrument
                         break;
                     case 1:
                         //step 1
-                        retVal = SendCommand(string.Format(CultureInfo.InvariantCulture, "130:W:OCRAN:{0}:{1}:{2}\0", lrv, urv, unit.ToUpper()), "\0", 6);
-                        if (retVal.Contains("OK"))
+                        reply = SendCommand(string.Format(CultureInfo.InvariantCulture, "130:W:OCRAN:{0}:{1}:{2}\0", lrv, urv, unit.ToUpper()), "\0", 6);
+                        if (reply.Contains("OK"))
                         {
                             step = 2;
                             sendCount = 0;
@@ -1029,8 +1019,8 @@ namespace XTerminal.Main.Instrument
                         break;
                     case 2:
                         //step 2
-                        retVal = SendCommand("130:W:OSRAN:1\0", "\0", 6);
-                        if (retVal.Contains("OK"))
+                        reply = SendCommand("130:W:OSRAN:1\0", "\0", 6);
+                        if (reply.Contains("OK"))
                         {
                             return true;
                         }
@@ -1083,16 +1073,14 @@ namespace XTerminal.Main.Instrument
             byte[] data = File.ReadAllBytes(fileFullName);
             string value = System.Text.ASCIIEncoding.ASCII.GetString(data);
 
-            System.Text.RegularExpressions.Regex regex1 = new System.Text.RegularExpressions.Regex(@"[APC]{3}[\s]V[\d]{2}.[\d]{2}[^.]");
-            System.Text.RegularExpressions.Regex regex2 = new System.Text.RegularExpressions.Regex(@"[APC-]{4}.{0,2}[\s]V[\d]{2}.[\d]{2}.[\d]{2}.[\d]{2}");
-            System.Text.RegularExpressions.MatchCollection col1 = regex1.Matches(value);
-            System.Text.RegularExpressions.MatchCollection col2 = regex2.Matches(value);
-            if (col1.Count > 0)
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"[APC]{3}[\s]V[\d]{2}.[\d]{2}[^.]");
+            System.Text.RegularExpressions.MatchCollection matches = regex.Matches(value);
+            if (matches.Count > 0)
             {
                 //固件版本
-                for (int i = 0; i < col1.Count; i++)
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    string temp = col1[i].Value;
+                    string temp = matches[i].Value;
                     if (temp[temp.Length - 1] == '.')
                     {
                         continue;
@@ -1123,14 +1111,13 @@ namespace XTerminal.Main.Instrument
             byte[] data = File.ReadAllBytes(fileFullName);
             string value = System.Text.ASCIIEncoding.ASCII.GetString(data);
 
-            System.Text.RegularExpressions.Regex regex2 = new System.Text.RegularExpressions.Regex(@"[APC-]{4}.{0,3}[\s]V[\d]{2}.[\d]{2}.[\d]{2}.[\d]{2}");
-            System.Text.RegularExpressions.MatchCollection col2 = regex2.Matches(value);
-            if (col2.Count > 0)
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"[APC-]{4}.{0,3}[\s]V[\d]{2}.[\d]{2}.[\d]{2}.[\d]{2}");
+            System.Text.RegularExpressions.MatchCollection matches = regex.Matches(value);
+            if (matches.Count > 0)
             {
                 //硬件版本
-                string temp = col2[0].Value;
                 // The whole first match is used, including its prefix.
-                retVal.Text = temp;
+                retVal.Text = matches[0].Value;
             }
 
             return retVal;
