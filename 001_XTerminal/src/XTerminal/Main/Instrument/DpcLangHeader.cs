@@ -44,7 +44,7 @@ namespace XTerminal.Main.Instrument
             stream.Dispose();
 
             //Read language ID
-            ID = ((int)(buffer[0] & 0xFF) << 8 | (int)(buffer[1] & 0xFF));
+            ID = buffer[0] << 8 | buffer[1];
 
             //Read language display string name
             List<byte> nameBuffer = new List<byte>();

@@ -66,8 +66,7 @@ namespace XTerminal.Main.Instrument
             fd.Filter = "Image & Font files(Bmp,Jpg,Png,Hzk,Dzk)|*.bmp;*.jpg;*.png;*.hzk;*.dzk";
             if (fd.ShowDialog() == DialogResult.OK)
             {
-                string[] files = fd.FileNames;
-                iListBox1.AddFiles(files);
+                iListBox1.AddFiles(fd.FileNames);
                 btnClear.Enabled = btnLoad.Enabled = true;
             }
         }
@@ -216,13 +215,13 @@ namespace XTerminal.Main.Instrument
                     for (int i = 0; i < files.Length; i++)
                     {
                         FileInfo fi = new FileInfo(files[i]);
-                        string sTitle = aGetDPCLocalFileVersion(files[i]);
+                        string version = aGetDPCLocalFileVersion(files[i]);
 
                         RadioButton rb = new RadioButton();
                         rb.AutoSize = true;
                         // The label shows the file name without its extension, followed by the
                         // version read from inside the file.
-                        rb.Text = string.Format("{0}  ({1})", fi.Name.Substring(0, fi.Name.Length - fi.Extension.Length), sTitle);
+                        rb.Text = string.Format("{0}  ({1})", fi.Name.Substring(0, fi.Name.Length - fi.Extension.Length), version);
                         rb.Tag = files[i];
                         rb.Left = 50 + 82 + 10;
                         // Radio buttons are stacked 50 px apart starting at 35.
@@ -241,16 +240,16 @@ namespace XTerminal.Main.Instrument
         private void btnLoadFirmware_Click(object sender, EventArgs e)
         {
             iDPC dpc = instrument as iDPC;
-            string File = string.Empty;
+            string firmwareFile = string.Empty;
             // Only radio buttons are checked; the notice label in the same group box is skipped.
-            // File stays empty if nothing is checked.
+            // firmwareFile stays empty if nothing is checked.
             for (int i = 0; i < this.gBoxPacks.Controls.Count; i++)
             {
                 if (this.gBoxPacks.Controls[i] is RadioButton)
                 {
                     if (((RadioButton)this.gBoxPacks.Controls[i]).Checked)
                     {
-                        File = this.gBoxPacks.Controls[i].Tag.ToString();
+                        firmwareFile = this.gBoxPacks.Controls[i].Tag.ToString();
                         break;
                     }
                 }
@@ -280,7 +279,7 @@ namespace XTerminal.Main.Instrument
                     catch { }
                 }
 
-                if (!dpc.Upgrade(File))
+                if (!dpc.Upgrade(firmwareFile))
                 {
                     MessageBox.Show("Upgrading failed.");
                 }
@@ -379,29 +378,29 @@ namespace XTerminal.Main.Instrument
         public string aGetDPCLocalFileVersion(string fileName)
         {
             string keyWord = "DPC V";
-            string svrKWord = string.Empty;
+            string keyWordHex = string.Empty;
             // Returned unchanged when the keyword is missing or too little data follows it.
             string DPCVersion = "Unknow";
 
             byte[] data = File.ReadAllBytes(fileName);
-            string svrAllContent = Encoding.ASCII.GetString(data).Replace("\r\n", string.Empty);
+            string hexText = Encoding.ASCII.GetString(data).Replace("\r\n", string.Empty);
 
-            string[] svrSubContents = svrAllContent.Split(':');
+            string[] records = hexText.Split(':');
 
-            StringBuilder svrNewContent = new StringBuilder();
+            StringBuilder dataHex = new StringBuilder();
 
             //去除数据长度、地址偏移、校验和等信息
-            for (int i = 0; i < svrSubContents.Length; i++)
+            for (int i = 0; i < records.Length; i++)
             {
                 // Records of 10 characters or fewer hold no data bytes, such as an end-of-file
                 // record, and are skipped.
-                if (svrSubContents[i].Length > 10)
+                if (records[i].Length > 10)
                 {
                     // Each HEX record keeps only its data field. The first 8 characters (byte
                     // count, address, record type) and the last 2 (checksum) are dropped. A
                     // 16-byte data record is 8 + 32 + 2 = 42 characters, so Substring(8, 32) is
                     // taken.
-                    svrNewContent.Append(svrSubContents[i].Substring(8, svrSubContents[i].Length - 10));
+                    dataHex.Append(records[i].Substring(8, records[i].Length - 10));
                 }
             }
 
@@ -409,23 +408,23 @@ namespace XTerminal.Main.Instrument
             {
                 // Each keyword character becomes two uppercase hex digits, so the 5-character
                 // keyword becomes a 10-digit search string in the joined data text.
-                svrKWord += Convert.ToString((short)keyWord[i], 16).ToUpper().PadLeft(2, '0');
+                keyWordHex += Convert.ToString((short)keyWord[i], 16).ToUpper().PadLeft(2, '0');
             }
 
             // The data fields are joined before searching, so a version string split across two
             // records is still found.
-            int index = svrNewContent.ToString().IndexOf(svrKWord);
+            int index = dataHex.ToString().IndexOf(keyWordHex);
 
             if (index != -1)
             {
                 // Requires more than 10 hex digits after the keyword. Only then are those 10
                 // digits (5 more characters) read together with the keyword.
-                if (svrNewContent.Length > index + svrKWord.Length + 10)
+                if (dataHex.Length > index + keyWordHex.Length + 10)
                 {
                     DPCVersion = string.Empty;
                     // Keyword digits plus 10 more make 20 hex digits, which decode to a
                     // 10-character result starting with the keyword.
-                    string localVersion = svrNewContent.ToString().Substring(index, svrKWord.Length + 10);
+                    string localVersion = dataHex.ToString().Substring(index, keyWordHex.Length + 10);
                     for (int i = 0; i < localVersion.Length / 2; i++)
                     {
                         // Every two hex digits are turned back into one ASCII character.
@@ -489,7 +488,7 @@ namespace XTerminal.Main.Instrument
             }
             else
             {
-                this.lblMFGDate.Text = string.Format("???");
+                this.lblMFGDate.Text = "???";
             }
         }
 
@@ -502,7 +501,7 @@ namespace XTerminal.Main.Instrument
         {
             // The current baud rate is saved and restored at the end. The version display is sent
             // at 115200.
-            int BaudRate = instrument.BaudRate;
+            int savedBaudRate = instrument.BaudRate;
             instrument.InitialzieHMI();
             instrument.BaudRate = 115200;
             iSerialPort.Sleep(200);
@@ -512,7 +511,7 @@ namespace XTerminal.Main.Instrument
             instrument.aShowVersion();
 
             iSerialPort.Sleep(200);
-            instrument.BaudRate = BaudRate;
+            instrument.BaudRate = savedBaudRate;
         }
 
         /// <summary>
@@ -563,12 +562,12 @@ namespace XTerminal.Main.Instrument
 
             // Images are collected from the Images folder and also from its subfolder for the
             // current firmware version, for example "02_30". Both sets are added to the list.
-            string sFolderPathCompiler = string.Format(@"{0}\ServicePack\DPC\Images\{1}",
+            string versionImageFolder = string.Format(@"{0}\ServicePack\DPC\Images\{1}",
                 Application.StartupPath,
                 string.Format("{0:D2}_{1:D2}", dpc.FwVersion.Major, dpc.FwVersion.Minor));
-            if (Directory.Exists(sFolderPathCompiler))
+            if (Directory.Exists(versionImageFolder))
             {
-                Files = Directory.GetFiles(sFolderPathCompiler, "*.*", SearchOption.TopDirectoryOnly);
+                Files = Directory.GetFiles(versionImageFolder, "*.*", SearchOption.TopDirectoryOnly);
                 if (Files != null && Files.Length > 0)
                 {
                     iListBox1.AddFiles(Files);
@@ -610,8 +609,7 @@ namespace XTerminal.Main.Instrument
             {
                 if (gboxLangList.Controls[i] is RadioButton)
                 {
-                    RadioButton rb = gboxLangList.Controls[i] as RadioButton;
-                    rb.Checked = true;
+                    ((RadioButton)gboxLangList.Controls[i]).Checked = true;
                     return;
                 }
             }
@@ -638,17 +636,17 @@ namespace XTerminal.Main.Instrument
                 {
                     for (int i = 0; i < lcids.Length; i++)
                     {
-                        bool flag = false;
+                        bool found = false;
                         for (int j = 0; j < dpcLangItmes.Itmes.Length; j++)
                         {
                             if (lcids[i] == dpcLangItmes.Itmes[j].ID)
                             {
                                 sNames = string.Format("{0}, {1}", sNames, dpcLangItmes.Itmes[j].Name);
-                                flag = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (!flag)
+                        if (!found)
                         {
                             sNames = string.Format("{0}, Unknow(0x{1:X4})", sNames, lcids[i]);
                         }
@@ -714,12 +712,12 @@ namespace XTerminal.Main.Instrument
                         // The Tag holds a comma-separated file list; spaces are removed before
                         // splitting.
                         string sList = ((RadioButton)gboxLangList.Controls[i]).Tag.ToString().Replace(" ", string.Empty);
-                        string[] subs = sList.Split(',');
-                        for (int j = 0; j < subs.Length; j++)
+                        string[] fileNames = sList.Split(',');
+                        for (int j = 0; j < fileNames.Length; j++)
                         {
-                            lblLoadLangNote.Text = string.Format("Downloading language package({0}/{1})... ", j + 1, subs.Length);
+                            lblLoadLangNote.Text = string.Format("Downloading language package({0}/{1})... ", j + 1, fileNames.Length);
                             string file = string.Format(@"{0}\ServicePack\DPC\Language\{1:D2}_{2:D2}\{3}",
-                                Application.StartupPath, dpc.FwVersion.Major, dpc.FwVersion.Minor, subs[j]);
+                                Application.StartupPath, dpc.FwVersion.Major, dpc.FwVersion.Minor, fileNames[j]);
                             // A missing file is logged and skipped, and the remaining files are
                             // still loaded.
                             if (!File.Exists(file))

@@ -112,7 +112,7 @@ namespace XTerminal.Main.Instrument
 
 		public bool GoIspMode()
 		{
-			string receiveData = SendCommand(string.Format("255:W:INITUPGRADE"), "\0", 3);
+			string receiveData = SendCommand("255:W:INITUPGRADE", "\0", 3);
 			if (receiveData.IndexOf("OK") != -1) return true;
 			else return false;
 		}
@@ -134,7 +134,7 @@ namespace XTerminal.Main.Instrument
 		public bool GetMFRDate(out DateTime value)
 		{
 			value = new DateTime();
-			string receiveData = SendCommand(string.Format("255:R:OMFGDATE"), "\0", 3);
+			string receiveData = SendCommand("255:R:OMFGDATE", "\0", 3);
 			if (receiveData.Contains("F:OMFGDATE"))
 			{
 				string[] splits = receiveData.Split(new char[] { ':' });
@@ -175,7 +175,7 @@ namespace XTerminal.Main.Instrument
 
 		public int[] GetLanguageList()
 		{
-			string receiveData = SendCommand(string.Format("255:R:OMULTILINGUAL:0"), "\0", 3);
+			string receiveData = SendCommand("255:R:OMULTILINGUAL:0", "\0", 3);
 			if (receiveData.Contains("F:OMULTILINGUAL"))
 			{
 				// Spaces, a trailing ':' and every "0x" are removed. Fields after the first three
@@ -304,10 +304,10 @@ namespace XTerminal.Main.Instrument
 				}
 			}
 
-			CDatagram ret = SendTelegram(new CTelegram(0xFF, 0x82, datagramList.ToArray()), 5);
+			CDatagram response = SendTelegram(new CTelegram(0xFF, 0x82, datagramList.ToArray()), 5);
 
 			// Every step throws on a non-OK response, so this method never returns false.
-			if (ret.Response != CResponse.OK)
+			if (response.Response != CResponse.OK)
 			{
 				throw new Exception("Handshake datagram failed.");
 			}
@@ -331,8 +331,8 @@ namespace XTerminal.Main.Instrument
 					dataBuffer[0] = 1;
 					Array.Copy(buffer, 64 + 255 * i, dataBuffer, 1, (buffer.Length - 64 - 255 * i));
 				}
-				ret = SendTelegram(new CTelegram(0xFF, 0x82, dataBuffer), 5);
-				if (ret.Response != CResponse.OK)
+				response = SendTelegram(new CTelegram(0xFF, 0x82, dataBuffer), 5);
+				if (response.Response != CResponse.OK)
 				{
 					throw new Exception(string.Format("Download package failed at index [{0}]", i));
 				}
@@ -344,8 +344,8 @@ namespace XTerminal.Main.Instrument
 			dataBuffer[0] = 2;
 			dataBuffer[1] = (byte)((buffer.Length - 64) >> 8);
 			dataBuffer[2] = (byte)((buffer.Length - 64));
-			ret = SendTelegram(new CTelegram(0xFF, 0x82, dataBuffer), 5);
-			if (ret.Response != CResponse.OK)
+			response = SendTelegram(new CTelegram(0xFF, 0x82, dataBuffer), 5);
+			if (response.Response != CResponse.OK)
 			{
 				throw new Exception("Submit failed.");
 			}

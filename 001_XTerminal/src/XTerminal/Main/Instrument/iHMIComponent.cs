@@ -45,7 +45,7 @@ namespace XTerminal.Main.Instrument
             {
                 try
                 {
-                    id = Convert.ToUInt32(onlyName.ToString(), 16);
+                    id = Convert.ToUInt32(onlyName, 16);
                     return true;
                 }
                 catch
@@ -92,41 +92,41 @@ namespace XTerminal.Main.Instrument
                 aClearScreen();
 
                 var image = cvlib.CvLoadImage(fileName, 1);
-                // Width >= height gives mode 0 (no rotation); portrait images use mode 1.
-                var imagemode = image.width >= image.height ? 0 : 1;// 判断图片是否进行旋转
+                // Width >= height gives R0 (no rotation); portrait images use R90.
+                Rotate rotate = image.width >= image.height ? Rotate.R0 : Rotate.R90;// 判断图片是否进行旋转
 
                 // One packet per 120 pixels, by integer division; a 320x240 image gives 76800 /
                 // 120 = 640 packets.
-                int blocks = image.width * image.height / 120;
-                byte[] block = new byte[249];
+                int packetCount = image.width * image.height / 120;
+                byte[] packet = new byte[249];
 
-                int index = 0;
-                int count = 0;
+                int pixelOffset = 0;
+                int byteOffset = 0;
 
-                var bytes = aGetImageArray(image, (Rotate)imagemode);
+                var bytes = aGetImageArray(image, rotate);
 
-                for (int i = 0; i < blocks; i++)
+                for (int i = 0; i < packetCount; i++)
                 {
-                    block[0] = 0xAA;
-                    block[1] = 0x72;
-                    block[2] = (byte)(index >> 16);
-                    block[3] = (byte)((index >> 8) & 0x00ff);
-                    block[4] = (byte)(index & 0x00ff);
+                    packet[0] = 0xAA;
+                    packet[1] = 0x72;
+                    packet[2] = (byte)(pixelOffset >> 16);
+                    packet[3] = (byte)((pixelOffset >> 8) & 0x00ff);
+                    packet[4] = (byte)(pixelOffset & 0x00ff);
                     // Each packet is 249 bytes: 0xAA 0x72, a 24-bit big-endian pixel offset, 240
                     // data bytes (120 RGB565 pixels), then the tail CC 33 C3 3C.
-                    Array.Copy(bytes, count, block, 5, 120 * 2);
-                    block[245] = 0xCC;
-                    block[246] = 0x33;
-                    block[247] = 0xC3;
-                    block[248] = 0x3C;
+                    Array.Copy(bytes, byteOffset, packet, 5, 120 * 2);
+                    packet[245] = 0xCC;
+                    packet[246] = 0x33;
+                    packet[247] = 0xC3;
+                    packet[248] = 0x3C;
 
-                    // index counts pixels and count counts bytes, so the third packet starts at
-                    // pixel 240 and at byte 480 of the array.
-                    index += 120;
-                    count += 240;
+                    // pixelOffset counts pixels and byteOffset counts bytes, so the third packet
+                    // starts at pixel 240 and at byte 480 of the array.
+                    pixelOffset += 120;
+                    byteOffset += 240;
 
 
-                    aSendPackageByBulk(block);
+                    aSendPackageByBulk(packet);
                 }
 
                 Sleep(200);
@@ -168,58 +168,55 @@ namespace XTerminal.Main.Instrument
                 // pause.
                 var command = new byte[11] { 0xAA, 0xF2, 0xF2, 0xF2, 0x5A, 0xA5, 0x00, 0xCC, 0x33, 0xC3, 0x3C };
                 command[6] = libID;
-                byte[] cmd = command;
 
-                aSendPackageByBulk(cmd);
+                aSendPackageByBulk(command);
                 Sleep(3000);
                 aSendPackageByBulk(bytes);
             }
             else // 分包，多字库
             {
-                long count = bytes.Length;
-                int mark = 0;
+                long remaining = bytes.Length;
+                int chunkIndex = 0;
                 // Files over 1 MiB are cut into 1 MiB chunks, each sent to the next library ID. A
                 // 2.5 MiB file with ID 3 fills libraries 3, 4 and 5 with 1, 1 and 0.5 MiB.
                 // aCRCFontLib checks the same split.
-                while (count > 0)
+                while (remaining > 0)
                 {
-                    if (count > 1048576)
+                    if (remaining > 1048576)
                     {
                         var data = new byte[1048576];
                         for (int i = 0; i < 1048576; i++)
                         {
-                            data[i] = bytes[mark * 1048576 + i];
+                            data[i] = bytes[chunkIndex * 1048576 + i];
                         }
 
-                        count -= 1048576;
-                        mark++;
+                        remaining -= 1048576;
+                        chunkIndex++;
 
                         var command = new byte[11] { 0xAA, 0xF2, 0xF2, 0xF2, 0x5A, 0xA5, 0x00, 0xCC, 0x33, 0xC3, 0x3C };
                         command[6] = libID;
-                        byte[] cmd = command;
 
-                        aSendPackageByBulk(cmd);
+                        aSendPackageByBulk(command);
                         libID++;
                         Sleep(100);
                         aSendPackageByBulk(data);
                         Sleep(3000);
                     }
-                    else if (count <= 1048576)
+                    else if (remaining <= 1048576)
                     {
-                        var data = new byte[count];
-                        for (int i = 0; i < count; i++)
+                        var data = new byte[remaining];
+                        for (int i = 0; i < remaining; i++)
                         {
-                            data[i] = bytes[mark * 1048576 + i];
+                            data[i] = bytes[chunkIndex * 1048576 + i];
                         }
 
-                        count -= count;
-                        mark++;
+                        remaining -= remaining;
+                        chunkIndex++;
 
                         var command = new byte[11] { 0xAA, 0xF2, 0xF2, 0xF2, 0x5A, 0xA5, 0x00, 0xCC, 0x33, 0xC3, 0x3C };
                         command[6] = libID;
-                        byte[] cmd = command;
 
-                        aSendPackageByBulk(cmd);
+                        aSendPackageByBulk(command);
                         Sleep(100);
                         aSendPackageByBulk(data);
                         Sleep(3000);
@@ -264,8 +261,8 @@ namespace XTerminal.Main.Instrument
             int index = 0;
             // Number of writes, rounded up: 249 bytes with BulkLength 64 takes writes of 64, 64,
             // 64 and 57. BulkLength must be at least 1, because 0 divides by zero.
-            int millis = ((package.Length - 1) / BulkLength + 1);
-            for (int i = 0; i < millis - 1; i++)
+            int writeCount = (package.Length - 1) / BulkLength + 1;
+            for (int i = 0; i < writeCount - 1; i++)
             {
                 Write(package, index, BulkLength);
                 index += BulkLength;
@@ -333,8 +330,8 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         internal static unsafe byte[] aGetImageArray(IplImage image, Rotate rotate)
         {
-            int idex = image.width * image.height * 2;
-            byte[] data = new byte[idex];
+            int byteCount = image.width * image.height * 2;
+            byte[] data = new byte[byteCount];
             byte R, G, B;
 
             byte r, g;
@@ -395,7 +392,7 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         /// <param name="fileName">文件名</param>
         /// <param name="verify">检验</param>
-        /// <returns>0x00： success; -0x01： Failed; 0x02 failed</returns>
+        /// <returns>0: CRC matches; 1: wrong reply or CRC mismatch; 2: no reply; -1: no ID in the file name</returns>
         public int aCRC(string fileName, out string verify)
         {
             verify = string.Empty;
@@ -418,9 +415,9 @@ namespace XTerminal.Main.Instrument
             CRCEntity crc = new CRCEntity(CRCCoding.CRC16CCITT);
 
             var image = cvlib.CvLoadImage(fileName, 1);
-            var imagemode = image.width >= image.height ? 0 : 1;// 判断图片是否进行旋转
+            Rotate rotate = image.width >= image.height ? Rotate.R0 : Rotate.R90;// 判断图片是否进行旋转
                                                                 // 获得 LCD 可用格式的图片
-            var data = iImage.ImagetoBytes(image, (Rotate)imagemode);
+            var data = iImage.ImagetoBytes(image, rotate);
             cvlib.CvReleaseImage(ref image);
 
             // The CRC covers the bytes from iImage.ImagetoBytes, so it can only match the display
@@ -439,7 +436,7 @@ namespace XTerminal.Main.Instrument
                 // 发送
                 aSendPackage(command);
 
-                string str = string.Empty;
+                string reply = string.Empty;
                 DateTime now = DateTime.Now;
 
                 // Polls every 100 ms for up to 2 s and stops once exactly 8 characters are in. The
@@ -453,25 +450,23 @@ namespace XTerminal.Main.Instrument
                     }
 
                     Sleep(100);
-                    str += ReadExisting();
-                    if (str.Length == 8)
+                    reply += ReadExisting();
+                    if (reply.Length == 8)
                         break;
                 }
 
                 // 2 means no reply at all. 1 means a reply of the wrong length or a CRC mismatch.
                 // -1 is returned when the file name gives no ID.
-                if (str.Length == 0)
+                if (reply.Length == 0)
                     return 2;
-                if (str.Length == 8)
+                if (reply.Length == 8)
                 {
-                    char[] ar = str.ToCharArray();
-
-                    if ((ar[0] == 0xAA) && (ar[1] == 0x7A) &&// header
-                        (ar[4] == 0xCC) && (ar[5] == 0X33) && (ar[6] == 0XC3) && (ar[7] == 0X3C))// end
+                    if ((reply[0] == 0xAA) && (reply[1] == 0x7A) &&// header
+                        (reply[4] == 0xCC) && (reply[5] == 0X33) && (reply[6] == 0XC3) && (reply[7] == 0X3C))// end
                     {
-                        int crc1 = (ar[2] << 8) | (ar[3]);
+                        int deviceCrc = (reply[2] << 8) | (reply[3]);
 
-                        if (crc1 == sum)
+                        if (deviceCrc == sum)
                         {
                             return 0x00;
                         }
@@ -509,7 +504,7 @@ namespace XTerminal.Main.Instrument
                 // Chunk count rounds up: 1048576 bytes give 1 chunk, 1048577 give 2. Chunk i is
                 // checked against library id + i, the same numbering aLoadFontLib used.
                 int length = (bytes.Length - 1) / 1024 / 1024 + 1;
-                bool[] vs = new bool[length];
+                bool[] chunkMatches = new bool[length];
 
                 for (int i = 0; i < length; i++)
                 {
@@ -521,27 +516,27 @@ namespace XTerminal.Main.Instrument
 
                     Array.Copy(bytes, 1024 * 1024 * i, data, 0, data.Length);
 
-                    var crc1 = aCRCFontLib((byte)(id + i), data.Length);
+                    var deviceCrc = aCRCFontLib((byte)(id + i), data.Length);
                     var sum = (ushort)crc.Sum(data);
 
                     // One 4-digit hex sum per chunk, each followed by a space. The loop stops at
                     // the first chunk that does not match.
                     verifyText += Convert.ToString(sum, 16).ToUpper().PadLeft(4, '0') + " ";
 
-                    if (crc1 == sum)
+                    if (deviceCrc == sum)
                     {
-                        vs[i] = true;
+                        chunkMatches[i] = true;
                     }
                     else
                     {
-                        vs[i] = false;
+                        chunkMatches[i] = false;
                         break;
                     }
                 }
 
-                for (int i = 0; i < vs.Length; i++)
+                for (int i = 0; i < chunkMatches.Length; i++)
                 {
-                    if (!vs[i])
+                    if (!chunkMatches[i])
                     {
                         return 0x01;
                     }
@@ -555,27 +550,27 @@ namespace XTerminal.Main.Instrument
 
         private UInt16 aCRCFontLib(byte libID, int length)
         {
-            byte[] b_package = new byte[4];
+            byte[] lengthBytes = new byte[4];
 
             // The length goes big-endian, so 1048576 is sent as 00 10 00 00.
-            b_package[0] = (byte)(length >> 24);
-            b_package[1] = (byte)(length >> 16);
-            b_package[2] = (byte)(length >> 8);
-            b_package[3] = (byte)length;
+            lengthBytes[0] = (byte)(length >> 24);
+            lengthBytes[1] = (byte)(length >> 16);
+            lengthBytes[2] = (byte)(length >> 8);
+            lengthBytes[3] = (byte)length;
 
             // 清除缓冲区
             DiscardInBuffer();
             byte[] command = new byte[11] { 0xAA, 0xF3, 0x00, 0x00, 0x00, 0x00, 0x00, 0xCC, 0x33, 0xC3, 0x3C };
-            command[2] = (byte)libID;
-            command[3] = b_package[0];
-            command[4] = b_package[1];
-            command[5] = b_package[2];
-            command[6] = b_package[3];
+            command[2] = libID;
+            command[3] = lengthBytes[0];
+            command[4] = lengthBytes[1];
+            command[5] = lengthBytes[2];
+            command[6] = lengthBytes[3];
 
             // 发送
             aSendPackage(command);
 
-            string str = string.Empty;
+            string reply = string.Empty;
             DateTime now = DateTime.Now;
 
             while (true)
@@ -587,21 +582,18 @@ namespace XTerminal.Main.Instrument
                 }
 
                 Sleep(100);
-                str += ReadExisting();
-                if (str.Length == 8)
+                reply += ReadExisting();
+                if (reply.Length == 8)
                     break;
             }
 
             // No reply, or one with the wrong frame, returns 0.
-            if (str.Length == 8)
+            if (reply.Length == 8)
             {
-                char[] ar = str.ToCharArray();
-
-                if ((ar[0] == 0xAA) && (ar[1] == 0xF3) &&// header
-                    (ar[4] == 0xCC) && (ar[5] == 0X33) && (ar[6] == 0XC3) && (ar[7] == 0X3C))// end
+                if ((reply[0] == 0xAA) && (reply[1] == 0xF3) &&// header
+                    (reply[4] == 0xCC) && (reply[5] == 0X33) && (reply[6] == 0XC3) && (reply[7] == 0X3C))// end
                 {
-                    var crc1 = (UInt16)((ar[2] << 8) | (ar[3]));
-                    return crc1;
+                    return (UInt16)((reply[2] << 8) | reply[3]);
                 }
             }
 
@@ -611,8 +603,8 @@ namespace XTerminal.Main.Instrument
         public Color GetSystemColor(byte high, byte low)
         {
             // Returns the raw 5/6/5-bit fields, not scaled to 0-255: 0xFFFF gives (31, 63, 31).
-            int z = high << 8 | low;
-            int R = z >> 11, G = z >> 5 & 0x3f, B = z & 0x1f;
+            int rgb565 = high << 8 | low;
+            int R = rgb565 >> 11, G = rgb565 >> 5 & 0x3f, B = rgb565 & 0x1f;
 
             return Color.FromArgb(R, G, B);
         }
