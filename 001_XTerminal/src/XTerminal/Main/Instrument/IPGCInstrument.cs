@@ -25,7 +25,7 @@ namespace XTerminal.Main.Instrument
             // *.HEX file in the OS folder is used instead.
             if (File.Exists(osPath))
             {
-                lblFileName.Tag = Application.StartupPath + "\\ServicePack\\PGC\\OS" + "\\" + osName;
+                lblFileName.Tag = osPath;
                 lblFileName.Text = osName;
             }
             else
@@ -66,18 +66,18 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         public void SetStyle(string Name)
         {
-            Color FontColor = Color.White;
+            Color haloColor = Color.White;
             switch (Name)
             {
                 case "Dark":
                     this.BackColor = Color.FromArgb(88, 77, 69);
-                    FontColor = Color.FromArgb(200, 200, 200);
-                    this.SetBase(87, 61, 53, FontColor);
+                    haloColor = Color.FromArgb(200, 200, 200);
+                    this.SetBase(87, 61, 53, haloColor);
                     break;
                 case "Nature":
                     this.BackColor = Color.FromArgb(78, 127, 52);
-                    FontColor = Color.FromArgb(254, 209, 94);
-                    this.SetBase(73, 118, 46, FontColor);
+                    haloColor = Color.FromArgb(254, 209, 94);
+                    this.SetBase(73, 118, 46, haloColor);
                     break;
                 case "Dawn":
                     this.BackColor = Color.FromArgb(177, 108, 45);
@@ -262,9 +262,9 @@ namespace XTerminal.Main.Instrument
             }
             // The message dialog is modal, so flashing starts only after it is dismissed,
             // whichever way it is closed.
-            FormPGCMessage f = new FormPGCMessage();
-            f.ShowDialog();
-            f.Dispose();
+            FormPGCMessage notice = new FormPGCMessage();
+            notice.ShowDialog();
+            notice.Dispose();
             lblNotice.Visible = true;
             lblNotice.Text = "Upgrading firmware, be patient......" + "\r\n" + "\r\n" + "(This process may take several minutes, please do not interrupt the upgrade process)";
             // The notice fills the page while flashing runs. Afterwards only Visible is reset.
@@ -286,13 +286,13 @@ namespace XTerminal.Main.Instrument
 
         private void lblFileName_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenFileDialog file = new OpenFileDialog();
-            file.Filter = "*.HEX|*.HEX";
-            file.InitialDirectory = Application.StartupPath + "\\ServicePack\\PGC\\OS";
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "*.HEX|*.HEX";
+            dialog.InitialDirectory = Application.StartupPath + "\\ServicePack\\PGC\\OS";
             // Cancelling the dialog leaves the current selection unchanged.
-            if (file.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                string filename = file.FileName;
+                string filename = dialog.FileName;
                 lblFileName.Tag = filename;
                 lblFileName.Text = new FileInfo(filename).Name;
             }

@@ -43,11 +43,11 @@ namespace XTerminal.Main.Instrument
 
         private void lblModel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            InstrumentModelProperty p = new InstrumentModelProperty();
-            p.aModel = this.instrument.Model;
-            if (p.ShowDialog() == DialogResult.OK)
+            InstrumentModelProperty dialog = new InstrumentModelProperty();
+            dialog.aModel = this.instrument.Model;
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                if (!this.instrument.SetModel(p.aModel))
+                if (!this.instrument.SetModel(dialog.aModel))
                 {
                     MessageBox.Show("Edit instrument model failed.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -67,13 +67,13 @@ namespace XTerminal.Main.Instrument
                 // If the stored date cannot be read, the editor opens with today's date.
                 dt = DateTime.Now;
             }
-            MFRDateProperty p = new MFRDateProperty();
-            p.MFRDate = dt;
-            if (p.ShowDialog() == DialogResult.OK)
+            MFRDateProperty dialog = new MFRDateProperty();
+            dialog.MFRDate = dt;
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                if (this.instrument.SetMFRDate(p.MFRDate))
+                if (this.instrument.SetMFRDate(dialog.MFRDate))
                 {
-                    lblMFGDate.Text = string.Format("{0:yyyy/MM/dd}", p.MFRDate);
+                    lblMFGDate.Text = string.Format("{0:yyyy/MM/dd}", dialog.MFRDate);
                 }
                 else
                 {
@@ -96,14 +96,14 @@ namespace XTerminal.Main.Instrument
 
         private void lblFileName_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenFileDialog file = new OpenFileDialog();
-            file.Filter = "*.HEX|*.HEX";
-            file.InitialDirectory = Application.StartupPath + "\\ServicePack";
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "*.HEX|*.HEX";
+            dialog.InitialDirectory = Application.StartupPath + "\\ServicePack";
             // Cancelling the dialog leaves the current selection unchanged.
-            if (file.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                lblFileName.Tag = file.FileName;
-                lblFileName.Text = new FileInfo(file.FileName).Name;
+                lblFileName.Tag = dialog.FileName;
+                lblFileName.Text = new FileInfo(dialog.FileName).Name;
             }
         }
 
@@ -116,9 +116,9 @@ namespace XTerminal.Main.Instrument
                 return;
             }
             // The same ISP loading note as the PGC: flashing starts when it is closed.
-            FormPGCMessage f = new FormPGCMessage();
-            f.ShowDialog();
-            f.Dispose();
+            FormPGCMessage notice = new FormPGCMessage();
+            notice.ShowDialog();
+            notice.Dispose();
             lblNotice.Visible = true;
             lblNotice.Text = "Upgrading firmware, be patient......" + "\r\n" + "\r\n" + "(This process may take several minutes, please do not interrupt the upgrade process)";
             lblNotice.Refresh();

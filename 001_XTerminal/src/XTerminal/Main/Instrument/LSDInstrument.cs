@@ -55,15 +55,15 @@ namespace XTerminal.Main.Instrument
 
         private void lblFileName_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenFileDialog file = new OpenFileDialog();
-            file.Filter = "Service pack (*.txt)|*.txt;*.TXT|All files (*.*)|*.*";
-            file.InitialDirectory = Application.StartupPath + "\\ServicePack";
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Service pack (*.txt)|*.txt;*.TXT|All files (*.*)|*.*";
+            dialog.InitialDirectory = Application.StartupPath + "\\ServicePack";
             // Cancelling the dialog leaves the current selection unchanged.
-            if (file.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                lblFileName.Tag = file.FileName;
-                lblFileName.Text = new FileInfo(file.FileName).Name;
-                lblServicePackVersion.Text = GetServicePackVersion(file.FileName);
+                lblFileName.Tag = dialog.FileName;
+                lblFileName.Text = new FileInfo(dialog.FileName).Name;
+                lblServicePackVersion.Text = GetServicePackVersion(dialog.FileName);
             }
         }
 

@@ -52,12 +52,12 @@ namespace XTerminal.Main.Instrument
                         token = new int[volToken.Length];
                         for (int i = 0; i < volToken.Length; i++)
                         {
-                            int num = 0;
+                            int part = 0;
                             // A part that does not parse stays 0 in its slot rather than being
                             // dropped, so "V1.x.3" gives {1, 0, 3}.
-                            if (Int32.TryParse(volToken[i], out num))
+                            if (Int32.TryParse(volToken[i], out part))
                             {
-                                token[i] = num;
+                                token[i] = part;
                             }
                         }
                     }
@@ -169,17 +169,17 @@ namespace XTerminal.Main.Instrument
             string resp = SendCommand("255:R:OTYPE", "\0", 3);
             if (resp.Contains("F:OTYPE"))
             {
-                string[] credit = resp.Split(':');
-                if (credit != null && credit.Length > 3)
-                    SerialNumber = credit[3];
+                string[] fields = resp.Split(':');
+                if (fields != null && fields.Length > 3)
+                    SerialNumber = fields[3];
             }
 
             resp = SendCommand("255:R:OVER", "\0", 3);
             if (resp.Contains("F:OVER"))
             {
-                string[] credit = resp.Split(':');
-                if (credit != null && credit.Length > 3)
-                    FwVersion.Text = credit[3];
+                string[] fields = resp.Split(':');
+                if (fields != null && fields.Length > 3)
+                    FwVersion.Text = fields[3];
             }
             return true;
         }
@@ -378,7 +378,7 @@ namespace XTerminal.Main.Instrument
             sendMsg[4] = 0x4D;                          //Message Index
             sendMsg[5] = 0xA5;                          //32-Bit Password
             // The 16-bit address goes out low byte first.
-            sendMsg[6] = (byte)(address >> 0);          //32-Bit Address
+            sendMsg[6] = (byte)(address >> 0);          //16-Bit Address
             sendMsg[7] = (byte)(address >> 8);
             Array.Copy(processedData, 0, sendMsg, 8, processedData.Length);
 
@@ -460,7 +460,7 @@ namespace XTerminal.Main.Instrument
                 //The first element is always the address
                 ushort address = 0;
                 // A segment whose address is not valid hex is skipped without failing the load.
-                if ((UInt16.TryParse(tokenAndData[0], System.Globalization.NumberStyles.HexNumber, null, out address) == true) && (tokenAndData.Length > 0))
+                if ((UInt16.TryParse(tokenAndData[0], System.Globalization.NumberStyles.HexNumber, null, out address)) && (tokenAndData.Length > 0))
                 {
                     //Add element to our content list by address
                     LSDFlashSegment flashBlock = new LSDFlashSegment();
@@ -476,7 +476,7 @@ namespace XTerminal.Main.Instrument
                             byte value = 0;
                             // Tokens that are not hex bytes, such as the empty ones left by double
                             // spaces, are skipped.
-                            if (byte.TryParse(tokenData[j], System.Globalization.NumberStyles.HexNumber, null, out value) == true)
+                            if (byte.TryParse(tokenData[j], System.Globalization.NumberStyles.HexNumber, null, out value))
                             {
                                 flashBlock.Block.Add(value);
                             }
@@ -529,7 +529,7 @@ namespace XTerminal.Main.Instrument
                     fileContentsByAddress[i].Block.RemoveRange(0, dataToWrite.Length);
 
                     //Send the data to the LSD
-                    if (LSDWriteFlash(currentAddressStart, dataToWrite) == false)
+                    if (!LSDWriteFlash(currentAddressStart, dataToWrite))
                     {
                         return false;
                     }

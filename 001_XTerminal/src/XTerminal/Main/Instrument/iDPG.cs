@@ -121,21 +121,21 @@ namespace XTerminal.Main.Instrument
             DiscardInBuffer();
             Write(Bytes, 0, Bytes.Length);
 
-            List<byte> m_cache = new List<byte>();
+            List<byte> received = new List<byte>();
             DateTime time = DateTime.Now;
 
             while (true)
             {
-                Sleep(0x64);
+                Sleep(100);
                 int nRead = BytesToRead;
                 if (nRead > 0)
                 {
                     byte[] data = new byte[nRead];
                     Read(data, 0, nRead);
-                    m_cache.AddRange(data);
-                    if (m_cache.Count == 8)
+                    received.AddRange(data);
+                    if (received.Count == 8)
                     {
-                        if (m_cache[6] == 0x10)
+                        if (received[6] == 0x10)
                         {
                             return true;
                         }
@@ -157,19 +157,19 @@ namespace XTerminal.Main.Instrument
             DiscardInBuffer();
             Write(Bytes, 0, Bytes.Length);
 
-            List<byte> m_cache = new List<byte>();
+            List<byte> received = new List<byte>();
             DateTime time = DateTime.Now;
 
             while (true)
             {
-                Sleep(0x64);
+                Sleep(100);
                 int nRead = BytesToRead;
                 if (nRead > 0)
                 {
                     byte[] data = new byte[nRead];
                     Read(data, 0, nRead);
-                    m_cache.AddRange(data);
-                    string s = Encoding.ASCII.GetString(m_cache.ToArray());
+                    received.AddRange(data);
+                    string s = Encoding.ASCII.GetString(received.ToArray());
                     // Success is any accumulated reply that contains "UPDATE", matched
                     // case-insensitively, within two seconds.
                     if (s.ToUpper().Contains("UPDATE"))
@@ -191,23 +191,23 @@ namespace XTerminal.Main.Instrument
             DiscardInBuffer();
             Write(Bytes, 0, Bytes.Length);
 
-            List<byte> m_cache = new List<byte>();
+            List<byte> received = new List<byte>();
             DateTime time = DateTime.Now;
 
             while (true)
             {
-                Sleep(0x64);
+                Sleep(100);
                 int nRead = BytesToRead;
                 if (nRead > 0)
                 {
                     byte[] data = new byte[nRead];
                     Read(data, 0, nRead);
-                    m_cache.AddRange(data);
+                    received.AddRange(data);
                     // The reply is checked only when exactly 12 bytes have accumulated. Index 10
                     // must be 0x70 for this command.
-                    if (m_cache.Count == 12)
+                    if (received.Count == 12)
                     {
-                        if ((m_cache[4] == 0x10) && (m_cache[10] == 0x70))
+                        if ((received[4] == 0x10) && (received[10] == 0x70))
                         {
                             return true;
                         }
@@ -228,28 +228,28 @@ namespace XTerminal.Main.Instrument
             DiscardInBuffer();
             Write(Bytes, 0, Bytes.Length);
 
-            List<byte> m_cache = new List<byte>();
+            List<byte> received = new List<byte>();
             DateTime time = DateTime.Now;
 
             while (true)
             {
-                Sleep(0x64);
+                Sleep(100);
                 int nRead = BytesToRead;
                 if (nRead > 0)
                 {
                     byte[] data = new byte[nRead];
                     Read(data, 0, nRead);
-                    m_cache.AddRange(data);
-                    if (m_cache.Count == 12)
+                    received.AddRange(data);
+                    if (received.Count == 12)
                     {
-                        if ((m_cache[4] == 0x10) && (m_cache[10] == 0x30))
+                        if ((received[4] == 0x10) && (received[10] == 0x30))
                         {
                             return true;
                         }
                     }
                 }
-                // Erasing gets five seconds, longer than the one-second timeout of the other
-                // commands.
+                // Erasing gets five seconds, longer than the one- or two-second timeouts of the
+                // other commands.
                 if ((DateTime.Now - time).TotalMilliseconds >= 5000) break;
             }
 
@@ -263,52 +263,52 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         private bool LSDWriteFlash(ushort address, byte[] data)
         {
-            byte[] tmp = data;
-            // make sure tmp byte array length is even
+            byte[] padded = data;
+            // make sure padded byte array length is even
             if (data.Length % 2 != 0)
             {
-                tmp = new byte[data.Length + 1];
-                Array.Copy(data, tmp, data.Length);
-                tmp[tmp.Length - 1] = 255;
+                padded = new byte[data.Length + 1];
+                Array.Copy(data, padded, data.Length);
+                padded[padded.Length - 1] = 255;
             }
 
             // The count covers the two command bytes, the two address bytes and the data.
-            byte count = (byte)(tmp.Length + 4);
-            byte[] ram = new byte[tmp.Length + 9];
+            byte count = (byte)(padded.Length + 4);
+            byte[] frame = new byte[padded.Length + 9];
 
-            ram[0] = 0x80;
-            ram[1] = 0x7F;
-            ram[2] = count;
-            ram[3] = (byte)~count;
-            ram[4] = 0x4D;
-            ram[5] = 0xA5;
-            ram[6] = (byte)address;
-            ram[7] = (byte)(address >> 8);
-            Array.Copy(tmp, 0, ram, 8, tmp.Length);
-            byte x = ram[0];
-            for (int i = 1; i < ram.Length - 1; i++)
+            frame[0] = 0x80;
+            frame[1] = 0x7F;
+            frame[2] = count;
+            frame[3] = (byte)~count;
+            frame[4] = 0x4D;
+            frame[5] = 0xA5;
+            frame[6] = (byte)address;
+            frame[7] = (byte)(address >> 8);
+            Array.Copy(padded, 0, frame, 8, padded.Length);
+            byte checksum = frame[0];
+            for (int i = 1; i < frame.Length - 1; i++)
             {
-                x ^= ram[i];
+                checksum ^= frame[i];
             }
-            ram[ram.Length - 1] = x;
+            frame[frame.Length - 1] = checksum;
 
             DiscardInBuffer();
-            Write(ram, 0, ram.Length);
-            List<byte> m_cache = new List<byte>();
+            Write(frame, 0, frame.Length);
+            List<byte> received = new List<byte>();
             DateTime time = DateTime.Now;
             while (true)
             {
-                Sleep(0x64);
+                Sleep(100);
                 int nRead = BytesToRead;
                 if (nRead > 0)
                 {
                     byte[] bytes = new byte[nRead];
                     Read(bytes, 0, nRead);
-                    m_cache.AddRange(bytes);
-                    if (m_cache.Count == 12)
+                    received.AddRange(bytes);
+                    if (received.Count == 12)
                     {
                         // Index 10 must be 0x40 for a write acknowledgement.
-                        if ((m_cache[4] == 0x10) && (m_cache[10] == 0x40))
+                        if ((received[4] == 0x10) && (received[10] == 0x40))
                         {
                             return true;
                         }
@@ -326,11 +326,8 @@ namespace XTerminal.Main.Instrument
         /// </summary>
         public bool LSDLoadFirmware(string fileName)
         {
-            string data = File.ReadAllText(fileName);
-            string dataStr = data.Replace("\r", string.Empty); // LF - 0x0A
-            string[] segments;
-            data = dataStr.TrimEnd('\n', 'q'); // @...q
-            segments = data.Split(new char[] { '@' }, StringSplitOptions.RemoveEmptyEntries);
+            string data = File.ReadAllText(fileName).Replace("\r", string.Empty).TrimEnd('\n', 'q'); // LF - 0x0A, @...q
+            string[] segments = data.Split(new char[] { '@' }, StringSplitOptions.RemoveEmptyEntries);
             if ((segments == null) || (segments.Length == 0)) return false;
             List<LSDFlashSegment> lsFlash = new List<LSDFlashSegment>();
             for (int i = 0; i < segments.Length; i++)
@@ -362,13 +359,12 @@ namespace XTerminal.Main.Instrument
 
             // Because 62 is even, only the final chunk of a segment can be odd and need padding.
             byte BlockSize = 62;
-            int n = 0, total = 0;
+            int written = 0, total = 0;
             foreach (LSDFlashSegment item in lsFlash)
             {
                 // This is the chunk count per segment, using ceiling division. A 130-byte segment
                 // gives (129 / 62) + 1 = 3 chunks of 62, 62 and 6 bytes.
-                int j = (item.Block.Count - 1) / BlockSize + 1;
-                total += j;
+                total += (item.Block.Count - 1) / BlockSize + 1;
             }
 
             for (int i = 0; i < lsFlash.Count; i++)
@@ -401,8 +397,8 @@ namespace XTerminal.Main.Instrument
 
                     if (OnLoadingProgressChanged != null)
                     {
-                        float per = (float)(++n) / (float)(total) * 100.0f;
-                        OnLoadingProgressChanged(this, per);
+                        float percent = (float)(++written) / total * 100.0f;
+                        OnLoadingProgressChanged(this, percent);
                     }
                 }
             }
@@ -421,20 +417,20 @@ namespace XTerminal.Main.Instrument
                     .Replace(" ", string.Empty);
                 // The marker is searched for as uppercase hex text of its ASCII codes: "DPGMV"
                 // becomes "4450474D56".
-                string patchStr = "DPGMV";
-                string index = string.Empty;
-                for (int i = 0; i < patchStr.Length; i++)
+                string marker = "DPGMV";
+                string markerHex = string.Empty;
+                for (int i = 0; i < marker.Length; i++)
                 {
-                    index += ((int)patchStr[i]).ToString("x").PadLeft(2, '0');
+                    markerHex += ((int)marker[i]).ToString("x").PadLeft(2, '0');
                 }
-                index = index.ToUpper();
-                if (filestr.Contains(index))
+                markerHex = markerHex.ToUpper();
+                if (filestr.Contains(markerHex))
                 {
-                    int n = filestr.IndexOf(index);
+                    int markerIndex = filestr.IndexOf(markerHex);
                     // The marker plus the next five bytes are taken, giving ten ASCII characters.
                     // Too little text after the marker, or a non-hex pair, is caught and yields
                     // "???".
-                    string subStr = filestr.Substring(n, index.Length + 10);
+                    string subStr = filestr.Substring(markerIndex, markerHex.Length + 10);
                     byte[] data = new byte[subStr.Length / 2];
                     for (int i = 0; i < subStr.Length / 2; i++)
                     {

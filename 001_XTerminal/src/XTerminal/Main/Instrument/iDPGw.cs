@@ -59,9 +59,9 @@ namespace XTerminal.Main.Instrument
                     Model = line[3];
                     // A non-empty Model entry in the profile section named after this class
                     // overrides the model the device reported.
-                    string Em = new Profile().GetValue(this.GetType().Name, "Model");
-                    if (Em != String.Empty)
-                        Model = Em;
+                    string profileModel = new Profile().GetValue(this.GetType().Name, "Model");
+                    if (profileModel != String.Empty)
+                        Model = profileModel;
                 }
             }
             string tCode = SendCommand("255:R:OCODE", "\0", 3);
@@ -95,7 +95,7 @@ namespace XTerminal.Main.Instrument
             byte result = bytes[0];
             for (int i = 1; i < bytes.Length - 1; i++)
             {
-                result = (byte)(result ^ bytes[i]);
+                result ^= bytes[i];
             }
             return result;
         }
@@ -109,7 +109,7 @@ namespace XTerminal.Main.Instrument
             byte result = bytes[startIndex];
             for (int i = startIndex + 1; i < startIndex + length; i++)
             {
-                result = (byte)(result ^ bytes[i]);
+                result ^= bytes[i];
             }
             return result;
         }
@@ -128,7 +128,7 @@ namespace XTerminal.Main.Instrument
             Write(bytes, 0, bytes.Length);
 
             List<byte> answer = new List<byte>();
-            DateTime tb = DateTime.Now;
+            DateTime start = DateTime.Now;
             while (true)
             {
                 iSerialPort.Sleep(100);
@@ -146,8 +146,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                TimeSpan ts = DateTime.Now - tb;
-                if (ts.TotalMilliseconds >= 1000)
+                if ((DateTime.Now - start).TotalMilliseconds >= 1000)
                     break;
             }
 
@@ -156,9 +155,7 @@ namespace XTerminal.Main.Instrument
 
         public bool Reset()
         {
-            string msg = SendCommand("255:W:ORPP", "\0", 3);
-
-            return msg.Contains("OK");
+            return SendCommand("255:W:ORPP", "\0", 3).Contains("OK");
         }
 
         /// <summary>
@@ -176,7 +173,7 @@ namespace XTerminal.Main.Instrument
             Write(bytes, 0, bytes.Length);
 
             List<byte> answer = new List<byte>();
-            DateTime tb = DateTime.Now;
+            DateTime start = DateTime.Now;
             while (true)
             {
                 iSerialPort.Sleep(100);
@@ -193,8 +190,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                TimeSpan ts = DateTime.Now - tb;
-                if (ts.TotalMilliseconds >= 500)
+                if ((DateTime.Now - start).TotalMilliseconds >= 500)
                     break;
             }
 
@@ -213,7 +209,7 @@ namespace XTerminal.Main.Instrument
             Write(bytes, 0, bytes.Length);
 
             List<byte> answer = new List<byte>();
-            DateTime tb = DateTime.Now;
+            DateTime start = DateTime.Now;
             while (true)
             {
                 iSerialPort.Sleep(100);
@@ -231,8 +227,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                TimeSpan ts = DateTime.Now - tb;
-                if (ts.TotalMilliseconds >= 1000)
+                if ((DateTime.Now - start).TotalMilliseconds >= 1000)
                     break;
             }
 
@@ -250,7 +245,7 @@ namespace XTerminal.Main.Instrument
             Write(bytes, 0, bytes.Length);
 
             List<byte> answer = new List<byte>();
-            DateTime tb = DateTime.Now;
+            DateTime start = DateTime.Now;
             while (true)
             {
                 iSerialPort.Sleep(100);
@@ -268,9 +263,8 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                TimeSpan ts = DateTime.Now - tb;
                 // Erase gets 5 seconds instead of 1, the longest wait of any command here.
-                if (ts.TotalMilliseconds >= 5000)
+                if ((DateTime.Now - start).TotalMilliseconds >= 5000)
                     break;
             }
 
@@ -310,18 +304,18 @@ namespace XTerminal.Main.Instrument
             bytes[9] = (byte)((address & 0xFF000000) >> 24);
             Array.Copy(finalData, 0, bytes, 10, finalData.Length);
 
-            byte pp = bytes[0];
+            byte checksum = bytes[0];
             for (int i = 1; i < bytes.Length - 1; i++)
             {
-                pp = (byte)(pp ^ bytes[i]);
+                checksum ^= bytes[i];
             }
-            bytes[bytes.Length - 1] = pp;
+            bytes[bytes.Length - 1] = checksum;
 
             DiscardInBuffer();
             Write(bytes, 0, bytes.Length);
 
             List<byte> answer = new List<byte>();
-            DateTime tb = DateTime.Now;
+            DateTime start = DateTime.Now;
             while (true)
             {
                 iSerialPort.Sleep(100);
@@ -339,8 +333,7 @@ namespace XTerminal.Main.Instrument
                     }
                 }
 
-                TimeSpan ts = DateTime.Now - tb;
-                if (ts.TotalMilliseconds >= 1000)
+                if ((DateTime.Now - start).TotalMilliseconds >= 1000)
                     break;
             }
 
@@ -369,19 +362,19 @@ namespace XTerminal.Main.Instrument
                 uint AddressSeg = 0;
                 // Lines after the address are joined with spaces; tokens that fail to parse as hex
                 // bytes are skipped silently rather than rejected.
-                string[] lineNums = string.Join(" ", lines, 1, lines.Length - 1).Split(' ');
+                string[] byteTokens = string.Join(" ", lines, 1, lines.Length - 1).Split(' ');
                 // A block whose address is not valid hex is dropped without failing the load.
                 if (uint.TryParse(lines[0], System.Globalization.NumberStyles.HexNumber, null, out AddressSeg)
-                    && lineNums != null && lineNums.Length > 0)
+                    && byteTokens != null && byteTokens.Length > 0)
                 {
                     LSDFlashSegmentW flashSegment = new LSDFlashSegmentW();
                     flashSegment.Address = AddressSeg;
-                    for (int j = 0; j < lineNums.Length; j++)
+                    for (int j = 0; j < byteTokens.Length; j++)
                     {
-                        byte o = 0;
-                        if (byte.TryParse(lineNums[j], System.Globalization.NumberStyles.HexNumber, null, out o))
+                        byte value = 0;
+                        if (byte.TryParse(byteTokens[j], System.Globalization.NumberStyles.HexNumber, null, out value))
                         {
-                            flashSegment.Block.Add(o);
+                            flashSegment.Block.Add(value);
                         }
                     }
                     segments.Add(flashSegment);
@@ -393,8 +386,7 @@ namespace XTerminal.Main.Instrument
             foreach (LSDFlashSegmentW segment in segments)
             {
                 // Ceiling division: 130 bytes need (129 / 60) + 1 = 3 writes.
-                int tt = (segment.Block.Count - 1) / maxBytesPerWrite + 1;
-                totalTimes += tt;
+                totalTimes += (segment.Block.Count - 1) / maxBytesPerWrite + 1;
             }
 
             for (int i = 0; i < segments.Count; i++)
@@ -425,7 +417,7 @@ namespace XTerminal.Main.Instrument
                     if (LoadingProgressChangedCore != null)
                     {
                         // Progress counts this chunk, so the last report is 100.
-                        float progressPercentage = ((float)++currTimes / (float)totalTimes) * 100.0f;
+                        float progressPercentage = ((float)++currTimes / totalTimes) * 100.0f;
                         LoadingProgressChangedCore(this, progressPercentage);
                     }
                 }
@@ -445,17 +437,17 @@ namespace XTerminal.Main.Instrument
             {
                 string content = File.ReadAllText(fileName);
                 content = content.Replace("\r", string.Empty).Replace("\n", string.Empty).Replace(" ", string.Empty);
-                string b = "DPGMV";
-                string tt = string.Empty;
-                for (int i = 0; i < b.Length; i++)
+                string marker = "DPGMV";
+                string markerHex = string.Empty;
+                for (int i = 0; i < marker.Length; i++)
                 {
-                    tt += ((int)b[i]).ToString("x").PadLeft(2, '0');
+                    markerHex += ((int)marker[i]).ToString("x").PadLeft(2, '0');
                 }
-                tt = tt.ToUpper();
-                if (content.Contains(tt))
+                markerHex = markerHex.ToUpper();
+                if (content.Contains(markerHex))
                 {
-                    int idx = content.IndexOf(tt);
-                    string target = content.Substring(idx, tt.Length + 10);
+                    int idx = content.IndexOf(markerHex);
+                    string target = content.Substring(idx, markerHex.Length + 10);
                     byte[] bytes = new byte[target.Length / 2];
                     for (int i = 0; i < target.Length / 2; i++)
                     {

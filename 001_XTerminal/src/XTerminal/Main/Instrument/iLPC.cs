@@ -73,15 +73,12 @@ namespace XTerminal.Main.Instrument
         public bool SetModel(string value)
         {
             string tMsg = SendCommand(string.Format("255:W:OMODEL:{0}", value), "\0", 3);
-            if (tMsg.Contains("F:OMODEL:OK"))
-                return true;
-            else
-                return false;
+            return tMsg.Contains("F:OMODEL:OK");
         }
 
         public bool Reset()
         {
-            string tMsg = SendCommand(string.Format("255:W:OFIRE"), "\0", 3);
+            string tMsg = SendCommand("255:W:OFIRE", "\0", 3);
             // Any reply containing "OK" anywhere counts as success.
             if (tMsg.IndexOf("OK") != -1)
                 return true;
@@ -114,10 +111,7 @@ namespace XTerminal.Main.Instrument
             // The date is sent as separate year, month and day fields without zero padding, e.g.
             // 2023:4:5.
             string tMsg = SendCommand(string.Format("255:W:OMDATE:{0}:{1}:{2}", value.Year, value.Month, value.Day), "\0", 3);
-            if (tMsg.Contains("F:OMDATE:OK"))
-                return true;
-            else
-                return false;
+            return tMsg.Contains("F:OMDATE:OK");
         }
 
         /// <summary>
@@ -127,8 +121,7 @@ namespace XTerminal.Main.Instrument
         public bool Upgrade(string fileName)
         {
             int port = this.PortNumber;
-            // The log beside the program, as the HMITerminal iDPC has it: mono maps the backslashes of a
-            // relative path such as FM\Log.txt nowhere for File.Exists.
+            // The flasher's log file, in the FM folder beside the program.
             string logFile = System.Windows.Forms.Application.StartupPath + @"\FM\Log.txt";
             string args = @"COM({0}, {2}) DEVICE(LPC2138, 11.0592) ERASE(DEVICE, PROTECTISP) HEXFILE({1}, NOCHECKSUMS, NOFILL, PROTECTISP) VERIFY({1}, NOCHECKSUMS) QUIET({3})";
             // Placeholders: {0} port number, {1} file, {2} baud rate, {3} log path. The log is

@@ -82,16 +82,15 @@ namespace XTerminal.Main.Instrument
         public bool Upgrade(string fileName)
         {
             int port = this.PortNumber;
-            // The log beside the program, as the HMITerminal iDPC has it: mono maps the backslashes of a
-            // relative path such as FM\Log.txt nowhere for File.Exists.
+            // The flasher's log file, in the FM folder beside the program.
             string logFile = Application.StartupPath + @"\FM\Log.txt";
             // {0} is the port number, {1} the hex file (used for both flashing and verifying), {2}
             // the baud rate, and {3} the log path.
-            string arg = @"COM({0}, {2}) DEVICE(LPC2138, 16.000000) ERASE(DEVICE, PROTECTISP) HEXFILE({1}, NOCHECKSUMS, NOFILL, PROTECTISP) VERIFY({1}, NOCHECKSUMS) QUIET({3})";
-            string command = string.Format(arg, port, fileName, 115200, logFile);
+            string argFormat = @"COM({0}, {2}) DEVICE(LPC2138, 16.000000) ERASE(DEVICE, PROTECTISP) HEXFILE({1}, NOCHECKSUMS, NOFILL, PROTECTISP) VERIFY({1}, NOCHECKSUMS) QUIET({3})";
+            string arguments = string.Format(argFormat, port, fileName, 115200, logFile);
             Process process = new Process();
             process.StartInfo.FileName = @"FM\FM.EXE";
-            process.StartInfo.Arguments = command;
+            process.StartInfo.Arguments = arguments;
             process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             process.StartInfo.UseShellExecute = true;
 
