@@ -40,17 +40,17 @@ namespace XTerminal.Main
         /// </summary>
         public bool MakeTelegram(string address, string code, string data, out string result)
         {
-            byte a;
-            ushort c;
+            byte addressByte;
+            ushort codeWord;
             byte[] block;
-            if (!byte.TryParse(address.Trim(), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out a) ||
-                !ushort.TryParse(code.Trim(), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out c) ||
+            if (!byte.TryParse(address.Trim(), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out addressByte) ||
+                !ushort.TryParse(code.Trim(), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out codeWord) ||
                 !HexText.TryParse(data, out block))
             {
                 result = "Address (00-FF), code (0000-FFFF) and data must be written in hex.";
                 return false;
             }
-            result = HexText.ToText(new CTelegram(a, c, block).Telegram);
+            result = HexText.ToText(new CTelegram(addressByte, codeWord, block).Telegram);
             return true;
         }
 

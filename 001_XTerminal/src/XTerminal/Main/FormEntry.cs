@@ -399,8 +399,7 @@ namespace XTerminal.Main
 
         private void menuSerialPort_Click(object sender, EventArgs e)
         {
-            FormSerialport f = new FormSerialport();
-            f.ShowDialog();
+            new FormSerialport().ShowDialog();
         }
 
         private void menuAbout_Click(object sender, EventArgs e)
@@ -438,13 +437,13 @@ namespace XTerminal.Main
 
         private void menuLanguage_DropDownOpening(object sender, EventArgs e)
         {
-            string tag = new Profile().GetValue("Globalization", "Culture");
+            string culture = new Profile().GetValue("Globalization", "Culture");
             // Every item in this drop-down must be a ToolStripMenuItem with a non-null Tag, since
             // each one is cast and its Tag converted to a string.
             for (int i = 0; i < menuLanguage.DropDownItems.Count; i++)
             {
                 // The culture names are compared without regard to case.
-                if (menuLanguage.DropDownItems[i].Tag.ToString().ToUpper().Equals(tag.ToUpper()))
+                if (menuLanguage.DropDownItems[i].Tag.ToString().ToUpper().Equals(culture.ToUpper()))
                 {
                     ((ToolStripMenuItem)menuLanguage.DropDownItems[i]).Checked = true;
                 }
@@ -590,10 +589,9 @@ namespace XTerminal.Main
                 // The port settings are fixed at 9600, no parity, 8 data bits and one stop bit,
                 // and the Instrument Baudrate setting is not used.
                 iInstrument inst = new iInstrument(f.PortName, 9600, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One);
-                Type t = f.XType;
                 // The chosen type must be a Form with a public constructor that takes one
                 // iInstrument, or CreateInstance throws.
-                Form form = (Form)Activator.CreateInstance(t, new object[1] { inst });
+                Form form = (Form)Activator.CreateInstance(f.XType, new object[] { inst });
                 form.ShowDialog();
             }
         }

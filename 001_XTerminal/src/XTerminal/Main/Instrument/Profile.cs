@@ -98,7 +98,7 @@ namespace XTerminal.Main.Instrument
             StringBuilder sb = new StringBuilder(256);
             // Values longer than 255 characters are cut off. A missing key comes back as an empty
             // string.
-            int i = GetPrivateProfileString(Section, Key, "", sb, 256, this.fileName);
+            GetPrivateProfileString(Section, Key, "", sb, 256, this.fileName);
             return sb.ToString();
         }
 
@@ -110,7 +110,7 @@ namespace XTerminal.Main.Instrument
         {
             // Section names come back as zero-terminated strings ending in a double zero. Names
             // past 32 KB are cut off.
-            const uint StringBufferSize = (uint)(32 * 1024);
+            const uint StringBufferSize = 32 * 1024;
             sbyte[] returnBuffer = new sbyte[StringBufferSize];
             uint Bufferused = GetPrivateProfileSectionNames(returnBuffer, (uint)returnBuffer.Length, this.fileName);
             List<string> result = new List<string>();

@@ -57,13 +57,7 @@ namespace XTerminal.Main.Instrument
         {
             // The display counts as ready only if the reply to the LED reset command contains
             // "OK".
-            string returns = SendCommand("255:W:ORESETLED", "\0", 5);
-            if (returns.Contains("OK"))
-            {
-                return true;
-            }
-
-            return false;
+            return SendCommand("255:W:ORESETLED", "\0", 5).Contains("OK");
         }
 
         public virtual bool Update()

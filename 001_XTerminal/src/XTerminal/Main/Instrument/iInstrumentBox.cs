@@ -98,9 +98,9 @@ namespace XTerminal.Main.Instrument
 
             for (int i = 0; i < retryCount; i++)
             {
-                string temp = port.SendCommand(command, "\0", 3);
+                string reply = port.SendCommand(command, "\0", 3);
                 // The reply only has to contain the expected text, and case is ignored.
-                if (temp.ToUpper().Contains(breakFlag.ToUpper()))
+                if (reply.ToUpper().Contains(breakFlag.ToUpper()))
                 {
                     return true;
                 }

@@ -129,9 +129,7 @@ namespace XTerminal.Main.Instrument {
 
         protected override void OnMouseClick(MouseEventArgs e) {
             // A right click raises no MouseClick event.
-            if (e.Button == MouseButtons.Right) { 
-            }
-            else if (Instrument != null) {
+            if (e.Button != MouseButtons.Right && Instrument != null) {
                 // InstrumentType must have a public constructor that takes this instrument.
                 // ShowDialog blocks until that window closes, so base.OnMouseClick runs only
                 // afterwards.

@@ -176,16 +176,16 @@ namespace XTerminal.Main.ListBox
                 // as the same file and only the first is listed. Replace removes every occurrence
                 // of the extension text, not only the trailing one.
                 string name = fileInfo.Extension.Length > 0 ? fileInfo.Name.Replace(fileInfo.Extension, string.Empty) : fileInfo.Name;
-                bool pop = false;
+                bool listed = false;
                 for (int k = 0; k < Items.Count; k++)
                 {
                     if (name == Items[k].FileName)
                     {
-                        pop = true;
+                        listed = true;
                         break;
                     }
                 }
-                if (!pop)
+                if (!listed)
                 {
                     iListBoxItem item = new iListBoxItem();
                     item.FullName = fileNames[i];
@@ -215,7 +215,7 @@ namespace XTerminal.Main.ListBox
                 {
                     if (Items[k].Selected) Items[k].Selected = false;
                 }
-                ((iListBoxItem)sender).Selected = true;
+                item.Selected = true;
             }
         }
 

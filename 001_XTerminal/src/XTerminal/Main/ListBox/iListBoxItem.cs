@@ -308,11 +308,11 @@ namespace XTerminal.Main.ListBox
 
 			if (Selected)
 			{
-				g.DrawString(string.Format("{0}", statusInfo), this.Font, Brushes.White, new PointF(250, (Height - Font.GetHeight()) / 2));
+				g.DrawString(statusInfo, this.Font, Brushes.White, new PointF(250, (Height - Font.GetHeight()) / 2));
 			}
 			else
 			{
-				g.DrawString(string.Format("{0}", statusInfo), this.Font, sBrush, new PointF(250, (Height - Font.GetHeight()) / 2));
+				g.DrawString(statusInfo, this.Font, sBrush, new PointF(250, (Height - Font.GetHeight()) / 2));
 			}
 			sBrush.Dispose();
 		
