@@ -1071,8 +1071,6 @@ namespace HMITerminal.Main.Instrument
             string text = Encoding.ASCII.GetString(bytes);
             //所要求的的是　APC-761.. V05.16(只有一个小数点), 要注意部分固件程序会有2个小数点
             Regex rx = new Regex(@"[APC]{3}[\s]V[\d]{2}.[\d]{2}[^.]");
-            //带端附件
-            Regex rx2 = new Regex(@"[APC-]{4}.{0,2}[\s]V[\d]{2}.[\d]{2}.[\d]{2}.[\d]{2}");
             MatchCollection matches = rx.Matches(text);
             if (matches.Count > 0)
             {

@@ -416,7 +416,7 @@ namespace XTerminal.Main.Instrument
 
             var image = cvlib.CvLoadImage(fileName, 1);
             Rotate rotate = image.width >= image.height ? Rotate.R0 : Rotate.R90;// 判断图片是否进行旋转
-                                                                // 获得 LCD 可用格式的图片
+                                                                                 // 获得 LCD 可用格式的图片
             var data = iImage.ImagetoBytes(image, rotate);
             cvlib.CvReleaseImage(ref image);
 
